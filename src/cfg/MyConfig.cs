@@ -3,8 +3,6 @@
  *
  * 設定用のスクリプトとして用意する。
  */
-using bririlin.common.util;
-using bririlin.unity.save;
 using bririlin.common.cfg;
 
 namespace cfg

@@ -1,0 +1,8 @@
+// Stand-in for the maker's engine framework (bririlin.common.cfg.Config): the settings base class
+// that cfg.MyConfig derives from.
+namespace bririlin.common.cfg
+{
+	public class Config
+	{
+	}
+}
