@@ -65,7 +65,7 @@ namespace form
 					//新商品
 					for (int a = 0; a < MyFormBase.apdat_.inventionList_.Length; a++)
 					{
-						InventionData invent = MyFormBase.apdat_.inventionList_[a];
+						Invention invent = MyFormBase.apdat_.inventionList_[a];
 						if (invent.find_ == 0)
 						{
 							return true;
@@ -78,7 +78,7 @@ namespace form
 					//栽培時間終了
 					for (int a = 0; a < MyFormBase.apdat_.harvestList_.Length; a++)
 					{
-						HarvestData harvest = MyFormBase.apdat_.harvestList_[a];
+						Harvest harvest = MyFormBase.apdat_.harvestList_[a];
 						if (harvest.IsCreateOk())
 						{
 							return true;
@@ -96,7 +96,7 @@ namespace form
 					}
 					for (int a = 0; a < MyFormBase.apdat_.foodList_.Length; a++)
 					{
-						FoodData food = MyFormBase.apdat_.foodList_[a];
+						Food food = MyFormBase.apdat_.foodList_[a];
 						if (food.IsCreateFind())
 						{
 							return true;

@@ -14,7 +14,7 @@ namespace form
     /// <summary>
     /// サブフォーム.
     /// </summary>
-    public partial class SubForm : game.MyFormBase, java.lang.JRunnable
+    public partial class SubForm : MyFormBase, java.lang.JRunnable
     {
         /// <summary>
         /// 実績を描画する.

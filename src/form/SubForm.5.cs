@@ -83,7 +83,7 @@ namespace form
 				// invention screen instead of building.
 				if(Lib.CheckLength(iList,i) && iList[i]!=null){
 					Invention inv = iList[i];
-					return Push(CreateInvention(inv));
+					return Push(CreateStartInvention(inv));
 				}else{
 					//ここは施設建築処理
 					ChipModel cm = currentSpot.GetModel(i);

@@ -13,7 +13,6 @@ using cfg;
 
 using bririlin.common.ui;
 
-using ext;
 using ext.util;
 using ext.ui;
 
@@ -418,8 +417,8 @@ void DrawGoodsList(Graphics g) {
   int findNum = 0;
   for(int i = 0;i < scrollList_.list_.Count; ++i) {
     object[] step1 = (object[])scrollList_.list_[i];
-    Food food = (Food)step1[0];
-    if(food.IsFind()) {
+    Food f = (Food)step1[0];
+    if(f.IsFind()) {
       ++findNum;
     }
   }

@@ -171,7 +171,7 @@ namespace form
 				eo.DrawIcon(g, 96, 96, 1, false);
 				// 個数の表示
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
-				g.DrawString(this.value1_, 112, 98);
+				g.DrawString("" + this.value1_, 112, 98);
 				this.DrawLRPanel(g, 87, 96, TYPE_FOOD_ADD_EXP, 2, 3, 0);
 				// アイテムの説明
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
@@ -236,7 +236,7 @@ namespace form
 					ChipModel model = (ChipModel) obj[0];
 					l.Add(model);
 				}
-				this.dialog_ = this.CreateGoodsList(l, this.scrollList_.select_);
+				this.dialog_ = CreateGoodsList(l, this.scrollList_.select_);
 				return this.Push(this.dialog_);
 			}
 			else if (apdat_.IsPushSoftLabel(Main.SoftKey.Main))
@@ -521,7 +521,7 @@ namespace form
 					this.value1_ = (this.value1_ + 1) % 2;
 			}
 			if (this.canvas_.CheckKeyPulse(Canvas.KEY_2))
-				return this.Push(this.CreateRanking(0));
+				return this.Push(CreateRanking(0));
 			return !apdat_.IsPushSoftLabel(Main.SoftKey.Main) || this.Pop();
 		}
 		

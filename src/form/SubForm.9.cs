@@ -744,18 +744,14 @@ namespace form
                     }
                 }
             }
-            Lib.Sort(false, list, new Lib.SortJudge((object obj1, object obj2) => {
+            Lib.Sort(false, list, new Lib.SortJudge((object obj1) => {
                 object[] w = (object[])obj1;
                 data.ChipModel cm = (data.ChipModel)w[0];
                 data.LiftModel lm = (data.LiftModel)w[2];
                 // Lift ids are offset by 20000 so they stay apart from chip model ids in the
                 // ordering, as long as chip ids stay below 20000.
                 int id = cm != null ? cm.id_ : lm.id_ + 20000;
-                w = (object[])obj2;
-                data.ChipModel cm2 = (data.ChipModel)w[0];
-                data.LiftModel lm2 = (data.LiftModel)w[2];
-                int id2 = cm2 != null ? cm2.id_ : lm2.id_ + 20000;
-                return id < id2;
+                return id;
             }));
             this.scrollList_ = new ScrollList(list, 6, TYPE_ADVERT, 1, 0);
         }

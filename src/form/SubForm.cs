@@ -5,7 +5,6 @@ using data;
 using form;
 using java.lang;
 using java.util;
-using MyForm;
 
 /**
  * サブフォーム
@@ -18,7 +17,7 @@ namespace form {
 		bool ProRaceEntrant(){
 			// Empty list exits at once, before any step can read a selected item from it.
 			if(scrollList_.list_.Count <= 0){
-				Push(LT("参加可能な選手がいません"));
+				Push(MakeDialog(LT("参加可能な選手がいません")));
 				return Pop();
 			}
 			if(processStep_ == 0){
@@ -672,6 +671,555 @@ namespace form {
 			SubForm form = new SubForm(TYPE_RALLY_ITEM_SELECT);
 			form.value2_ = form.value1_ = index;
 			return form;
+		}
+	}
+}
+
+namespace form {
+	/** サブフォームの核: 種類、共通の状態、作成と処理の振り分け */
+	public partial class SubForm {
+		public const int TYPE_START_GAME = 10;
+		public const int TYPE_AUTO_SAVE = 11;
+		public const int TYPE_WEB = 12;
+		public const int TYPE_CHECK_VERSION = 13;
+		public const int TYPE_MOVE_CAMERA = 14;
+		public const int TYPE_INVENTION = 15;
+		public const int TYPE_INVENTION_COMPLETE = 16;
+		public const int TYPE_INVENTION_END = 17;
+		public const int TYPE_ADVERT = 18;
+		public const int TYPE_RACE = 19;
+		public const int TYPE_RACE_ENTRANT = 20;
+		public const int TYPE_STYLE_SELECT = 21;
+		public const int TYPE_EQUIP_LIST = 22;
+		public const int TYPE_RALLY_ITEM_SELECT = 23;
+		public const int TYPE_RALLY_CEREMONY = 24;
+		public const int TYPE_SPONSOR = 26;
+		public const int TYPE_CONTRACT_END = 27;
+		public const int TYPE_CONTRACT_EVENT = 28;
+		public const int TYPE_HARVEST_LIST = 29;
+		public const int TYPE_FIND_INVENTION = 30;
+		public const int TYPE_ADVERT_EFFECT = 31;
+		public const int TYPE_CHIP_INFO = 32;
+		public const int TYPE_HOTEL_EXTENSION = 33;
+		public const int TYPE_CUSTOMER_DETAIL = 34;
+		public const int TYPE_FIND_CUSTOMER = 35;
+		public const int TYPE_LIFT_INFO = 36;
+		public const int TYPE_BALANCE_TABLE = 37;
+		public const int TYPE_CHIP_ADD_RESOURCE = 38;
+		public const int TYPE_SKI_ADD_RESOURCE = 39;
+		public const int TYPE_NEW_MENU = 40;
+		public const int TYPE_TUNE_LIST = 41;
+		public const int TYPE_TUNE_EVENT = 42;
+		public const int TYPE_ACHIEVE = 43;
+		public const int TYPE_BUILD_LIST = 44;
+		public const int TYPE_RANK_UP = 45;
+		public const int TYPE_GAME_FORM_EVENT = 46;
+		public const int TYPE_LINK_GET = 47;
+		public const int TYPE_HARVEST_INFO = 48;
+		public const int TYPE_PUMPKIN = 49;
+		public const int TYPE_FOOD_ADD_EXP = 50;
+		public const int TYPE_BUILD_RANK = 51;
+		public const int TYPE_LIFT_DETAIL = 52;
+		public const int TYPE_SPOT_DICTIONARY = 53;
+		public const int TYPE_NEW_TALK = 54;
+		public const int TYPE_RANKING = 55;
+		public const int TYPE_SEASON_END = 56;
+		public const int TYPE_GOODS_LIST = 57;
+		public const int TYPE_MULTI_FIND_INVENTION = 58;
+		public const int TYPE_HELP_2 = 59;
+		public const int TYPE_HARVEST_PROCESS = 60;
+		public const int TYPE_CREATE_FOOD = 61;
+		public const int TYPE_HARVEST_PROCESS_EVENT = 62;
+		public const int TYPE_ALL_INFO = 63;
+		public const int TYPE_CUSTOMER_LIST = 64;
+		public const int TYPE_BUILD_2 = 65;
+		public const int TYPE_FIND_PROCESS_SKILL = 66;
+		public const int TYPE_CHIP_UPDATE_EVENT_2 = 67;
+		public const int TYPE_GET_EVENT_2 = 68;
+		public const int TYPE_CLEAR_POINT = 69;
+		public const int TYPE_HI_SCORE = 70;
+		public const int TYPE_CONTRACT_END_SORT = 71;
+		public const int TYPE_BUILD_LIST_2 = 72;
+		public const int TYPE_BUILD_LIST_PAGE_2 = 73;
+		public const int TYPE_HISYO_SELECT = 74;
+		public const int TYPE_RECEIVE_BILLING = 75;
+		public const int TYPE_MENU_VIDEO = 76;
+
+		/** 枠の色 [0]選択 [1]通常 [2]空き */
+		static readonly int[][] COLOR_TABLE = { new int[] { 255, 126, 0 }, new int[] { 91, 138, 204 }, new int[] { 200, 200, 200 } };
+		/** 防寒対策のコメント(防寒率/20) */
+		static readonly string[] COLD_COMMENT = { "凍える", "とても寒い", "寒い", "少し寒い", "ほぼ万全", "万全" };
+		/** 選手情報のページ */
+		static readonly string[] CUSTOMER_PAGE_LIST = { "能力表示", "スキル表示" };
+		/** スポットの施設ボタン {キー, キー番号} */
+		static readonly int[][] SPOT_BUTTON = { new int[] { 1 << 9, 9 }, new int[] { 1 << 10, 10 }, new int[] { 1 << 11, 11 } };
+		const int HELP_WIDTH = 224;
+
+		int type_;
+		ext.ui.ScrollList scrollList_;
+		ext.ui.ScrollList[] scrolls_;
+		int processStep_, frame_;
+		int value1_, value2_, value3_, value4_, value5_, value6_, value7_, value8_;
+		int tab_, page_, focus_, customerPage_, mode_, spotID_ = -1;
+		long totalPoint_;
+		Customer customer_;
+		RallyData rally_;
+		Sponsor sponsor_;
+		List<game.race.Racer> racer_;
+		SubForm dialog_;
+		List<object> list_;
+		int[] list1_;
+		Vector[] qary1_;
+		int[][] qlist1_;
+		Vector ary1_;
+		List<int[]> effect_;
+		List<int> indexs_;
+		Button button_;
+		int[] buttonArea_ = new int[4];
+		int[] DrawBoardTmp_ = new int[4];
+		int[][][] tuneShopSeb_;
+		ResourceManager resEvent_;
+		EvMessage evMessage_;
+		string eventText_, text_;
+		TextLayout textLay_;
+		List<Talk.Obj> talkList_;
+		List<int[]> linkGet_;
+		DevelopArea developArea_;
+		Achieve achieve_;
+		Ski equip_;
+		ChipModel chipModel_;
+		Food food_;
+		object object_;
+		Invention inv_;
+		Advert advert_;
+		List<Harvest> harvestList_;
+		game.HumanCustomer human_;
+		List<int[]>[] chipUpdateEffect_;
+		Button.Area vb, ve;
+		ext.ui.ScrollList.SetList vc, vd, vf, vg, vh;
+		surface.GameView.DelayPaint.DrawFunc vi;
+
+		/** 一覧の選択(スクロールリストの選択) */
+		int select_ {
+			get { return scrollList_.select_; }
+			set { scrollList_.select_ = value; }
+		}
+
+		public SubForm(int type){
+			type_ = type;
+		}
+
+		public override string GetName(){
+			foreach(System.Reflection.FieldInfo f in typeof(SubForm).GetFields()){
+				if(f.Name.StartsWith("TYPE_") && (int)f.GetValue(null) == type_) return f.Name.Substring(5);
+			}
+			return "" + type_;
+		}
+
+		/** タッチ: 0xE value1_、0x1A tab_、0x1E 一覧の選択(選択中をもう一度で決定) */
+		public override bool Touch(int code){
+			int index = code & 0xffff;
+			switch(code >> 16){
+			case 0xE: value1_ = index; break;
+			case 0x1A: tab_ = index; break;
+			case 0x1E:
+				if(scrollList_ == null) break;
+				bool same = scrollList_.select_ == index;
+				scrollList_.select_ = index;
+				return same;
+			}
+			return false;
+		}
+
+		public override void Init(){
+			switch(type_){
+			case TYPE_RACE: InitRace(); break;
+			case TYPE_RACE_ENTRANT: InitRaceEntrant(); break;
+			case TYPE_STYLE_SELECT: InitStyleSelect(); break;
+			case TYPE_EQUIP_LIST: InitEquiList(); break;
+			case TYPE_RALLY_ITEM_SELECT: InitRallyItemSelect(); break;
+			case TYPE_RALLY_CEREMONY: InitRallyCeremony(); break;
+			case TYPE_SPONSOR: InitSponsor(); break;
+			case TYPE_CONTRACT_END: InitContractEnd(); break;
+			case TYPE_CONTRACT_EVENT: InitContractEvent(); break;
+			case TYPE_HARVEST_LIST: InitHarvestList(); break;
+			case TYPE_FIND_INVENTION: InitFindInvention(); break;
+			case TYPE_ADVERT_EFFECT: InitAdvertEffect(); break;
+			case TYPE_SKI_ADD_RESOURCE: InitSkiAddResource(); break;
+			case TYPE_NEW_MENU: InitNewMenu(); break;
+			case TYPE_TUNE_LIST: InitTuneList(); break;
+			case TYPE_TUNE_EVENT: InitTuneEvent(); break;
+			case TYPE_ACHIEVE: InitAchieve(); break;
+			case TYPE_BUILD_LIST: InitBuildList(); break;
+			case TYPE_RANK_UP: InitRankUp(); break;
+			case TYPE_GAME_FORM_EVENT: InitGameFormEvent(); break;
+			case TYPE_LINK_GET: InitLinkGet(); break;
+			case TYPE_HARVEST_INFO: InitHarvestInfo(); break;
+			case TYPE_PUMPKIN: InitPumpkin(); break;
+			case TYPE_SPOT_DICTIONARY: InitSpotDictionary(); break;
+			case TYPE_NEW_TALK: InitNewTalk(); break;
+			case TYPE_RANKING: InitRanking(); break;
+			case TYPE_SEASON_END: InitSeasonEnd(); break;
+			case TYPE_GOODS_LIST: InitGoodsList(); break;
+			case TYPE_HELP_2: InitHelp2(); break;
+			case TYPE_HARVEST_PROCESS: InitHarvestProcess(); break;
+			case TYPE_CREATE_FOOD: InitCreateFood(); break;
+			case TYPE_HARVEST_PROCESS_EVENT: InitHarvestProcessEvent(); break;
+			case TYPE_ALL_INFO: InitAllInfo(); break;
+			case TYPE_CUSTOMER_LIST: InitCustomerList(); break;
+			case TYPE_BUILD_2: InitBuild2(); break;
+			case TYPE_FIND_PROCESS_SKILL: InitFindProcessSkill(); break;
+			case TYPE_CHIP_UPDATE_EVENT_2: InitChipUpdateEvent2(); break;
+			case TYPE_GET_EVENT_2: InitGetEvent2(); break;
+			case TYPE_CLEAR_POINT: InitClearPoint(); break;
+			case TYPE_HI_SCORE: InitHiScrore(); break;
+			case TYPE_BUILD_LIST_2: InitBuildList2(); break;
+			}
+		}
+
+		public override bool Pro(){
+			switch(type_){
+			case TYPE_RACE: return ProRace();
+			case TYPE_RACE_ENTRANT: return ProRaceEntrant();
+			case TYPE_STYLE_SELECT: return ProStyleSelect();
+			case TYPE_EQUIP_LIST: return ProEquipList();
+			case TYPE_RALLY_ITEM_SELECT: return ProRallyItemSelect();
+			case TYPE_RALLY_CEREMONY: return ProRallyCeremony();
+			case TYPE_SPONSOR: return ProSponsor();
+			case TYPE_CONTRACT_END: return ProContractEnd();
+			case TYPE_CONTRACT_EVENT: return ProContractEvent();
+			case TYPE_HARVEST_LIST: return ProHarvestList();
+			case TYPE_FIND_INVENTION: return ProFindInvention();
+			case TYPE_ADVERT_EFFECT: return ProAdvertEffect();
+			case TYPE_SKI_ADD_RESOURCE: return ProSkiAddResource();
+			case TYPE_NEW_MENU: return ProNewMenu();
+			case TYPE_TUNE_LIST: return ProTuneList();
+			case TYPE_TUNE_EVENT: return ProTuneEvent();
+			case TYPE_ACHIEVE: return ProAchieve();
+			case TYPE_BUILD_LIST: return ProBuildList();
+			case TYPE_RANK_UP: return ProRankUp();
+			case TYPE_GAME_FORM_EVENT: return ProGameFormEvent();
+			case TYPE_LINK_GET: return ProLinkGet();
+			case TYPE_HARVEST_INFO: return ProHarvestInfo();
+			case TYPE_PUMPKIN: return ProPumpkin();
+			case TYPE_SPOT_DICTIONARY: return ProSpotDictionary();
+			case TYPE_NEW_TALK: return ProNewTalk();
+			case TYPE_RANKING: return ProRanking();
+			case TYPE_SEASON_END: return ProSeasonEnd();
+			case TYPE_GOODS_LIST: return ProGoodsList();
+			case TYPE_MULTI_FIND_INVENTION: return ProMultiFindInvention();
+			case TYPE_HELP_2: return ProHelp2();
+			case TYPE_HARVEST_PROCESS: return ProHarvestProcess();
+			case TYPE_CREATE_FOOD: return ProCreateFood();
+			case TYPE_HARVEST_PROCESS_EVENT: return ProHarvestProcessEvent();
+			case TYPE_ALL_INFO: return ProAllInfo();
+			case TYPE_CUSTOMER_LIST: return ProCustomerList();
+			case TYPE_BUILD_2: return ProBuild2();
+			case TYPE_FIND_PROCESS_SKILL: return ProFindProcessSkill();
+			case TYPE_CHIP_UPDATE_EVENT_2: return ProChipUpdateEvent2();
+			case TYPE_GET_EVENT_2: return ProGetEvent2();
+			case TYPE_CLEAR_POINT: return ProClearPoint();
+			case TYPE_HI_SCORE: return ProHiScore();
+			case TYPE_CONTRACT_END_SORT: return ProContractEndSort();
+			case TYPE_BUILD_LIST_2: return ProBuildList2();
+			}
+			return true;
+		}
+
+		public override void Draw(Graphics g){
+			switch(type_){
+			case TYPE_RACE: DrawRace(g); break;
+			case TYPE_RACE_ENTRANT: DrawRaceEntrant(g); break;
+			case TYPE_STYLE_SELECT: DrawStyleSelect(g); break;
+			case TYPE_EQUIP_LIST: DrawEquipList(g); break;
+			case TYPE_RALLY_ITEM_SELECT: DrawRallyItemSelect(g); break;
+			case TYPE_RALLY_CEREMONY: DrawRallyCeremony(g); break;
+			case TYPE_SPONSOR: DrawSponsor(g); break;
+			case TYPE_CONTRACT_END: DrawContractEnd(g); break;
+			case TYPE_CONTRACT_EVENT: DrawContractEvent(g); break;
+			case TYPE_HARVEST_LIST: DrawHarvestList(g); break;
+			case TYPE_FIND_INVENTION: DrawFindInvention(g); break;
+			case TYPE_ADVERT_EFFECT: DrawAdvertEffect(g); break;
+			case TYPE_SKI_ADD_RESOURCE: DrawSkiAddResource(g); break;
+			case TYPE_NEW_MENU: DrawNewMenu(g); break;
+			case TYPE_TUNE_LIST: DrawTuneList(g); break;
+			case TYPE_TUNE_EVENT: DrawTuneEvent(g); break;
+			case TYPE_ACHIEVE: DrawAchieve(g); break;
+			case TYPE_BUILD_LIST: DrawBuildList(g); break;
+			case TYPE_RANK_UP: DrawRankUp(g); break;
+			case TYPE_GAME_FORM_EVENT: DrawGameFormEvent(g); break;
+			case TYPE_LINK_GET: DrawLinkGet(g); break;
+			case TYPE_HARVEST_INFO: DrawHarvestInfo(g); break;
+			case TYPE_PUMPKIN: DrawPumpkin(g); break;
+			case TYPE_SPOT_DICTIONARY: DrawSpotDictionary(g); break;
+			case TYPE_NEW_TALK: DrawNewTalk(g); break;
+			case TYPE_RANKING: DrawRanking(g); break;
+			case TYPE_SEASON_END: DrawSeasonEnd(g); break;
+			case TYPE_GOODS_LIST: DrawGoodsList(g); break;
+			case TYPE_HELP_2: DrawHelp2(g); break;
+			case TYPE_HARVEST_PROCESS: DrawHarvestProcess(g); break;
+			case TYPE_CREATE_FOOD: DrawCreateFood(g); break;
+			case TYPE_HARVEST_PROCESS_EVENT: DrawHarvestProcessEvent(g); break;
+			case TYPE_ALL_INFO: DrawAllInfo(g); break;
+			case TYPE_CUSTOMER_LIST: DrawCustomerList(g); break;
+			case TYPE_BUILD_2: DrawBuild2(g); break;
+			case TYPE_FIND_PROCESS_SKILL: DrawFindProcessSkill(g); break;
+			case TYPE_CHIP_UPDATE_EVENT_2: DrawChipUpdateEvent2(g); break;
+			case TYPE_GET_EVENT_2: DrawGetEvent2(g); break;
+			case TYPE_CLEAR_POINT: DrawClearPoint(g); break;
+			case TYPE_HI_SCORE: DrawHiScore(g); break;
+			case TYPE_BUILD_LIST_2: DrawBuildList2(g); break;
+			}
+		}
+	}
+}
+
+namespace form {
+	/** 呼び出し元が必要とする画面と描画の補助 */
+	public partial class SubForm {
+		/** 大会一覧(開催中の大会) */
+		void InitRace(){
+			List<object> list = new List<object>();
+			foreach(RallyData rally in apdat_.rallyDataList_){
+				if(rally.IsLineup()) list.Add(rally);
+			}
+			scrollList_ = new ext.ui.ScrollList(list, 4, TYPE_CHIP_INFO, 1, 0);
+		}
+		bool ProRace(){
+			if(scrollList_.list_.Count <= 0){
+				Push(MakeDialog(LT("開催中の大会はありません")));
+				return Pop();
+			}
+			scrollList_.Update();
+			if(canvas_.CheckKeyPulse(1048576)){
+				return Push(CreateStyleSelect(scrollList_.GetSelectItem<RallyData>()));
+			}
+			return !apdat_.IsPushSoftLabel(3) || Pop();
+		}
+		void DrawRace(Graphics g){
+			DrawWindow(g,224,173,0,WINDOW_OFFSET_Y,LT("大会"));
+			apdat_.DrawBox(g,10,36,203,131,false);
+			scrollList_.DrawList(g, 12, 37, 1, 37, 221, 129, new ext.ui.ScrollList.DrawItem(this.DrawListBox), false, false, true);
+		}
+
+		/** 選手選択ダイアログ作成 */
+		private static SubForm CreateRaceEntrant(RallyData rally, Customer c){
+			SubForm form = new SubForm(TYPE_RACE_ENTRANT);
+			form.rally_ = rally;
+			form.customer_ = c;
+			return form;
+		}
+		/** 選手選択初期処理: 今の選手を選択中にする */
+		void InitRaceEntrant(){
+			ChangeRallyEntrant(customerPage_);
+			value1_ = scrollList_.list_.IndexOf(customer_);
+			if(0 <= value1_){
+				scrollList_.select_ = value1_;
+				scrollList_.ResetCamera();
+			}
+		}
+		/** 出場可能な選手の一覧を作り直す(表示ページはcustomerPage_) */
+		void ChangeRallyEntrant(int page){
+			int select = scrollList_ == null ? 0 : scrollList_.select_;
+			scrollList_ = new ext.ui.ScrollList(rally_.GetEntrant(true), 4, TYPE_CHIP_INFO, 1, 0);
+			scrollList_.select_ = select;
+		}
+
+		/** チューンに使う資源の選択 */
+		private static SubForm CreateSkiAddResource(Ski eq){
+			SubForm form = new SubForm(TYPE_SKI_ADD_RESOURCE);
+			form.equip_ = eq;
+			form.object_ = eq;
+			return form;
+		}
+		void InitSkiAddResource(){
+			list_ = new List<object>();
+			foreach(Harvest h in apdat_.harvestList_){
+				if(h.find_ == 0) list_.Add(new object[]{h, new int[]{0}});
+			}
+			list_.Add(new object[]{apdat_.player_, new int[]{0}});
+			scrollList_ = new ext.ui.ScrollList(list_, 6, 20, 1, 0);
+		}
+		bool ProSkiAddResource(){
+			scrollList_.Update();
+			object[] row = scrollList_.GetSelectItem<object[]>();
+			int[] count = (int[])row[1];
+			int have = row[0] is Harvest ? ((Harvest)row[0]).GetNum() : apdat_.player_.GetResearchPoint();
+			// 0から所持数までで回る
+			if(canvas_.CheckKeyRepeat(4)) count[0] = (count[0] + have) % (have + 1);
+			if(canvas_.CheckKeyRepeat(8)) count[0] = (count[0] + 1) % (have + 1);
+			if(canvas_.CheckKeyPulse(1048576)){
+				bool use = false;
+				foreach(object[] r in list_){
+					int n = ((int[])r[1])[0];
+					if(n <= 0) continue;
+					use = true;
+					if(r[0] is Harvest) ((Harvest)r[0]).Add(-n);
+					else apdat_.player_.researchPoint_ -= n;
+				}
+				if(!use) return true;
+				Pop();
+				return Push(CreateTuneEvent(equip_, list_));
+			}
+			return !apdat_.IsPushSoftLabel(3) || Pop();
+		}
+		void DrawSkiAddResource(Graphics g){
+			DrawWindow(g,224,173,0,WINDOW_OFFSET_Y,LT("<0>に使う資源",equip_.name_));
+			apdat_.DrawBox(g,10,24,203,131,false);
+			scrollList_.DrawList(g, 12, 26, 1, 26, 221, 129, DrawBuildUpdateBox, false, true, true);
+			DrawDecideButton(g, LT("チューンする"), 112, 175, true, true, true);
+		}
+
+		/** 維持費一覧: 左右で表示対象(0全て 1施設 2客室 3ゲレンデ)を切り替える */
+		bool ProBuildList2(){
+			scrollList_.Update();
+			int mode = value1_;
+			if(canvas_.CheckKeyRepeat(65536)) value1_ = (value1_ + 3) % 4;
+			if(canvas_.CheckKeyRepeat(262144)) value1_ = (value1_ + 1) % 4;
+			if(mode != value1_) ChangeBuildList(value1_);
+			return !apdat_.IsPushSoftLabel(3) || Pop();
+		}
+		void DrawBuildList2(Graphics g){
+			DrawWindow(g,224,173,0,WINDOW_OFFSET_Y,LT("維持費一覧"),value1_,4);
+			g.SetColor(128, 128, 128);
+			g.DrawString(LT("名前"), 14, 25);
+			g.DrawString(LT("数"), 150, 25, AppData.ANC_MR);
+			g.DrawString(LT("維持費"), 205, 25, AppData.ANC_MR);
+			apdat_.DrawBox(g,10,39,203,113);
+			scrollList_.DrawList(g, 12, 41, 1, 41, 221, 111, DrawListBox, true, false, true);
+		}
+
+		/** カボチャ屋: 商品、値段(ハーフ営業日は半額)、残り購入数 */
+		void DrawPumpkin(Graphics g){
+			DrawWindow(g,224,173,0,WINDOW_OFFSET_Y,LT("カボチャ屋"));
+			for(int i = 0; i < list_.Count; i++){
+				object[] lineup = (object[])list_[i];
+				int price = ((int[])lineup[0])[1];
+				if(IsHalfDay()) price /= 2;
+				g.SetColor(AppData.COLOR_FONT_BLACK);
+				g.DrawString2((i == focus_ ? "▶" : "") + (string)lineup[1], 14, 30 + i * 20);
+				g.DrawString(AppData.CommaSeparate(price) + "G", 210, 30 + i * 20, AppData.ANC_MR);
+			}
+			g.DrawString(LT("あと<0>個買えます", 5 - value1_), 112, 150, Graphics.HCENTER);
+			DrawDecideButton(g, LT("買う"), 112, 175, true, 0 < list_.Count, true);
+		}
+
+		/** お客の詳細 */
+		void _DrawCustomerDetail(Graphics g, int page, int pageMax){
+			Customer c = human_.GetModel();
+			DrawWindow(g,224,173,0,WINDOW_OFFSET_Y,LT("お客情報"),page,pageMax);
+			g.SetColor(AppData.COLOR_FONT_BLACK);
+			g.DrawString(c.name_,112,28,Graphics.HCENTER);
+			g.DrawString(LT("性別:<0>",Customer.GENDER_LIST[c.gender_]),116,48);
+			g.DrawString(LT("加速回数 <0>",c.GetBoostPoint()),116,60);
+			for(int i = 0; i < Ski.PARAM_LIST.Length; i++){
+				g.DrawString(Ski.PARAM_LIST[i] + " " + c.GetParam(i),116,72 + i * 12);
+			}
+			g.DrawString(c.GetSkillName(),112,120,Graphics.HCENTER);
+		}
+
+		/** ファン表(年代×性別). 増減があればそれも出す */
+		void _DrawAdvertEffect(Graphics g, int page, int pageMax){
+			DrawWindow(g,224,173,0,WINDOW_OFFSET_Y,LT("ファン"),page,pageMax);
+			int[][] fan = apdat_.player_.fan_;
+			g.SetColor(AppData.COLOR_FONT_BLACK);
+			g.DrawString(Customer.GENDER_LIST[0],120,25,AppData.ANC_MR);
+			g.DrawString(Customer.GENDER_LIST[1],200,25,AppData.ANC_MR);
+			for(int i = 0; i < fan.Length; i++){
+				g.DrawString(LT("<0>代",(i + 1) * 10),14,40 + i * 16);
+				for(int j = 0; j < fan[i].Length; j++){
+					string s = AppData.CommaSeparate(fan[i][j]);
+					if(qlist1_ != null && processStep_ < 2 && qlist1_[i][j] != 0) s += (0 < qlist1_[i][j] ? " +" : " ") + qlist1_[i][j];
+					g.DrawString(s,120 + j * 80,40 + i * 16,AppData.ANC_MR);
+				}
+			}
+			if(qlist1_ != null) surface.GameView.AddTouch(4);
+		}
+
+		/** 収支. value1_ 0で収入、1で支出 */
+		void _DrawBalanceTable(Graphics g, int page, int pageMax){
+			DrawWindow(g,224,173,0,WINDOW_OFFSET_Y,LT("収支"),page,pageMax);
+			long total = 0;
+			foreach(long v in apdat_.player_.balance_){
+				if(value1_ == 0 ? 0 < v : v < 0) total += v;
+			}
+			g.SetColor(AppData.COLOR_FONT_BLACK);
+			g.DrawString(value1_ == 0 ? LT("収入") : LT("支出"),112,25,Graphics.HCENTER);
+			g.DrawString(AppData.CommaSeparate(System.Math.Abs(total)) + "G",200,50,AppData.ANC_MR);
+			g.DrawString(LT("資金 <0>G",AppData.CommaSeparate(apdat_.player_.GetMoney())),200,70,AppData.ANC_MR);
+		}
+
+		/** 選手、スポンサー、実績、施設、大会、維持費の一覧の行 */
+		int[] DrawListBox(Graphics g, int x, int y, object obj, bool select, int index, int touchType, int touchValue){
+			if(select){
+				g.SetColor(AppData.COLOR_COMMAND_BG);
+				g.FillRect(x, y, 199, 30);
+			}
+			g.SetColor(AppData.COLOR_FONT_BLACK);
+			if(obj is Customer){
+				Customer c = (Customer)obj;
+				g.DrawString(c.name_, x + 4, y + 4);
+				g.DrawString(customerPage_ == 0 ? LT("<0>/<1>/<2>", c.GetParam(0) + "\t" + c.GetParam(1) + "\t" + c.GetParam(2)) : c.GetSkillName(), x + 195, y + 4, AppData.ANC_MR);
+			}else if(obj is Sponsor){
+				Sponsor s = (Sponsor)obj;
+				g.DrawString(s.name_, x + 4, y + 4);
+				g.DrawString(s.IsContract() ? LT("契約中") : LT("友好度<0>%", s.GetFriendPointRatio()), x + 195, y + 4, AppData.ANC_MR);
+			}else if(obj is Achieve){
+				Achieve a = (Achieve)obj;
+				g.DrawString(a.name_, x + 4, y + 4);
+				if(a.clear_ == 0) g.DrawString(LT("達成"), x + 195, y + 4, AppData.ANC_MR);
+			}else if(obj is RallyData){
+				RallyData r = (RallyData)obj;
+				g.DrawString(r.name_, x + 4, y + 4);
+				g.DrawString(LT("ランク<0>以上", r.rank_ + 1), x + 195, y + 4, AppData.ANC_MR);
+			}else if(obj is game.map.Building){
+				ChipModel m = ((game.map.Building)obj).GetModel();
+				g.DrawString(m.name_, x + 4, y + 2);
+				g.DrawString("" + m.GetPopular(false), x + 110, y + 2);
+				return new int[]{199, TYPE_ADVERT};
+			}else if(obj is object[]){
+				object[] w = (object[])obj;
+				int[] cost = (int[])w[1];
+				g.DrawString(w[0] != null ? ((ChipModel)w[0]).name_ : ((LiftModel)w[2]).name_, x + 4, y + 2);
+				g.DrawString("" + cost[0], x + 138, y + 2, AppData.ANC_MR);
+				g.DrawString(AppData.CommaSeparate(cost[1]) + "G", x + 193, y + 2, AppData.ANC_MR);
+				return new int[]{199, TYPE_ADVERT};
+			}
+			return new int[]{199, TYPE_CHIP_INFO};
+		}
+
+		/** ウィンドウ下の帯の文字 */
+		void DrawUnderBarText(Graphics g, string text, bririlin.common.ui.TextFormat format = null){
+			g.PushOrigin(0, view_.GetGameHeight() - 26);
+			g.DrawString(text, view_.GetGameWidth() / 2, 7, Graphics.HCENTER);
+			g.PopOrigin();
+		}
+		/** ウィンドウ下端の文字 */
+		void DrawBottomText(Graphics g, string text, int w, int h){
+			g.DrawString(text, w / 2, h - 20, Graphics.HCENTER);
+		}
+		int[] DrawMiniBoard(Graphics g, int x, int y, int w){
+			return DrawBoard(g, x, y, 0, w);
+		}
+		/** 商品のレベルと次のレベルまで */
+		void DrawFoodExpInfo(Graphics g, int x, int y, int w, ChipModel m, Food f, bool flag){
+			g.DrawString(LT("Lv<0> 次まで<1>%", f.lv_ + "\t" + f.lvo_.GetNextExpRatio()), x + w / 2, y, Graphics.HCENTER);
+		}
+		/** 施設一覧: マップの全施設 */
+		List<object> wi(){
+			return new List<object>(((game.map.Map)apdat_.player_.GetCurrentMap()).buildAll_);
+		}
+		/** 資源加工の一覧: 渡された資源、なければ加工できる全資源 */
+		List<object> wn(){
+			List<object> list = new List<object>();
+			if(harvestList_ != null){
+				list.AddRange(harvestList_);
+			}else{
+				foreach(Harvest h in apdat_.harvestList_){
+					if(0 < h.create_.Length) list.Add(h);
+				}
+			}
+			return list;
 		}
 	}
 }

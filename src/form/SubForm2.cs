@@ -3,20 +3,16 @@ using System.Collections.Generic;
 
 using bririlin.unity;
 using bririlin.unity.graph;
-using bririlin.unity.game;
 using bririlin.unity.ui;
-using bririlin.unity.ui.anim;
 using bririlin.unity.util;
 using ext.ui;
 using ext.util;
 
 using main;
 using data;
-using map;
 using surface;
 using game;
 
-using MenuItem = game.menu.MenuItem;
 
 namespace form {
 	public partial class SubForm : MyFormBase, java.lang.JRunnable {

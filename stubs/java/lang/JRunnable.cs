@@ -1,0 +1,7 @@
+// Stand-in for the Java compatibility layer (java.lang.JRunnable), the marker of a runnable class.
+namespace java.lang
+{
+	public interface JRunnable
+	{
+	}
+}
