@@ -25,6 +25,7 @@ namespace host
 			if (0 < args.Length) {
 				Open(game, args[0], 1 < args.Length ? int.Parse(args[1]) : 0);
 			}
+			Print(game, Console.Out);
 			string line;
 			while ((line = Console.ReadLine()) != null) {
 				Run(game, line, Console.Out);

@@ -74,8 +74,9 @@ namespace main
 			resWall_ = new ResourceManager(), resHead_ = new ResourceManager(), resBody_ = new ResourceManager();
 		/// <summary>このフレームに押されたソフトキーのラベル(0 = なし)</summary>
 		[JsonIgnore] public int pushSoftLabel_;
-		/// <summary>表示中のポップアップ</summary>
+		/// <summary>表示中のポップアップと、消えるまでのフレーム数</summary>
 		[JsonIgnore] public readonly List<string> popup_ = new List<string>();
+		[JsonIgnore] public int popupWait_;
 
 		static readonly JsonSerializerOptions OPTIONS = new JsonSerializerOptions { IncludeFields = true };
 
@@ -124,7 +125,11 @@ namespace main
 
 		public bool IsPushSoftLabel(int label) { return pushSoftLabel_ == label; }
 		public void StartEvent(int eventId, string arg = null) { eventList_[eventId].StartEvent(arg ?? ""); }
-		public void AddPopup(string text, object icon) { popup_.Add(text); }
+		public void AddPopup(string text, object icon)
+		{
+			popup_.Add(text);
+			popupWait_ = 60;
+		}
 		public void RemoveAllPopup() { popup_.Clear(); }
 		public string Replace(string template, string arg) { return StringUtil.Replace(template, arg); }
 		public int GetSeason() { return player_.season_; }

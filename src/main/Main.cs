@@ -52,12 +52,16 @@ namespace main
 				}
 			}
 			formMan_.Frame();
+			if (--MyFormBase.apdat_.popupWait_ <= 0) {
+				MyFormBase.apdat_.RemoveAllPopup();
+			}
 			Draw();
 		}
 		/// <summary>全フォームとポップアップを描く.</summary>
 		public void Draw()
 		{
 			formMan_.Draw(g_);
+			g_.SetOrigin(0, 0);
 			foreach (string p in MyFormBase.apdat_.popup_) {
 				g_.DrawString(p, 120, 300, Graphics.HCENTER);
 			}
