@@ -95,9 +95,10 @@ namespace data
 			return s != null && s.type_ == skillId ? s.value_ : 0;
 		}
 
+		/// <summary>その種類の装備. クラスの空き枠(-1)には何もない.</summary>
 		public Ski GetEquip(int skiType)
 		{
-			int id = equip_[skiType];
+			int id = skiType < 0 ? -1 : equip_[skiType];
 			return id < 0 ? null : MyFormBase.apdat_.skiList_[id];
 		}
 		/// <summary>装備の枠(EQUIP_LIST の順)を Ski.type_ にする. 足はクラスの最初のもの.</summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using form;
 
 namespace data
@@ -8,10 +10,10 @@ namespace data
 	public class EventData
 	{
 		/// <summary>これまでの研究数、商品開発数、客発見数、大会優勝数</summary>
-		public static int alreadyInventionNum_;
-		public static int alreadyFoodFindNum_;
-		public static int alreadyCustomerFindNum_;
-		public static int alreadyRallyClearNum_;
+		public static int alreadyInventionNum_ { get { return Array.FindAll(MyFormBase.apdat_.inventionList_, i => i.find_ == 0).Length; } }
+		public static int alreadyFoodFindNum_ { get { return Array.FindAll(MyFormBase.apdat_.foodList_, f => f.IsFind()).Length; } }
+		public static int alreadyCustomerFindNum_ { get { return Array.FindAll(MyFormBase.apdat_.customerList_, c => c.find_ == 0).Length; } }
+		public static int alreadyRallyClearNum_ { get { return MyFormBase.apdat_.rallyDataList_.Sum(r => r.clearNum_); } }
 
 		/// <summary>会話(talkList_ の番号、-1 = なし)</summary>
 		public int talk_ = -1;

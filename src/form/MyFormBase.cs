@@ -89,22 +89,21 @@ namespace form
 			return SubForm.CreateNewTalk(list);
 		}
 
-		/// <summary>ウィンドウを描き、原点をウィンドウの左上にする. ページ付きなら左右の矢印が LEFT/RIGHT.</summary>
+		/// <summary>ウィンドウを描き、原点をウィンドウの左上にする. 2ページ以上なら左右の矢印が LEFT/RIGHT.</summary>
 		public void DrawWindow(Graphics g, int w, int h, int x, int offsetY, string title, int page = -1, int pageMax = -1)
 		{
 			g.SetOrigin((view_.GetGameWidth() - w) / 2, (view_.GetGameHeight() - h) / 2 + offsetY);
 			g.DrawString(title, w / 2, 4, Graphics.HCENTER);
-			if (0 <= page) {
+			if (0 <= page && 1 < pageMax) {
 				g.DrawString((page + 1) + "/" + pageMax, w - 4, 4, AppData.ANC_MR);
 				AddTouch(g, 0, 0, 24, 20, Click(16));
 				AddTouch(g, w - 24, 0, 24, 20, Click(18));
 			}
 			DrawWindowLRTouch_ = false;
 		}
-		/// <summary>決定ボタン. 押せる時はタッチ(既定は決定キー)を登録する.</summary>
-		public void DrawDecideButton(Graphics g, string label, int x, int y, bool visible, bool enable, bool c, int[] touch = null)
+		/// <summary>決定ボタン. light は明るい絵か(押せないボタンも名前は出す). 押せる時はタッチ(既定は決定キー)を登録する.</summary>
+		public void DrawDecideButton(Graphics g, string label, int x, int y, bool light, bool enable, bool c, int[] touch = null)
 		{
-			if (!visible) { return; }
 			g.DrawString(label, x, y, Graphics.HCENTER);
 			if (enable) {
 				AddTouch(g, x - 50, y - 10, 100, 20, touch ?? Click(20));

@@ -89,6 +89,7 @@ namespace game
 			}
 			UpdateSponsorBonus();
 			map_.Setup();
+			map_.UpdataMapInfo(); // 得点エフェクトの差の元
 			if (seasonInfo == null)
 			{
 				seasonInfo = MakeSeasonInfo();

@@ -113,7 +113,11 @@ namespace main
 		public void DrawEffect(Graphics g, int x, int y, int effectId, int frame) { }
 		public int GetEffectMaxFrame(int effectId) { return 8; }
 		public void DrawManageIcon(Graphics g, int x, int y, int type, bool flag = true) { }
-		public void DrawStateIcon(Graphics g, int x, int y, int type) { }
+		/// <summary>状態アイコン. 優勝(14)は絵の代わりに印を描く.</summary>
+		public void DrawStateIcon(Graphics g, int x, int y, int type)
+		{
+			if (type == 14) { g.DrawString("優勝", x, y); }
+		}
 		/// <summary>会話ウィンドウ. 原点をウィンドウの左上にする.</summary>
 		public void DrawWindow(Graphics g, int w, int h, int n0, int offsetY, string title, bool noBack)
 		{

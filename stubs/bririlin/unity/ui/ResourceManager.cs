@@ -7,14 +7,20 @@ namespace bririlin.unity.ui
 	{
 		const int SIZE = 256;
 		public Seb[] seb = new Seb[SIZE];
-		public Image[] img = new Image[SIZE];
+		public Images img = new Images();
+
+		/// <summary>The images by id. Every id holds a blank Image, also the -1 of a blank Seb's record.</summary>
+		public class Images
+		{
+			readonly Image blank_ = new Image();
+			public Image this[int i] { get { return blank_; } }
+		}
 
 		public ResourceManager()
 		{
 			for (int i = 0; i < SIZE; i++)
 			{
 				seb[i] = new Seb();
-				img[i] = new Image();
 			}
 		}
 		/// <summary>Loads a resource record; with no art to decode, the blank placeholders stay.</summary>
