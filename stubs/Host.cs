@@ -44,28 +44,24 @@ namespace host
 
 		static MyFormBase Create(string screen, int n)
 		{
-			AppData_ a = new AppData_();
+			main.AppData d = MyFormBase.apdat_;
 			int type = (int)typeof(SubForm).GetField("TYPE_" + screen).GetValue(null);
 			switch (type) {
-			case SubForm.TYPE_CONTRACT_END: return SubForm.CreateContractEnd(a.d.sponsorList_[n]);
-			case SubForm.TYPE_CONTRACT_END_SORT: return SubForm.CreateContractEndSort(new List<object>(Array.FindAll(a.d.sponsorList_, s => s.IsContract())));
-			case SubForm.TYPE_LINK_GET: return SubForm.CreateLinkget(SponsorReward(a.d.sponsorList_[n]));
-			case SubForm.TYPE_FIND_INVENTION: return SubForm.CreateFindInvention(a.d.inventionList_[n], 1);
-			case SubForm.TYPE_ADVERT_EFFECT: return SubForm.CreateAdvertEffect(a.d.advertList_[n]);
+			case SubForm.TYPE_CONTRACT_END: return SubForm.CreateContractEnd(d.sponsorList_[n]);
+			case SubForm.TYPE_CONTRACT_END_SORT: return SubForm.CreateContractEndSort(new List<object>(Array.FindAll(d.sponsorList_, s => s.IsContract())));
+			case SubForm.TYPE_LINK_GET: return SubForm.CreateLinkget(SponsorReward(d.sponsorList_[n]));
+			case SubForm.TYPE_FIND_INVENTION: return SubForm.CreateFindInvention(d.inventionList_[n], 1);
+			case SubForm.TYPE_ADVERT_EFFECT: return SubForm.CreateAdvertEffect(d.advertList_[n]);
 			case SubForm.TYPE_NEW_TALK: return MyFormBase.MakeTalkForm(n, -99, -1, "", null, null);
-			case SubForm.TYPE_ACHIEVE: return SubForm.CreateAchieve(a.d.achieveList_[n]);
-			case SubForm.TYPE_HARVEST_INFO: return SubForm.CreateHarvestInfo(a.d.developAreaList_[n]);
+			case SubForm.TYPE_ACHIEVE: return SubForm.CreateAchieve(d.achieveList_[n]);
+			case SubForm.TYPE_HARVEST_INFO: return SubForm.CreateHarvestInfo(d.developAreaList_[n]);
 			case SubForm.TYPE_RANKING: return SubForm.CreateRanking(n);
-			case SubForm.TYPE_GOODS_LIST: return SubForm.CreateGoodsList(a.d.chipModelList_[n]);
+			case SubForm.TYPE_GOODS_LIST: return SubForm.CreateGoodsList(d.chipModelList_[n]);
 			case SubForm.TYPE_MULTI_FIND_INVENTION: return SubForm.CreateMultiFindInvention(n, n + 1);
 			case SubForm.TYPE_GET_EVENT_2: return SubForm.CreateGetEvent(game.Get.Harvest(n, 1));
 			case SubForm.TYPE_FIND_PROCESS_SKILL: return SubForm.CreateFindProcessSkill(n);
 			}
 			return new SubForm(type);
-		}
-		class AppData_
-		{
-			public main.AppData d = MyFormBase.apdat_;
 		}
 		/// <summary>A sponsor's contract-end rewards as event scripts: its donation and its harvests.</summary>
 		static List<int[]> SponsorReward(Sponsor s)

@@ -30,7 +30,7 @@ namespace main
 		public static readonly string[][] MANAGE_LIST = { new[] { "人気" }, new[] { "好感度" }, new[] { "ムード" }, new[] { "開発率" } };
 		public static bool wairoWindowMode_;
 
-		public enum BGM { TITLE, GAME, RALLY }
+		public enum BGM { RALLY }
 		public delegate void DrawSebFunc(Graphics g, ResourceManager res, float x, float y, int seb, int frame, int c);
 
 		/// <summary>セーブ(int、long、文字列の並び)</summary>
