@@ -28,6 +28,13 @@ namespace Program.Tests
 			}
 			return game;
 		}
+		/// <summary>Taps the touch area of the last frame that gives code.</summary>
+		public static main.Main Tap(main.Main game, int code)
+		{
+			int i = game.g_.touches_.FindIndex(t => t.touch_[1] == code);
+			Assert.True(0 <= i, "no touch area " + code);
+			return game.Frames("TAP" + i);
+		}
 		/// <summary>The texts drawn in the last frame.</summary>
 		public static string Screen(this main.Main game)
 		{

@@ -8,13 +8,6 @@ namespace Program.Tests
 	/// score, all info, customers, help, talk, pumpkin shop, game-form event.</summary>
 	public class ProgressTests
 	{
-		/// <summary>Touches the area of the last frame whose touch code is code.</summary>
-		static main.Main Tap(main.Main game, int code)
-		{
-			int i = game.g_.touches_.FindIndex(t => t.touch_[1] == code);
-			Assert.True(0 <= i, "no touch area " + code);
-			return game.Frames("TAP" + i);
-		}
 		/// <summary>Reads the talks on top to their end.</summary>
 		static main.Main Talks(main.Main game)
 		{
@@ -93,7 +86,7 @@ namespace Program.Tests
 			Assert.Contains("資金\n2\n2\n位\n位\n20,000G", s);
 			Assert.Contains("来客\n3\n3\n位\n位\n150pt", s);
 			Assert.Contains("ファン\n1\n1\n位\n位\n10,674pt", s);
-			Tap(game, 7);
+			Play.Tap(game, 7);
 			Assert.Equal("RANKING", game.Top());
 			Assert.Contains("来客数ランキング", game.Screen());
 			game.Frames("SOFT3", "A");
@@ -111,7 +104,7 @@ namespace Program.Tests
 			Assert.Contains("大会優勝数\n1回 =>\n2,000P\n実績\n100pt =>\n100P", game.Screen());
 			Assert.Contains("合計\n12,750P\n次へ", game.Screen());
 			long ticket = Play.Data.player_.wairoTicket_;
-			Tap(game, 1);
+			Play.Tap(game, 1);
 			Assert.Equal(12750, Play.Data.sysSave_.lngs[0]);
 			Assert.Equal("白銀リゾート", Play.Data.sysSave_.strs[0]);
 			Assert.True(Play.Data.player_.CheckEventFlag(3));

@@ -10,13 +10,6 @@ namespace Program.Tests
 		static main.AppData D => Play.Data;
 		static int Num(int harvest) => D.harvestList_[harvest].GetNum();
 
-		/// <summary>Taps the touch area of the last frame that gives code.</summary>
-		static main.Main Tap(main.Main game, int code)
-		{
-			int i = game.g_.touches_.FindIndex(t => t.touch_[1] == code);
-			Assert.True(0 <= i, "no touch " + code);
-			return game.Frames("TAP" + i);
-		}
 		/// <summary>Plays the line until done holds and keeps every screen seen on the way.</summary>
 		static string Until(main.Main game, Func<bool> done, string line)
 		{
@@ -51,7 +44,7 @@ namespace Program.Tests
 			Assert.Contains("氷", s);
 			Assert.Contains("よく冷えた氷", s);
 
-			s = Tap(game, 0x1E0003).Screen();
+			s = Play.Tap(game, 0x1E0003).Screen();
 			Assert.Contains("未発見", s);
 			Assert.DoesNotContain("雪見草", s);
 			Assert.DoesNotContain("冬にしか咲かない草", s);
@@ -69,11 +62,11 @@ namespace Program.Tests
 			Assert.Contains("氷\n5個", s);
 			Assert.DoesNotContain("雪見草", s);
 
-			s = Tap(game, 0x1A0001).Screen(); // 夏
+			s = Play.Tap(game, 0x1A0001).Screen(); // 夏
 			Assert.Contains("雪見草\n未取得", s);
 			Assert.DoesNotContain("雪の結晶", s);
 
-			s = Tap(game, 0x1A0002).Screen(); // 秋: 何も取れない
+			s = Play.Tap(game, 0x1A0002).Screen(); // 秋: 何も取れない
 			Assert.DoesNotContain("雪の結晶", s);
 			Assert.DoesNotContain("雪見草", s);
 
@@ -208,11 +201,11 @@ namespace Program.Tests
 			Assert.Contains("ホテル内に存在します", s);
 			Assert.Contains("山頂カフェ", game.Frames("RIGHT").Screen()); // 一周する
 
-			Tap(game, 10); // 研究中の客室 → 研究開始の会話
+			Play.Tap(game, 10); // 研究中の客室 → 研究開始の会話
 			Assert.Equal("FIND_INVENTION", game.Top());
 			Assert.Contains("客室の設計図の研究を始めます", Until(game, () => game.Top() == "SPOT_DICTIONARY", "A"));
 
-			Tap(game, 9); // 発見済みのレストラン → 建築
+			Play.Tap(game, 9); // 発見済みのレストラン → 建築
 			Assert.True(Closed());
 			Assert.Equal("BuildMode 0 0", D.frmGame_.asked_[^1]);
 		}
