@@ -1,5 +1,6 @@
 // Stand-in for the Unity host that loads this program. `dotnet run -- SCREEN [N]` starts main.Main,
-// opens screen SCREEN (a SubForm TYPE_ name without "TYPE_") over the game form with data item N, then
+// opens screen SCREEN (a SubForm TYPE_ name without "TYPE_", or LOOK_FAN_LIST, or ADD_FAN with N fans in
+// every cell of the player's fan table) over the game form with data item N, then
 // runs one frame per line of standard input and prints the screen at the end.
 // Tokens: A LEFT RIGHT UP DOWN KEY2 KEY4 KEY6 C (keys), SOFT<n> (the soft key labelled n), TAP<n>
 // (touch area n of the last drawn frame), WAIT<n> (n empty frames), SHOW (print the screen).
@@ -45,6 +46,8 @@ namespace host
 		static MyFormBase Create(string screen, int n)
 		{
 			main.AppData d = MyFormBase.apdat_;
+			if (screen == "LOOK_FAN_LIST") return SubForm.CreateLookFanList();
+			if (screen == "ADD_FAN") return SubForm.CreateAddFan(Array.ConvertAll(d.player_.fan_, row => Array.ConvertAll(row, cell => n)));
 			int type = (int)typeof(SubForm).GetField("TYPE_" + screen).GetValue(null);
 			switch (type) {
 			case SubForm.TYPE_CONTRACT_END: return SubForm.CreateContractEnd(d.sponsorList_[n]);

@@ -101,7 +101,7 @@ namespace data
 			int id = skiType < 0 ? -1 : equip_[skiType];
 			return id < 0 ? null : MyFormBase.apdat_.skiList_[id];
 		}
-		/// <summary>装備の枠(EQUIP_LIST の順)を Ski.type_ にする. 足はクラスの最初のもの.</summary>
+		/// <summary>装備の枠(EQUIP_LIST の順)を Ski.type_ にする. 足は履いている足の装備のクラス、なければクラスの最初のもの.</summary>
 		public int GetEquipType(int slot)
 		{
 			switch (slot)
@@ -113,6 +113,13 @@ namespace data
 			}
 			foreach (int g in genre_)
 			{
+				if (0 <= g && 0 <= equip_[g])
+				{
+					return g;
+				}
+			}
+			foreach (int g in genre_)
+			{
 				if (0 <= g)
 				{
 					return g;
@@ -120,8 +127,16 @@ namespace data
 			}
 			return 0;
 		}
+		/// <summary>装備する. 足の装備は一度に一つなので、他のクラスの足の装備ははずす.</summary>
 		public void SetEquip(Ski s)
 		{
+			foreach (int g in genre_)
+			{
+				if (0 <= g && s.IsFootParts())
+				{
+					equip_[g] = -1;
+				}
+			}
 			equip_[s.type_] = s.id_;
 		}
 		/// <summary>この選手が使える装備か. checkGenre なら足の装備はクラスに合うものだけ.</summary>

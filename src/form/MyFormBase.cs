@@ -51,10 +51,10 @@ namespace form
 			softLabel_[1] = right;
 		}
 
-		/// <summary>テキストの<0>,<1>..を引数(タブ区切り)で埋める.</summary>
+		/// <summary>テキストの<0>,<1>..を引数(タブ区切り)で埋める. 空のテキストなら引数そのもの.</summary>
 		public static string LT(string text, object arg = null)
 		{
-			return arg == null ? text : StringUtil.Replace(text, arg.ToString());
+			return arg == null ? text : text == "" ? arg.ToString() : StringUtil.Replace(text, arg.ToString());
 		}
 		public static TextFormat LF(string spec) { return new TextFormat(spec); }
 		public static bool Jp() { return true; }
@@ -89,13 +89,15 @@ namespace form
 			return SubForm.CreateNewTalk(list);
 		}
 
-		/// <summary>ウィンドウを描き、原点をウィンドウの左上にする. 2ページ以上なら左右の矢印が LEFT/RIGHT.</summary>
+		/// <summary>ウィンドウを描き、原点をウィンドウの左上にする. 2ページ以上か DrawWindowLRTouch_ なら左右の矢印が LEFT/RIGHT.</summary>
 		public void DrawWindow(Graphics g, int w, int h, int x, int offsetY, string title, int page = -1, int pageMax = -1)
 		{
 			g.SetOrigin((view_.GetGameWidth() - w) / 2, (view_.GetGameHeight() - h) / 2 + offsetY);
 			g.DrawString(title, w / 2, 4, Graphics.HCENTER);
 			if (0 <= page && 1 < pageMax) {
 				g.DrawString((page + 1) + "/" + pageMax, w - 4, 4, AppData.ANC_MR);
+			}
+			if (0 <= page && (1 < pageMax || DrawWindowLRTouch_)) {
 				AddTouch(g, 0, 0, 24, 20, Click(16));
 				AddTouch(g, w - 24, 0, 24, 20, Click(18));
 			}

@@ -992,7 +992,8 @@ namespace form {
 			}
 			scrollList_.Update();
 			if(canvas_.CheckKeyPulse(1048576)){
-				return Push(CreateStyleSelect(scrollList_.GetSelectItem<RallyData>()));
+				RallyData rally = scrollList_.GetSelectItem<RallyData>();
+				return Push(rally.GetEntrant(true).Count <= 0 ? MakeDialog(LT("参加可能な選手がいません")) : CreateStyleSelect(rally));
 			}
 			return !apdat_.IsPushSoftLabel(3) || Pop();
 		}
@@ -1212,7 +1213,7 @@ namespace form {
 		/** 資源加工の一覧: 渡された資源、なければ加工できる全資源 */
 		List<object> wn(){
 			List<object> list = new List<object>();
-			if(harvestList_ != null){
+			if(harvestList_ != null && 0 < harvestList_.Count){
 				list.AddRange(harvestList_);
 			}else{
 				foreach(Harvest h in apdat_.harvestList_){

@@ -30,6 +30,7 @@ namespace Program.Tests
 			foreach (var c in cases) {
 				main.Main game = Play.Start("BUILD_2");
 				Assert.Contains("NEW\n基本\n施設\n環境\nNEW\nｹﾞﾚﾝﾃﾞ", game.Screen());
+				Assert.EndsWith("\n1", game.Screen()); // 動いているスポットの数
 				game.Frames(c.input);
 				Assert.Equal(new[] { c.asked }, Asked);
 				Assert.Equal(new[] { "GameForm" }, game.Forms());
@@ -104,7 +105,7 @@ namespace Program.Tests
 			string screen = game.Screen();
 			Assert.Contains("レストラン", screen);
 			Assert.Contains("ベンチ", screen);
-			Assert.Contains("レストランの総数", screen);
+			Assert.Contains("レストランの総数\n2", screen);
 			game.Frames("DOWN", "DOWN", "DOWN");
 			Assert.Contains("チューンショップの総数", game.Screen());
 			game.Frames("A");
@@ -136,7 +137,7 @@ namespace Program.Tests
 			Assert.Contains("レストラン\n1/3種\nNEW\nカフェ\n1/2種", game.Screen());
 			game.Frames("A");
 			Assert.Equal("GOODS_LIST", game.Top());
-			Assert.Contains("1/2", game.Screen());
+			Assert.Contains("メニュー\n1/2", game.Screen());
 			Assert.Contains("2/2", game.Frames("RIGHT").Screen());
 			game.Frames("SOFT3", "", "A");
 			Assert.Equal("GOODS_LIST", game.Top());
@@ -163,6 +164,10 @@ namespace Program.Tests
 			game.Frames("SOFT3", "SOFT3");
 			Assert.Equal(1, Play.Data.foodList_[0].new_);
 			Assert.Equal(new[] { "GameForm" }, game.Forms());
+
+			// カレー has none: every processable harvest
+			game = Play.Start("GOODS_LIST").Frames("DOWN", "SOFT71", "A");
+			Assert.Contains("シロップの作成", game.Screen());
 		}
 
 		[Fact]

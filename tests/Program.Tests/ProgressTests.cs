@@ -202,7 +202,7 @@ namespace Program.Tests
 			Assert.Contains("2/2\n施設を建てると人気が上がります", game.Screen());
 			game.Frames("RIGHT");
 			Assert.Contains("スポンサー\nスポンサーと契約するとお金や資源がもらえます", game.Screen());
-			game.Frames("RIGHT");
+			Play.Tap(game, 18); // 1ページでも右の矢印
 			Assert.Contains("このゲームについて", game.Screen());
 			Assert.Contains(cfg.MyConfig.APPLICATION_NAME, game.Screen());
 			game.Frames("RIGHT");

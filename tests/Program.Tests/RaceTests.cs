@@ -180,12 +180,39 @@ namespace Program.Tests
 			Assert.Equal(new[] { "GameForm", "RACE", "STYLE_SELECT", "DIALOG" }, game.Forms());
 			Assert.Contains("参加可能な選手がいません", game.Screen());
 
+			// a rally of a class no athlete has: the dialog over the rally list
+			game = Play.Start("RACE");
+			Play.Data.rallyDataList_[0].genre_ = 2;
+			game.Frames("A", "");
+			Assert.Equal(new[] { "GameForm", "RACE", "DIALOG" }, game.Forms());
+			Assert.Contains("参加可能な選手がいません", game.Screen());
+
 			// no rally in this season
 			game = Play.Start();
 			Play.Data.player_.season_ = 2;
 			host.Host.Open(game, "RACE", 0);
 			game.Frames("");
 			Assert.Contains("開催中の大会はありません", game.Screen());
+		}
+
+		[Fact]
+		public void ATwoClassAthleteWearsTheBoardInABoardRallyAndASkiInASkiRally()
+		{
+			// summer: the snowboard-only summer cup, whose first entrant is Takeru (ski and snowboard)
+			main.Main game = Play.Start();
+			Play.Data.player_.season_ = 1;
+			host.Host.Open(game, "RACE", 0);
+			game.Frames("A");
+			Assert.Equal(new[] { -1, 4, -1, 2, -1, -1, -1, -1 }, Takeru.equip_);
+			Assert.Contains("19", game.Screen());
+			Assert.Contains("スノーボード", game.Frames("TAP1").Screen());
+
+			// the winter cup takes the board off for a ski
+			Play.Data.player_.season_ = 3;
+			host.Host.Open(game, "RACE", 0);
+			game.Frames("A", "TAP0", "DOWN", "A", "A", "");
+			Assert.Equal(new[] { 0, -1, -1, 2, -1, -1, -1, -1 }, Takeru.equip_);
+			Assert.Equal(0, Takeru.GetEquipType(0));
 		}
 
 		[Fact]

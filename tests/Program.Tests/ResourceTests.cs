@@ -87,6 +87,7 @@ namespace Program.Tests
 
 			string s = game.Frames("A").Screen();
 			Assert.Contains("シロップの作成 (0個所持)", s);
+			Assert.Contains("雪の結晶\n10/2\n氷\n5/1", s);
 			Assert.Contains("\n1\n雪の結晶と氷から作る", s);
 			Assert.Contains("◆資源を加工", game.Frames("SOFT3").Screen()); // 一覧に戻る
 			game.Frames("A");

@@ -26,14 +26,6 @@ namespace Program.Tests
 			Assert.True(done());
 			return game;
 		}
-		/// <summary>Starts the game and pushes a form made by a public factory over the game form.</summary>
-		static main.Main Push(Func<form.MyFormBase> make)
-		{
-			main.Main game = Play.Start();
-			main.Main.formMan_.Push(make());
-			main.Main.formMan_.Apply();
-			return game;
-		}
 
 		[Fact]
 		public void Sponsor_ContractsTheSelectedSponsorAndGrantsWinterSamples()
@@ -49,11 +41,13 @@ namespace Program.Tests
 			Assert.Equal(0, D.player_.GetPossibleContractNum());
 			Assert.Equal(20, D.player_.sponsorBonus_);
 			Assert.Equal(10, D.player_.map_.scoreEffect_);
-			Assert.Equal(new[] { "GameForm", "SPONSOR", "NEW_TALK", "CONTRACT_EVENT", "GET_EVENT_2", "GET_EVENT_2" }, game.Forms());
+			Assert.Equal(new[] { "GameForm", "SPONSOR", "NEW_TALK", "CONTRACT_EVENT", "NEW_TALK", "GET_EVENT_2", "GET_EVENT_2" }, game.Forms());
 			Assert.Equal(0, D.skiList_[5].find_); // 見本のスキー
 			Assert.Contains("試作スキー", game.Screen());
 
 			int ice = D.harvestList_[0].GetNum();
+			Until(game, () => game.Top() == "NEW_TALK", "A", "WAIT25");
+			Assert.Contains("冬のサンプルをお送りします", game.Screen()); // 冬のスポンサー契約(イベント3)
 			Until(game, () => game.Top() == "CONTRACT_EVENT", "A", "WAIT25");
 			Assert.Equal(ice + 2, D.harvestList_[0].GetNum());
 			Until(game, () => game.Top() == "SPONSOR", "A", "WAIT5");
@@ -225,12 +219,12 @@ namespace Program.Tests
 			Assert.Equal(300, D.player_.fan_[0][1]);
 			Assert.Equal(9999, D.player_.fan_[3][0]);
 
-			int[][] add = { new[] { -500, 9999 }, new[] { 0, 0 }, new[] { 0, 0 }, new[] { 0, 0 }, new[] { 0, 0 } };
-			Push(() => form.SubForm.CreateAddFan(add)).Frames("A", "A");
+			Play.Start("ADD_FAN", -500).Frames("A", "A");
 			Assert.Equal(0, D.player_.fan_[0][0]);
+			Until(Play.Start("ADD_FAN", 9999), () => main.Main.formMan_.forms_.Count == 1, "A");
 			Assert.Equal(9999, D.player_.fan_[0][1]);
 
-			main.Main game = Push(form.SubForm.CreateLookFanList).Frames("A", "");
+			main.Main game = Play.Start("LOOK_FAN_LIST").Frames("A", "");
 			Assert.Equal("ADVERT_EFFECT", game.Top());
 			Assert.Contains("ファン", game.Screen());
 			Assert.Equal(100, D.player_.fan_[0][0]);
