@@ -46,13 +46,9 @@ namespace data
 		public int GetEquipParam(int i)
 		{
 			int v = GetParam(i);
-			for (int slot = 0; slot < EQUIP_LIST.Length; slot++)
+			foreach (Ski s in GetEquips())
 			{
-				Ski s = GetEquip(GetEquipType(slot));
-				if (s != null)
-				{
-					v += s.GetParam(i);
-				}
+				v += s.GetParam(i);
 			}
 			return v;
 		}
@@ -60,15 +56,23 @@ namespace data
 		public int GetBoostPoint()
 		{
 			int v = boost_;
+			foreach (Ski s in GetEquips())
+			{
+				v += s.GetBoostPoint();
+			}
+			return v;
+		}
+		/// <summary>枠(EQUIP_LIST の順)ごとの装備. 空いた枠は飛ばす.</summary>
+		IEnumerable<Ski> GetEquips()
+		{
 			for (int slot = 0; slot < EQUIP_LIST.Length; slot++)
 			{
 				Ski s = GetEquip(GetEquipType(slot));
 				if (s != null)
 				{
-					v += s.GetBoostPoint();
+					yield return s;
 				}
 			}
-			return v;
 		}
 		/// <summary>防寒(装備込みの能力0)</summary>
 		public int GetColdGuard()

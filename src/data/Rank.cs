@@ -46,15 +46,7 @@ namespace data
 			case 1:
 				return term_[i][1] <= p.count_[3];
 			case 2:
-				int n = 0;
-				foreach (Customer c in MyFormBase.apdat_.customerList_)
-				{
-					if (c.find_ == 0)
-					{
-						n++;
-					}
-				}
-				return term_[i][1] <= n;
+				return term_[i][1] <= EventData.alreadyCustomerFindNum_;
 			}
 			return false;
 		}

@@ -1,4 +1,3 @@
-using System.Globalization;
 using bririlin.unity.ui;
 using form;
 using main;
@@ -83,7 +82,7 @@ namespace game
 			int id = get[1];
 			switch (get[0])
 			{
-			case 0: return id.ToString("#,0", CultureInfo.InvariantCulture) + "G";
+			case 0: return ext.util.Lib.CommaMoney(id);
 			case 1: return ap.harvestList_[id].name_ + " ×" + get[2];
 			case 2: return ap.rallyItemList_[id].name_ + " ×" + get[2];
 			case 3: return ap.chipModelList_[id].name_ + " ×" + get[2];

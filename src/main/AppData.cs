@@ -99,7 +99,7 @@ namespace main
 			player_.Setup();
 		}
 
-		public static string CommaSeparate(long v) { return v.ToString("#,0"); }
+		public static string CommaSeparate(long v) { return v.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture); }
 
 		public int[] DrawBox(Graphics g, int x, int y, int w, int h, bool flag = true) { return new int[] { x, y, w, h }; }
 		public void DrawNumImage(Graphics g, int numFont, long num, float x, float y, int n0, int anchor, DrawSebFunc func = null, float scale = 1f)

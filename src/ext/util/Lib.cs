@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using bririlin.unity.ui;
@@ -86,12 +85,7 @@ namespace ext.util
 		#region 文字列
 		public static string CommaMoney(long v)
 		{
-			return CommaNum(v) + "G";
-		}
-
-		static string CommaNum(long v)
-		{
-			return v.ToString("#,0", CultureInfo.InvariantCulture);
+			return main.AppData.CommaSeparate(v) + "G";
 		}
 
 		/// <summary>&lt;...&gt;のタグを取り除く</summary>
@@ -155,7 +149,7 @@ namespace ext.util
 		/// <summary>カンマ区切りの数値. 負の値は「足りない」印で、その額を描く.</summary>
 		public static void DrawCommaNum(Graphics g, long v, float x, float y, int anchor, int a = 0, int b = 0, int c = 0)
 		{
-			g.DrawString(CommaNum(Math.Abs(v)), x, y, anchor);
+			g.DrawString(main.AppData.CommaSeparate(Math.Abs(v)), x, y, anchor);
 		}
 
 		public static void DrawMoney(Graphics g, long v, float x, float y, int anchor, int p)
