@@ -37,7 +37,7 @@ namespace form
             }
             g.PushFont(TYPE_START_GAME);
             g.DrawString(LT("<0>/<1>達成", success + "\t" + scrollList_.list_.Count), itemRect[0] + itemRect[2], itemRect[1] - 14, main.AppData.ANC_MR);
-            g.PopOrigin();
+            g.PopFont();
             // スクロールバー.
             scrollList_.DrawScrollBar(g, 215, 37, 130, true, true);
             // 実績一覧.

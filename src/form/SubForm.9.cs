@@ -428,7 +428,7 @@ namespace form
                 float scale = 2;
                 g.PushMatrix(Matrix.Scale(scale, scale, 0, 0));
                 int anX = 0;
-                int wNum = ext.util.Lib.GetNumWidth(this.value2_);
+                int wNum = ext.util.Lib.GetNumWidth(this.list1_[2]);
                 if (1 < wNum) {
                     anX -= wNum * 2;
                 }

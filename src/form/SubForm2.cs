@@ -38,10 +38,11 @@ namespace form {
 				}
 			}
 			else if ( processStep_ == 2 ) {
-				// A touch jumps the friendship animation to frame 30, which also lets the reward
-				// prompt accept touches from the next frame on.
-				if ( isTouch ) {
+				// A touch before the reward prompt shows jumps the friendship animation to frame 30
+				// and is used up there, so the prompt accepts touches from the next frame on.
+				if ( isTouch && frame_ <= 30 ) {
 					frame_ = 30;
+					isTouch = false;
 				}
 
 				frame_++;

@@ -274,6 +274,7 @@ namespace Program.Tests
 			Assert.DoesNotContain("人気リゾート", screen);
 			Assert.DoesNotContain("説明だけ", screen);
 			Assert.Contains("大会で優勝する", screen);          // the given one's explanation
+			Assert.Equal(new bririlin.unity.ui.Graphics().StringWidth("達"), game.g_.StringWidth("達")); // the list's font is popped
 
 			game = Play.Start();
 			foreach (data.Achieve a in Play.Data.achieveList_) a.find_ = a.clear_ = 1;

@@ -142,6 +142,17 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void ContractEnd_ATapEndsTheMeterAndOnlyTheNextOneOpensTheRewards()
+		{
+			main.Main game = Open("CONTRACT_END", 0, () => D.sponsorList_[0].inventionOk_ = new int[2]); // 印は使用済み
+			Until(game.Frames(""), () => game.Top() == "CONTRACT_END", "A", "WAIT25"); // 評価の会話
+			game.Frames("A", "A"); // 評価を飛ばし、友好度も飛ばす
+			Assert.Equal("CONTRACT_END", game.Top());
+			game.Frames("A");
+			Assert.Equal("LINK_GET", game.Top());
+		}
+
+		[Fact]
 		public void ContractEndSort_EndsEachContractInTurnThenCloses()
 		{
 			main.Main game = Open("CONTRACT_END_SORT", 0, () => D.sponsorList_[1].startMonth_ = 0).Frames("");
