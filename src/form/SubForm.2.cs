@@ -37,7 +37,7 @@ namespace form
 					list.Add(item);
 				}
 			}
-			scrollList_  =  new ScrollList(list, 9, 39, 3, TYPE_CHIP_ADD_RESOURCE);
+			scrollList_  =  new ScrollList(list, 9, 39, 3, 38);
 			button_  =  (new Button(this));
 			button_.SetArea
 			(
@@ -47,12 +47,12 @@ namespace form
 					{
 						buttonArea_[0]  =  0;
 						buttonArea_[1]  =  0;
-						buttonArea_[2]  =  TYPE_CUSTOMER_DETAIL;
-						buttonArea_[3]  =  TYPE_CUSTOMER_DETAIL;
+						buttonArea_[2]  =  34;
+						buttonArea_[3]  =  34;
 					}
 					else if (obj is int[])
 					{
-						Image img  =  apdat_.resWindow_.seb[TYPE_NEW_MENU];
+						Image img  =  apdat_.resWindow_.seb[40];
 						return img.GetBoundingRect();
 					}
 					return buttonArea_;
@@ -73,14 +73,14 @@ namespace form
 							color  =  !enable?  COLOR_TABLE[1]:  COLOR_TABLE[0];
 							if (item.id_  ==  apdat_.player_.rallyItem_[value1_])
 							{
-								DrawSelectBox(g, x, y, TYPE_CUSTOMER_DETAIL, TYPE_CUSTOMER_DETAIL);
+								DrawSelectBox(g, x, y, 34, 34);
 							}
 						}
 						Lib.DrawBox(g, x, y, 34, 34, color);
 						if (item != null)
 						{
 							g.PushRenderMode(1, 64, 191);
-							Lib.DrawSebUV(g, apdat_.resWindow_, TYPE_TUNE_LIST, x + 1, y + 1, item.type_ + 1, 0, 0, null);
+							Lib.DrawSebUV(g, apdat_.resWindow_, 41, x + 1, y + 1, item.type_ + 1, 0, 0, null);
 							g.PopRenderMode();
 							item.DrawIcon(g, x + 9, y + 9 + 3);
 							if (item.IsContractSponsor())
@@ -97,11 +97,11 @@ namespace form
 							}
 							// The count shown is the number of copies owned minus those already
 							// equipped in any slot.
-							apdat_.DrawNumImage(g, TYPE_GOODS_LIST, ":" + (item.GetNum() - haveNum), x + 34 - 2, y + 2, 0, 4);
+							apdat_.DrawNumImage(g, 57, ":" + (item.GetNum() - haveNum), x + 34 - 2, y + 2, 0, 4);
 						}
 						else
 						{
-							apdat_.resCom_.DrawSeb(g, x + 6, y + 6, TYPE_RANK_UP);
+							apdat_.resCom_.DrawSeb(g, x + 6, y + 6, 45);
 						}
 					}
 					else if (obj is int[])
@@ -110,11 +110,11 @@ namespace form
 						var id  =  apdat_.player_.rallyItem_[index];
 						if (index  ==  value1_)
 						{
-							DrawSelectBox(g, x - 1, y, TYPE_LIFT_INFO, TYPE_BALANCE_TABLE);
+							DrawSelectBox(g, x - 1, y, 36, 37);
 						}
 						if (id < 0)
 						{
-							apdat_.resWindow_.DrawSeb(g, x, y, TYPE_NEW_MENU);
+							apdat_.resWindow_.DrawSeb(g, x, y, 40);
 						}
 						else
 						{  
@@ -187,27 +187,27 @@ namespace form
 			int i;
 			for (i  =  0; i  <  apdat_.player_.rallyItem_.Length; i++)
 			{
-				button_.Draw(g, 27, TYPE_CHIP_ADD_RESOURCE + i * TYPE_GAME_FORM_EVENT + _y, Enter(917504 | i), new int[] {i});
+				button_.Draw(g, 27, 38 + i * 46 + _y, Enter(917504 | i), new int[] {i});
 			}
-			var box  =  apdat_.DrawBox(g, 87, TYPE_LIFT_INFO + _y, 125, 132);
-			scrollList_.DrawScrollBar(g, 215, TYPE_BALANCE_TABLE + _y, 130, true, true);
-			scrollList_.DrawList(g, 95, TYPE_RANK_UP + _y + 2 + 6, 89, TYPE_LIFT_INFO + _y + TYPE_MOVE_CAMERA, 125, 115, DrawEquipBox, false, false, true);
+			var box  =  apdat_.DrawBox(g, 87, 36 + _y, 125, 132);
+			scrollList_.DrawScrollBar(g, 215, 37 + _y, 130, true, true);
+			scrollList_.DrawList(g, 95, 45 + _y + 2 + 6, 89, 36 + _y + 14, 125, 115, DrawEquipBox, false, false, true);
 			var select  =  scrollList_.GetSelectItem<RallyItem>();
 			g.SetColor(AppData.COLOR_FONT_BLACK);
-			g.PushFont(TYPE_START_GAME);
-			g.DrawString(select == null?  LT("はずす"):  select.name_, box[0] + 4, TYPE_LIFT_INFO + _y + 3);
+			g.PushFont(10);
+			g.DrawString(select == null?  LT("はずす"):  select.name_, box[0] + 4, 36 + _y + 3);
 			if (select != null)
 			{
 				g.DrawString(select.GetExplain(), 112, 158, 2); 
 			}
-			DrawEquipSponsor(g, select, box[0] + box[2] - 4, TYPE_LIFT_INFO + _y + 1);
+			DrawEquipSponsor(g, select, box[0] + box[2] - 4, 36 + _y + 1);
 			g.PopFont();
 		}
 
 		private void InitRallyCeremony()
 		{
 			resEvent_  =  new ResourceManager();
-			resEvent_.Load(RecordStore.ReadRecord(1, TYPE_RALLY_CEREMONY), 3);
+			resEvent_.Load(RecordStore.ReadRecord(1, 24), 3);
 			// Only the top three racers are kept, because the podium draws exactly three figures
 			// from sprite slots 4 to 6 (index = i - 4). If the list has fewer than three entries,
 			// racer_[0] below throws when it is empty, and the podium loop indexes past the end.
@@ -264,7 +264,7 @@ namespace form
 					// winner's animation starts at frame 0 of its sequence.
 					value4_++;
 				}
-				if (TYPE_HARVEST_PROCESS < frame_ || pushA)
+				if (60 < frame_ || pushA)
 				{
 					if (racer_[value1_].IsPlayer())
 					{
@@ -382,7 +382,7 @@ namespace form
 					var px  =  x + spr[6];
 					var py  =  y + spr[7];
 
-					var frame  =  TYPE_START_GAME;
+					var frame  =  10;
 					var aniTime  =  0;
 					// Only the racer being announced is animated, and only after the 20-frame
 					// fade-in. Slot 0 (the winner) loops the pose sequence using value4_; the
@@ -392,7 +392,7 @@ namespace form
 						// プレイヤー
 						if (index  ==  0)
 						{
-							frame  =  TYPE_CUSTOMER_DETAIL;
+							frame  =  34;
 							aniTime  =  value4_ % apdat_.resWear_.seb[frame].GetMaxFrame();
 						}
 						// ライバル
@@ -434,7 +434,7 @@ namespace form
 						var iw  =  img.GetWidth();
 						var ih  =  img.GetHeight();
 						var ix  =  x - iw / 2 + spr[6];
-						var iy  =  y - ih + spr[7] - TYPE_FOOD_ADD_EXP;
+						var iy  =  y - ih + spr[7] - 50;
 						if (value2_  ==  0) // 全人数表示
 						{
 							g.DrawImage(img, ix, iy);
@@ -450,13 +450,13 @@ namespace form
 									continue;
 								}
 								// After those 20 frames, the time is split into phases of
-								// TYPE_START_GAME frames each: fade-in, then a shine sweep, then
+								// 10 frames each: fade-in, then a shine sweep, then
 								// an effect, then the trophy shown statically.
-								var a  =  (frame_ - 20) % TYPE_START_GAME;
-								var b  =  (frame_ - 20) / TYPE_START_GAME;
+								var a  =  (frame_ - 20) % 10;
+								var b  =  (frame_ - 20) / 10;
 								if (b  ==  0)
 								{
-									var alpha  =  Graph.Easing(0, 255, TYPE_START_GAME, a, 80);
+									var alpha  =  Graph.Easing(0, 255, 10, a, 80);
 									Lib.SetAlpha(g, alpha);
 									g.DrawImage(img, ix, iy);
 									Lib.ClearAlpha(g);
@@ -466,7 +466,7 @@ namespace form
 									g.DrawImage(img, ix, iy);
 									var sh  =  img.GetWidth() / 3;
 									g.SetRenderMode(1, 255, 255);
-									Lib.DrawSlashShiningImg(g, img, ix, iy, sh, ix + Graph.Easing(0, img.GetWidth(), TYPE_START_GAME, a, 100));
+									Lib.DrawSlashShiningImg(g, img, ix, iy, sh, ix + Graph.Easing(0, img.GetWidth(), 10, a, 100));
 									Lib.ClearAlpha(g);
 								}
 								else if (b  ==  2)
@@ -500,10 +500,10 @@ namespace form
 
 			// 順位
 			var w   =  240;
-			var h   =  TYPE_BUILD_LIST;
+			var h   =  44;
 			var bx  =  (gw - w) / 2;
 			var by  =  gh - h;
-			Lib.DrawWide(g, apdat_.resWindow_, TYPE_TUNE_EVENT, bx, by, 240);
+			Lib.DrawWide(g, apdat_.resWindow_, 42, bx, by, 240);
 			g.SetColor(255, 255, 255);
 			g.DrawString(rally_.name_, bx + 240 / 2, by + 7, 2);
 
@@ -564,13 +564,13 @@ namespace form
 
 		private int[] DrawBoard(Graphics g, int x, int y, int type = 0, int w = 199)
 		{
-			Lib.DrawWide(g, apdat_.resWindow_, TYPE_TUNE_EVENT, x, y, w, -1, 0, type);
+			Lib.DrawWide(g, apdat_.resWindow_, 42, x, y, w, -1, 0, type);
 			// The same shared array is returned on every call, so callers must read it before the
 			// next DrawBoard call.
 			DrawBoardTmp_[0]  =  x;
 			DrawBoardTmp_[1]  =  y;
 			DrawBoardTmp_[2]  =  w;
-			DrawBoardTmp_[3]  =  apdat_.resWindow_.seb[TYPE_TUNE_EVENT].GetSprite(0, 0)[5];
+			DrawBoardTmp_[3]  =  apdat_.resWindow_.seb[42].GetSprite(0, 0)[5];
 			return DrawBoardTmp_;
 		}
 
@@ -599,7 +599,7 @@ namespace form
 					list.Add(data);
 				}
 			}
-			scrollList_  =  new ScrollList(list, 4, TYPE_CHIP_INFO, 1, 0);
+			scrollList_  =  new ScrollList(list, 4, 32, 1, 0);
 		}
 		
 		private bool ProSponsor()
@@ -610,7 +610,7 @@ namespace form
 				return Pop();
 			}
 			// While that event is running, input to this screen is suspended.
-			if (apdat_.eventList_[TYPE_CHECK_VERSION].ExeEvent(-99))
+			if (apdat_.eventList_[13].ExeEvent(-99))
 			{
 				return true;
 			}
@@ -733,26 +733,26 @@ namespace form
 				DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, LT("スポンサー"));
 				g.SetColor(0, 84, 255);
 				g.DrawString(LT("◆スポンサーと契約を結びます◆"), 112, 23, 2);
-				var box  =  apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, 203, 131);
-				scrollList_.DrawScrollBar(g, 215, TYPE_BALANCE_TABLE, 130, true, true);
-				scrollList_.DrawList(g, TYPE_WEB, TYPE_BALANCE_TABLE, 1, TYPE_BALANCE_TABLE, 211, 129, DrawListBox, false, false, true);
+				var box  =  apdat_.DrawBox(g, 10, 36, 203, 131);
+				scrollList_.DrawScrollBar(g, 215, 37, 130, true, true);
+				scrollList_.DrawList(g, 12, 37, 1, 37, 211, 129, DrawListBox, false, false, true);
 				DrawUnderBarText(g, LT("残り契約可能数 <0>", apdat_.player_.GetPossibleContractNum()));
 			}
 			else if (processStep_  ==  1)
 			{
 				DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, LT("スポンサー"), scrollList_.select_, scrollList_.list_.Count);
 				var data  =  scrollList_.GetSelectItem<Sponsor>();
-				var box  =  apdat_.DrawBox(g, TYPE_START_GAME, TYPE_EQUIP_LIST, 203, 131);
-				apdat_.resWindow_.DrawSeb(g, 10, 23, TYPE_FIND_INVENTION, 0);
+				var box  =  apdat_.DrawBox(g, 10, 22, 203, 131);
+				apdat_.resWindow_.DrawSeb(g, 10, 23, 30, 0);
 
 				g.SetColor(AppData.COLOR_FONT_BLACK);
 				g.DrawString(data.name_, 112, 25, 2);
 
 				data.Draw(g, 58, 72, false); // キャラクター絵
-				var gx  =  TYPE_HI_SCORE;
-				var gy  =  TYPE_CREATE_FOOD;
+				var gx  =  70;
+				var gy  =  61;
 				DrawContractMark(g, gx, gy, data.IsContract());
-				g.PushFont(TYPE_START_GAME);
+				g.PushFont(10);
 				g.SetColor(AppData.COLOR_FONT_BLACK);
 				g.DrawString(LT("期間"), 116, 47);
 				if (data.IsContract())
@@ -763,11 +763,11 @@ namespace form
 				else
 				{
 					g.SetColor(AppData.COLOR_FONT_BLACK);
-					g.DrawString(LT("<0>ヵ月", data.contractPeriod_), 200, 62 - TYPE_MOVE_CAMERA + TYPE_MOVE_CAMERA - 9, 4);
+					g.DrawString(LT("<0>ヵ月", data.contractPeriod_), 200, 62 - 14 + 14 - 9, 4);
 				}
 				g.PopFont();
 				g.SetColor(AppData.COLOR_FONT_BLACK);
-				g.FillRect(116, TYPE_BUILD_2 + (data.IsContract()?  6:  0), 89, 1); // 期間のセパレーター
+				g.FillRect(116, 65 + (data.IsContract()?  6:  0), 89, 1); // 期間のセパレーター
 
 				g.PushFont(8);
 				g.SetColor(AppData.COLOR_FONT_BLACK);
@@ -775,13 +775,13 @@ namespace form
 				apdat_.DrawManageIcon(g, 13, 80 - 7, 1); // お気に入りマーク
 
 				// 信頼度バー
-				var fax  =  TYPE_RALLY_ITEM_SELECT; // 信頼度バーX
+				var fax  =  23; // 信頼度バーX
 				var fay  =  97; // 信頼度バーY
 				var faw  =  177; // 信頼度バーW
 				var fah  =  8; // 信頼度バーH
-				g.SetColor(TYPE_ALL_INFO, TYPE_ALL_INFO, TYPE_ALL_INFO); // Dark gray
+				g.SetColor(63, 63, 63); // Dark gray
 				g.FillRect(fax, fay, faw, fah); // ゲージ黒く
-				Lib.FillGradationRectV(g, fax + 1, fay + 1, faw - 2, fah - 2, Lib.GetColorOfRGB(91, 91, 91), Lib.GetColorOfRGB(TYPE_ALL_INFO, TYPE_ALL_INFO, TYPE_ALL_INFO), 2); // Dark gray ～ ゲージ黒く
+				Lib.FillGradationRectV(g, fax + 1, fay + 1, faw - 2, fah - 2, Lib.GetColorOfRGB(91, 91, 91), Lib.GetColorOfRGB(63, 63, 63), 2); // Dark gray ～ ゲージ黒く
 				// The filled width is scaled to the inner width of 175. For example, a 40% ratio
 				// gives 175 * 40 / 100 = 70 pixels.
 				var ffaw  =  (faw - 2) * data.GetFriendPointRatio() / 100;
@@ -798,22 +798,22 @@ namespace form
 					// Markers sit at their unlock threshold, given as a percent of the bar. The
 					// frame shown differs for unlocked and locked entries.
 					var size  =  (faw - 2) * data.invention_[index][0] / 100;
-					apdat_.resWindow_.DrawSeb(g, fax + size, fay, TYPE_LINK_GET, data.inventionOk_[index] ==  0?  1:  0);
+					apdat_.resWindow_.DrawSeb(g, fax + size, fay, 47, data.inventionOk_[index] ==  0?  1:  0);
 				}
 
 				// イベント
 				for (index = 0; index < data.event_.Length; index++)
 				{
 					var size  =  (faw - 2) * data.event_[index][0] / 100;
-					apdat_.resWindow_.DrawSeb(g, fax + size, fay, TYPE_LINK_GET, data.eventOk_[index] ==  0?  1:  0);
+					apdat_.resWindow_.DrawSeb(g, fax + size, fay, 47, data.eventOk_[index] ==  0?  1:  0);
 				}
 				g.PopFont();
 
 				// 挨拶
-				DrawBoard(g, TYPE_WEB, 109, 0);
-				g.PushFont(TYPE_START_GAME);
+				DrawBoard(g, 12, 109, 0);
+				g.PushFont(10);
 				g.SetColor(255, 255, 255);
-				Lib.DrawString2(g, data.explain_, 112, 131, TYPE_CUSTOMER_DETAIL, 4);
+				Lib.DrawString2(g, data.explain_, 112, 131, 34, 4);
 				g.PopFont();
 
 				// 契約数
@@ -844,9 +844,9 @@ namespace form
 			{
 				red  =  !red;
 			}
-			apdat_.resWindow_.DrawSeb(g, x, y, TYPE_RACE, red?  0:  1);
+			apdat_.resWindow_.DrawSeb(g, x, y, 19, red?  0:  1);
 			g.SetColor(!red?  AppData.COLOR_FONT_BLACK:  Graphics.GetColorOfRGB(255, 255, 255));
-			g.PushFont(TYPE_START_GAME);
+			g.PushFont(10);
 			g.DrawString(text, x + 19, y + 7, 34);
 			g.PopFont();
 		}

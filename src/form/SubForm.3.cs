@@ -128,7 +128,7 @@ namespace form {
 		}
 		private void DrawNewMenu(Graphics g) {
 			DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, LT("施設強化"));
-			int[] p = apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, 203, 131, false);
+			int[] p = apdat_.DrawBox(g, 10, 36, 203, 131, false);
 			int px = 66;
 			int py = 47;
 			int pw = 90;
@@ -155,7 +155,7 @@ namespace form {
 			Hisyo.DrawJump(g, 32*4+57, 45*2+15);
 			chipModel_.DrawClerk(g, 39, 105, 0);
 			//Event BOX
-			int[] b = DrawBoard(g, TYPE_WEB, 120, 0, 199);
+			int[] b = DrawBoard(g, 12, 120, 0, 199);
 			g.SetColor(255,255,255);
 			// The text box reveals 3 pixels per frame up to its 44-pixel height, fully open after
 			// 15 frames.
@@ -198,14 +198,14 @@ namespace form {
 			for (int i=0; i<qary1_.Length; ++i) {
 				button_.Draw(g, 6, 38+i*26+offy, Enter(0xE0000|i), new int[] {i});
 			}
-			int[] p = apdat_.DrawBox(g, TYPE_MULTI_FIND_INVENTION, TYPE_LIFT_INFO+offy, 154, 132, false);
+			int[] p = apdat_.DrawBox(g, 58, 36+offy, 154, 132, false);
 			scrollList_.DrawScrollBar(g, 215, 37+offy, 130, true, true);
-			scrollList_.DrawList(g, TYPE_CREATE_FOOD, TYPE_RANK_UP+offy+2+6, TYPE_HARVEST_PROCESS, TYPE_LIFT_INFO+offy+14, 154, 115,
+			scrollList_.DrawList(g, 61, 45+offy+2+6, 60, 36+offy+14, 154, 115,
 				DrawEquipBox, false, true, true);
 			Ski eq = scrollList_.GetSelectItem<Ski>();
 			g.SetColor(AppData.COLOR_FONT_BLACK);
-			g.PushFont(TYPE_START_GAME);
-			g.DrawString((eq == null)? LT("所持していません"): eq.name_, p[0]+4, TYPE_LIFT_INFO+offy+3);
+			g.PushFont(10);
+			g.DrawString((eq == null)? LT("所持していません"): eq.name_, p[0]+4, 36+offy+3);
 			DrawEquipSponsor(g, eq, p[0]+p[2]-4, 37+offy);
 			g.PopFont();
 			
@@ -217,7 +217,7 @@ namespace form {
 			for (int i=0; i<Ski.PARAM_LIST.Length+1; ++i) {
 				if (i == 0) {
 					apdat_.resWindow_.DrawSeb(g, sx, sy, 34);
-					apdat_.DrawNumImage(g, TYPE_CHIP_ADD_RESOURCE, eq.GetBoostPoint(), sx+12+1+28, sy+2, 0, 4, null, 1f);
+					apdat_.DrawNumImage(g, 38, eq.GetBoostPoint(), sx+12+1+28, sy+2, 0, 4, null, 1f);
 					sx += 39;
 					continue;
 				}
@@ -227,10 +227,10 @@ namespace form {
 				// Negative parameters are drawn with a sign, non-negative ones with the plain
 				// number image.
 				if (num < 0) {
-					Lib.DrawSignNum(g, num, sx+15+2+28, sy+2, 4, TYPE_CHECK_VERSION, TYPE_INVENTION);
+					Lib.DrawSignNum(g, num, sx+15+2+28, sy+2, 4, 13, 15);
 				}
 				else {
-					apdat_.DrawNumImage(g, TYPE_INVENTION, num, sx+15+2+28, sy+2, 0, 4, null, 1f);
+					apdat_.DrawNumImage(g, 15, num, sx+15+2+28, sy+2, 0, 4, null, 1f);
 				}
 				sx += 56;
 			}
@@ -258,7 +258,7 @@ namespace form {
 				s = ((RallyItem)obj).GetContractSponsor();
 			}
 			if (s == null) { return; }
-			g.PushFont(TYPE_START_GAME);
+			g.PushFont(10);
 			// An empty short name draws nothing; the font is popped here because the pushed font
 			// would otherwise be left on the stack.
 			if (s.shortNameB_.Length <= 0) { g.PopFont(); return; }
@@ -324,8 +324,8 @@ namespace form {
 					// An experience effect adds its total gradually: each frame adds the eased
 					// value at this age minus the eased value at the previous age, so the frame
 					// amounts add up to the eased total.
-					int beforePoint = Graph.Easing(0, a[3], TYPE_START_GAME, a[1]-usePoint, 0);
-					int afterPoint = Graph.Easing(0, a[3], TYPE_START_GAME, a[1], 0);
+					int beforePoint = Graph.Easing(0, a[3], 10, a[1]-usePoint, 0);
+					int afterPoint = Graph.Easing(0, a[3], 10, a[1], 0);
 					int point = afterPoint-beforePoint;
 					// When the added experience raises the level, an existing level-up banner
 					// replays from age 0; a new one is added only when none is active.
@@ -447,7 +447,7 @@ namespace form {
 		
 		private void DrawTuneEvent(Graphics g) {
 			DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, StringUtil.Replace(LT("<0>をチューン"), equip_.name_));
-			int[] p = apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, 203, 131, false);
+			int[] p = apdat_.DrawBox(g, 10, 36, 203, 131, false);
 			int px = 66;
 			int py = 47;
 			int pw = 90;
@@ -472,7 +472,7 @@ namespace form {
 				apdat_.resCom_.DrawSeb(g, x+12+2, y+1, 74);
 			}
 			else {
-				apdat_.DrawNumImage(g, TYPE_INVENTION_END, equip_.lv_, x+30, y+1, 0, 4);
+				apdat_.DrawNumImage(g, 17, equip_.lv_, x+30, y+1, 0, 4);
 			}
 			g.PushClip(px, py, pw, ph);
 
@@ -546,9 +546,9 @@ namespace form {
 			}
 			
 			g.PopClip();
-			int[] b2 = DrawBoard(g, TYPE_WEB, 120, 0, 199);
+			int[] b2 = DrawBoard(g, 12, 120, 0, 199);
 			g.PushOrigin(g.GetOriginX()+b2[0], g.GetOriginY()+b2[1]);
-			g.PushFont(TYPE_START_GAME);
+			g.PushFont(10);
 			g.SetColor(255,255,255);
 			//レンタル価格
 			apdat_.DrawStateIcon(g, 2, 4, 3);
@@ -558,7 +558,7 @@ namespace form {
 			//加速回数
 			apdat_.resWindow_.DrawSeb(g, 80+25+4, 3, 34);
 			g.DrawString(LT("加速回数"), 127, 6);
-			apdat_.DrawNumImage(g, TYPE_CHIP_ADD_RESOURCE, equip_.GetBoostPoint(), 190, 6, 0, 4, null, 1f);
+			apdat_.DrawNumImage(g, 38, equip_.GetBoostPoint(), 190, 6, 0, 4, null, 1f);
 			DrawTuneBonus(g, 152, -4, 1);
 			//パラメータ
 			int[] addType = new int[]{2, 3, 4};
@@ -572,7 +572,7 @@ namespace form {
 					Lib.DrawCommaNum(g, param, 62+ox+4, 28+oy, 4);
 				}
 				else {
-					apdat_.DrawNumImage(g, TYPE_INVENTION, equip_.GetParam(i), 62+ox+4, 28+oy, 0, 4, null, 1f);
+					apdat_.DrawNumImage(g, 15, equip_.GetParam(i), 62+ox+4, 28+oy, 0, 4, null, 1f);
 				}
 				DrawTuneBonus(g, 3+ox+30, 27+oy-1-8, addType[i]);
 			}
@@ -661,7 +661,7 @@ namespace form {
 					return list;
 				};
 			}
-			return new ScrollList(vc, 4, TYPE_CHIP_INFO, 0x1, 0);
+			return new ScrollList(vc, 4, 32, 0x1, 0);
 		}
 		private bool ProAchieve() {
 			scrollList_.Update();

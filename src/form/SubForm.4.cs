@@ -26,7 +26,7 @@ namespace form
         {
             DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, LT("実績一覧"), page, pageMax);
             // 中アイテム
-            int[] itemRect = apdat_.DrawBox(g, TYPE_START_GAME, TYPE_BALANCE_TABLE, 203, 131);
+            int[] itemRect = apdat_.DrawBox(g, 10, 37, 203, 131);
             // 達成度
             g.SetColor(main.AppData.COLOR_FONT_BLACK);
             int success = 0;
@@ -35,13 +35,13 @@ namespace form
                 data.Achieve achieve = (data.Achieve)scrollList_.list_[i];
                 if (achieve.clear_ == 0) { success++; }
             }
-            g.PushFont(TYPE_START_GAME);
+            g.PushFont(10);
             g.DrawString(LT("<0>/<1>達成", success + "\t" + scrollList_.list_.Count), itemRect[0] + itemRect[2], itemRect[1] - 14, main.AppData.ANC_MR);
             g.PopFont();
             // スクロールバー.
             scrollList_.DrawScrollBar(g, 215, 37, 130, true, true);
             // 実績一覧.
-            scrollList_.DrawList(g, TYPE_WEB, 39, 1, 39, 221, 129, DrawListBox, false, false);
+            scrollList_.DrawList(g, 12, 39, 1, 39, 221, 129, DrawListBox, false, false);
             if (scrollList_.list_.Count <= 0)
             {
                 g.SetColor(main.AppData.COLOR_FONT_BLACK);
@@ -65,7 +65,7 @@ namespace form
         private void InitBuildList()
         {
             if (vd == null) { vd = new ScrollList.SetList(wi); }
-            scrollList_ = new ext.ui.ScrollList(vd, 6, TYPE_ADVERT);
+            scrollList_ = new ext.ui.ScrollList(vd, 6, 18);
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace form
             {
                 game.map.Building b = scrollList_.GetSelectItem<game.map.Building>();
                 int[] center = b.parent_.GetCellCenter();
-                apdat_.frmGame_.AddCommandCamera(center[0], center[1], TYPE_START_GAME, true);	// リスト表示を閉じる.
+                apdat_.frmGame_.AddCommandCamera(center[0], center[1], 10, true);	// リスト表示を閉じる.
                 return Pop();
             }
             bool content = !apdat_.IsPushSoftLabel(3);
@@ -103,11 +103,11 @@ namespace form
             g.DrawString(LT("環境"), 139, 25);
             g.DrawString(LT("客数"), 177, 25);
             // 中アイテム.
-            int[] itemRect = apdat_.DrawBox(g, TYPE_START_GAME, TYPE_FIND_CUSTOMER + offset, 203, 113);
+            int[] itemRect = apdat_.DrawBox(g, 10, 35 + offset, 203, 113);
             // スクロールバー.
             scrollList_.DrawScrollBar(g, itemRect[0] + itemRect[2], itemRect[1], itemRect[3], true, true);
             // 施設一覧.
-            scrollList_.DrawList(g, TYPE_WEB, TYPE_BALANCE_TABLE + offset, 1, TYPE_BALANCE_TABLE + offset, 221, 111, DrawListBox, true, false, true);
+            scrollList_.DrawList(g, 12, 37 + offset, 1, 37 + offset, 221, 111, DrawListBox, true, false, true);
             // フッター.
             game.map.Building building = scrollList_.GetSelectItem<game.map.Building>();
             data.ChipModel model = building.GetModel();
@@ -130,7 +130,7 @@ namespace form
         private void InitRankUp()
         {
             // ランクアップのチュートリアル.
-            apdat_.player_.EventFlagOn(TYPE_START_GAME);
+            apdat_.player_.EventFlagOn(10);
         }
 
 
@@ -201,13 +201,13 @@ namespace form
                 {
                     int x = (j != 0 ? 146 : 38) + (i * 15);
                     int y = 27;
-                    apdat_.resWindow_.DrawSeb(g, x, y, TYPE_CREATE_FOOD, 2 + j);
+                    apdat_.resWindow_.DrawSeb(g, x, y, 61, 2 + j);
                 }
             }
             g.SetColor(29, 32, 136);
             g.DrawString(LT("昇格条件"), 112, 30, 2);
             apdat_.DrawNumImage(g, 83, rank.id_ + 1, 162, 48, 0, 4);
-            apdat_.resWindow_.DrawSeb(g, 167, 50, TYPE_CREATE_FOOD, 0);
+            apdat_.resWindow_.DrawSeb(g, 167, 50, 61, 0);
             apdat_.DrawNumImage(g, 83, rank.id_ + 2, 200, 48, 0, 4);
             // 条件.
             g.SetColor(24, 33, 140);
@@ -226,11 +226,11 @@ namespace form
                 g.DrawRect(x + 155, y - 4, 19, 19);
                 g.SetColor(255, 255, 255);
                 g.FillRect(x + 155 + 1, y - 4 + 1, 18, 18);
-                apdat_.resWindow_.DrawSeb(g, x + 155 + 3, y - 4 + 3, TYPE_RANKING, !check ? 1 : 0);
+                apdat_.resWindow_.DrawSeb(g, x + 155 + 3, y - 4 + 3, 55, !check ? 1 : 0);
             }
             // 申請費用.
             apdat_.DrawBox(g, 9, 142, 209, 24);
-            apdat_.resWindow_.DrawSeb(g, 25, 145, TYPE_CREATE_FOOD, 1);
+            apdat_.resWindow_.DrawSeb(g, 25, 145, 61, 1);
             g.SetColor(24, 33, 140);
             g.DrawString(LT("申請費用"), 52, 149);
             long num = rank.requestCost_;
@@ -318,7 +318,7 @@ namespace form
                 }
                 list_.Add(new int[][] { new int[] { 0, 0, list_.Count * 10 }, newGet });
             }
-            scrollList_ = new ScrollList(new java.util.Vector(), 4, TYPE_CHIP_INFO);
+            scrollList_ = new ScrollList(new java.util.Vector(), 4, 32);
         }
 
 
@@ -377,7 +377,7 @@ namespace form
                         }
                         else if (w2[0] == 1)
                         {
-                            if (w2[1] == 0) { apdat_.PlaySe(TYPE_RACE); }
+                            if (w2[1] == 0) { apdat_.PlaySe(19); }
                             w2[1]++;
                             if (apdat_.GetEffectMaxFrame(5) - 1 < w2[1]) { w2[1] = 0; w2[0] = 2; }
                         }
@@ -414,15 +414,15 @@ namespace form
         {
             DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, mode_ != 0 ? LT("スポンサー報酬") : LT("ランクアップ報酬"));
             g.SetColor(0, 84, 255);
-            g.PushFont(TYPE_AUTO_SAVE);
+            g.PushFont(11);
             g.DrawString(LT("◆報酬をたくさんもらいました◆"), 112, 23, main.AppData.ANC_MM);
             g.PopFont();
             // 中アイテム
-            apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, 203, 131);
+            apdat_.DrawBox(g, 10, 36, 203, 131);
             // スクロールバー.
-            scrollList_.DrawScrollBar(g, 215, TYPE_BALANCE_TABLE, 130, true, true);
+            scrollList_.DrawScrollBar(g, 215, 37, 130, true, true);
             // 獲得リスト.
-            scrollList_.DrawList(g, TYPE_WEB, TYPE_BALANCE_TABLE, TYPE_START_GAME, TYPE_BALANCE_TABLE, 221, 129, DrawLinkGetList, false, true, processStep_ == 1);
+            scrollList_.DrawList(g, 12, 37, 10, 37, 221, 129, DrawLinkGetList, false, true, processStep_ == 1);
             // 決定ボタン.
             if (processStep_ == 1)
             {
@@ -473,7 +473,7 @@ namespace form
             // アイコン描画.
             string s = game.Get.DrawIcon(g, x + 10 - 4, y + 2, o2);
             g.SetColor(29, 32, 136);
-            g.PushFont(TYPE_AUTO_SAVE);
+            g.PushFont(11);
             g.DrawString2(s, x + 10 + 34 - 4, y + 15, 32);
             g.PopFont();
             g.SetColor(62, 67, 75);
@@ -521,7 +521,7 @@ namespace form
                 int w = 45, h = 24;
                 bool match = index == apdat_.GetSeason();
                 g.SetColor(tab_ != index ? Graphics.GetColorOfRGB(255, 255, 255) : main.AppData.COLOR_FONT_BLACK);
-                g.PushFont(TYPE_AUTO_SAVE);
+                g.PushFont(11);
                 g.DrawString2(main.AppData.SEASON_LIST[index], x + w / 2 + (!match ? 0 : 10), y + h / 2 - 2f, 34);
                 g.PopFont();
                 if (match)
@@ -593,7 +593,7 @@ namespace form
             {
                 // 中アイテム
                 int w = 145, h = 132;
-                int[] itemRect = apdat_.DrawBox(g, TYPE_CHIP_UPDATE_EVENT_2, TYPE_LIFT_INFO, w, h);
+                int[] itemRect = apdat_.DrawBox(g, 67, 36, w, h);
                 // ソフトラベル.
                 g.SetColor(128, 128, 128);
                 g.DrawString(LT("所持数"), itemRect[0] + itemRect[2] - 4, 23, main.AppData.ANC_MR);
@@ -610,7 +610,7 @@ namespace form
             {
                 // 中アイテム
                 int w = 203, h = 132;
-                int[] itemRect = apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, w, h);
+                int[] itemRect = apdat_.DrawBox(g, 10, 36, w, h);
                 // ソフトラベル.
                 g.SetColor(128, 128, 128);
                 g.DrawString(LT("所持数"), itemRect[0] + itemRect[2] - 4 - 60, 23, main.AppData.ANC_MR);

@@ -118,37 +118,37 @@ namespace form
 			System.Collections.Generic.List<Invention> iList = (System.Collections.Generic.List<Invention>)obj[2];
 			g.SetColor(AppData.COLOR_FONT_BLACK);
 			g.DrawString2(Lib.GetEraseTagStr(currentSpot.name_),112,23,2);
-			int[] rect = apdat_.DrawBox(g,10,TYPE_LIFT_INFO,203,131);
+			int[] rect = apdat_.DrawBox(g,10,36,203,131);
 			//確定項目チェック
-			if( ((focus_==0 && apdat_.sysSave_.ints[TYPE_CONTRACT_EVENT]==1) ||
-				(focus_==1 && apdat_.sysSave_.ints[TYPE_HARVEST_LIST]==1) ||
-				(focus_==2 && apdat_.sysSave_.ints[TYPE_FIND_INVENTION]==1) ||
-				(focus_==3 && apdat_.sysSave_.ints[TYPE_ADVERT_EFFECT]==1) ||
-				(focus_==4 && apdat_.sysSave_.ints[TYPE_CHIP_INFO]==1) ||
-				(focus_==5 && apdat_.sysSave_.ints[TYPE_HOTEL_EXTENSION]==1) ||
-				(focus_==6 && apdat_.sysSave_.ints[TYPE_CUSTOMER_DETAIL]==1) ||
-				(focus_==7 && apdat_.sysSave_.ints[TYPE_FIND_CUSTOMER]==1) ||
-				(focus_==8 && apdat_.sysSave_.ints[TYPE_LIFT_INFO]==1) ||
-				(focus_==9 && apdat_.sysSave_.ints[TYPE_BALANCE_TABLE]==1) ||
-				(focus_==10 && apdat_.sysSave_.ints[TYPE_CHIP_ADD_RESOURCE]==1) ||
+			if( ((focus_==0 && apdat_.sysSave_.ints[28]==1) ||
+				(focus_==1 && apdat_.sysSave_.ints[29]==1) ||
+				(focus_==2 && apdat_.sysSave_.ints[30]==1) ||
+				(focus_==3 && apdat_.sysSave_.ints[31]==1) ||
+				(focus_==4 && apdat_.sysSave_.ints[32]==1) ||
+				(focus_==5 && apdat_.sysSave_.ints[33]==1) ||
+				(focus_==6 && apdat_.sysSave_.ints[34]==1) ||
+				(focus_==7 && apdat_.sysSave_.ints[35]==1) ||
+				(focus_==8 && apdat_.sysSave_.ints[36]==1) ||
+				(focus_==9 && apdat_.sysSave_.ints[37]==1) ||
+				(focus_==10 && apdat_.sysSave_.ints[38]==1) ||
 				(focus_==11 && apdat_.sysSave_.ints[39]==1) ||
-				(focus_==12 && apdat_.sysSave_.ints[TYPE_NEW_MENU]==1) ||
-				(focus_==13 && apdat_.sysSave_.ints[TYPE_TUNE_LIST]==1) ||
-				(focus_==14 && apdat_.sysSave_.ints[TYPE_TUNE_EVENT]==1) ||
-				(focus_==15 && apdat_.sysSave_.ints[TYPE_ACHIEVE]==1) ||
-				(focus_==16 && apdat_.sysSave_.ints[TYPE_BUILD_LIST]==1) ||
-				(focus_==17 && apdat_.sysSave_.ints[TYPE_RANK_UP]==1) ||
-				(focus_==18 && apdat_.sysSave_.ints[TYPE_GAME_FORM_EVENT]==1) ||
-				(focus_==19 && apdat_.sysSave_.ints[TYPE_LINK_GET]==1) ||
-				(focus_==20 && apdat_.sysSave_.ints[TYPE_HARVEST_INFO]==1) ||
-				(focus_==21 && apdat_.sysSave_.ints[TYPE_PUMPKIN]==1) ||
-				(focus_==22 && apdat_.sysSave_.ints[TYPE_FOOD_ADD_EXP]==1) ||
-				(focus_==23 && apdat_.sysSave_.ints[TYPE_BUILD_RANK]==1) ||
-				(focus_==24 && apdat_.sysSave_.ints[TYPE_LIFT_DETAIL]==1) ||
-				(focus_==25 && apdat_.sysSave_.ints[TYPE_SPOT_DICTIONARY]==1) ||
-				(focus_==26 && apdat_.sysSave_.ints[TYPE_NEW_TALK]==1) ||
-				(focus_==27 && apdat_.sysSave_.ints[TYPE_RANKING]==1) ||
-				(focus_==28 && apdat_.sysSave_.ints[TYPE_SEASON_END]==1)
+				(focus_==12 && apdat_.sysSave_.ints[40]==1) ||
+				(focus_==13 && apdat_.sysSave_.ints[41]==1) ||
+				(focus_==14 && apdat_.sysSave_.ints[42]==1) ||
+				(focus_==15 && apdat_.sysSave_.ints[43]==1) ||
+				(focus_==16 && apdat_.sysSave_.ints[44]==1) ||
+				(focus_==17 && apdat_.sysSave_.ints[45]==1) ||
+				(focus_==18 && apdat_.sysSave_.ints[46]==1) ||
+				(focus_==19 && apdat_.sysSave_.ints[47]==1) ||
+				(focus_==20 && apdat_.sysSave_.ints[48]==1) ||
+				(focus_==21 && apdat_.sysSave_.ints[49]==1) ||
+				(focus_==22 && apdat_.sysSave_.ints[50]==1) ||
+				(focus_==23 && apdat_.sysSave_.ints[51]==1) ||
+				(focus_==24 && apdat_.sysSave_.ints[52]==1) ||
+				(focus_==25 && apdat_.sysSave_.ints[53]==1) ||
+				(focus_==26 && apdat_.sysSave_.ints[54]==1) ||
+				(focus_==27 && apdat_.sysSave_.ints[55]==1) ||
+				(focus_==28 && apdat_.sysSave_.ints[56]==1)
 				)
 			)
 			{
@@ -169,18 +169,18 @@ namespace form
 					for(int modelNum = 0;modelNum<num;modelNum++){
 						ChipModel mdl = apdat_.chipModelList_[modelID];
 						//uiだけ
-						int chipX = 14+skipNum*TYPE_FIND_PROCESS_SKILL;
-						int chipY = TYPE_HARVEST_PROCESS;
+						int chipX = 14+skipNum*66;
+						int chipY = 60;
 						int chipW = 64;
-						int chipH = TYPE_LIFT_DETAIL;
+						int chipH = 52;
 						g.SetColor(mdl.find_!=0?AppData.COLOR_FONT_GRAY:AppData.COLOR_FONT_BLACK);
 						g.PushFont(9);
 						g.DrawString(mdl.name_,chipX+chipW/2,chipY-17+1,2);
 						g.PopFont();
-						int[] box = apdat_.resWindow_.seb[TYPE_FIND_PROCESS_SKILL].GetSprite(0,0);
+						int[] box = apdat_.resWindow_.seb[66].GetSprite(0,0);
 						int bw = box[4];
 						int bh = box[5];
-						apdat_.resWindow_.DrawSeb(g,(float)chipX,(float)chipY,TYPE_FIND_PROCESS_SKILL);
+						apdat_.resWindow_.DrawSeb(g,(float)chipX,(float)chipY,66);
 						{//中心に
 							int[] sbody = mdl.GetBoundingRect(1);
 							// The bounding rect is halved to match the 0.5 scale applied below.
@@ -216,13 +216,13 @@ namespace form
 					int[] effData = (int[])currentSpot.effect_[i];
 					// Bonus effects are laid out in two columns across the board width. Effects
 					// with i>=2 start past the right edge of the board.
-					int x = wRect[0]+TYPE_CHIP_INFO+i*((wRect[2]-TYPE_CHIP_INFO)/2) - 6;
+					int x = wRect[0]+32+i*((wRect[2]-32)/2) - 6;
 					int y = wRect[1]+8;
 					// Effect kind 0 is drawn with a sprite and a comma-formatted value. All other
 					// kinds use the manage icon and a signed value.
 					if(effData[0]==0){
 						//expを描画
-						apdat_.resCom_.DrawSeb(g,x,y,TYPE_NEW_MENU);
+						apdat_.resCom_.DrawSeb(g,x,y,40);
 						x+=18;
 						g.SetColor(255,255,255);
 						g.DrawString(Spot.SCR_LIST[effData[0]],x,y);
@@ -538,7 +538,7 @@ namespace form
 			g.PopFont();
 			//ランキング一覧-----------------------------------
 			//ランキング本体
-			int[] boxRect = apdat_.DrawBox(g,10,TYPE_CHIP_ADD_RESOURCE,203,130);
+			int[] boxRect = apdat_.DrawBox(g,10,38,203,130);
 			scrollList_.DrawScrollBar(g,boxRect[0]+boxRect[2]+2,boxRect[1],boxRect[3]);
 			//今プレイヤーが何位なのかを描画してやれ
 			scrollList_.DrawList(g,boxRect[0]+2,boxRect[1]+2,boxRect[0],boxRect[1],boxRect[2],boxRect[3]-20,DrawRankingBox);
@@ -560,7 +560,7 @@ namespace form
 			// DrawRankingBox.
 			if(value1_==0)oriStr+="G";
 			g.PushFont(11);
-			g.SetColor(130,TYPE_NEW_MENU,0);
+			g.SetColor(130,40,0);
 			if(Jp()){
 				// The Japanese layout uses a localized rank suffix. The other layout shows the
 				// bare number, 8 px further left.
@@ -600,7 +600,7 @@ namespace form
 			}
 			if(value1_==0)valStr+="G";
 			g.PushFont(11);
-			int color = (!(obj is long[]))?AppData.COLOR_FONT_BLACK:Graphics.GetColorOfRGB(130,TYPE_NEW_MENU,0);
+			int color = (!(obj is long[]))?AppData.COLOR_FONT_BLACK:Graphics.GetColorOfRGB(130,40,0);
 			g.SetColor(color);
 			if(Jp()){
 				g.DrawString(LT("<0>位",(index+1)),x+23,y+1,4);

@@ -40,13 +40,13 @@ void InitSeasonEnd() {
 bool ProSeasonEnd() {
   if(processStep_ == -1) {
     ++frame_;
-    if(TYPE_INVENTION_COMPLETE < frame_) {
+    if(16 < frame_) {
       frame_ = 0;
       processStep_ = 0;
     }
   } else if(processStep_ == 0) {
     ++frame_;
-    if(TYPE_INVENTION_COMPLETE < frame_) {
+    if(16 < frame_) {
       ++processStep_;
       frame_ = 0;
       value1_ = 0;
@@ -56,7 +56,7 @@ bool ProSeasonEnd() {
       var scr = (int[])list_[value1_];
       if(scr[1] == 0) {
         ++scr[2];
-        if(TYPE_START_GAME < scr[2]) {
+        if(10 < scr[2]) {
           scr[1] = 1;
           scr[2] = 0;
         }
@@ -68,7 +68,7 @@ bool ProSeasonEnd() {
         }
       } else if(scr[1] == 2) {
         ++scr[2];
-        if(TYPE_START_GAME < scr[2]) {
+        if(10 < scr[2]) {
           scr[2] = 0;
           scr[1] = 3;
           ++value1_;
@@ -103,7 +103,7 @@ bool ProSeasonEnd() {
 }
 
 void DrawSeasonEndTitleBar(Graphics g, int x, int y, int width) {
-  apdat_.resWindow_.DrawSeb(g, 0, y, TYPE_BUILD_LIST_2, 0);
+  apdat_.resWindow_.DrawSeb(g, 0, y, 72, 0);
   
   string title = LT("シーズンリザルトランキング");
 
@@ -120,17 +120,17 @@ void DrawSeasonEnd(Graphics g) {
   g.SetOrigin(g.GetOriginX(), g.GetOriginY() + (!view_.IsSideMode() ? 0 : -MapFormBase.VIEW_Y / 2));
 
   if(processStep_ == -1) {
-    Lib.SetAlpha(g, Graph.Easing(0, 255, TYPE_INVENTION_COMPLETE, frame_, 0));
+    Lib.SetAlpha(g, Graph.Easing(0, 255, 16, frame_, 0));
     DrawSeasonEndTitleBar(g, 0, 0, 232);
-    apdat_.resWindow_.DrawSeb(g, 2, 2 + 24, TYPE_BUILD_LIST_2, 1);
+    apdat_.resWindow_.DrawSeb(g, 2, 2 + 24, 72, 1);
     Lib.ClearAlpha(g);
   } else if(processStep_ == 0) {
-    int height = Graph.Easing(0, 139, TYPE_START_GAME, frame_, 80);
+    int height = Graph.Easing(0, 139, 10, frame_, 80);
 
     int ty = 0;
 
     DrawSeasonEndTitleBar(g, 0, ty, 232);
-    ty += TYPE_SPONSOR;
+    ty += 26;
 
     if(0 < height) {
       Lib.SetAlpha(g, 128);
@@ -140,16 +140,16 @@ void DrawSeasonEnd(Graphics g) {
 
       g.SetClip(2, ty, 232 - 4, height);
       
-      int intervalY = TYPE_BUILD_LIST;
+      int intervalY = 44;
       for(int i = 0;i < list_.Count; ++i) {
-        DrawSeasonEnd(g, 2 + Graph.Easing(- 232, 0, TYPE_START_GAME, frame_ - i * 3, 80), ty + 2 + i * intervalY, (int[])list_[i]);
+        DrawSeasonEnd(g, 2 + Graph.Easing(- 232, 0, 10, frame_ - i * 3, 80), ty + 2 + i * intervalY, (int[])list_[i]);
       }
 
       g.ClearClip();
     }
 
     ty += height;
-    apdat_.resWindow_.DrawSeb(g, 2, ty, TYPE_BUILD_LIST_2, 1);
+    apdat_.resWindow_.DrawSeb(g, 2, ty, 72, 1);
   } else if(1 <= processStep_) {
     DrawSeasonEndTitleBar(g, 0, 0, 232);
 
@@ -161,7 +161,7 @@ void DrawSeasonEnd(Graphics g) {
 
     for(int i = 0;i < list_.Count; ++i) {
       int ox = 2;
-      int oy = TYPE_CONTRACT_EVENT + i * TYPE_BUILD_LIST;
+      int oy = 28 + i * 44;
       DrawSeasonEnd(g, ox, oy, (int[])list_[i]);
 
       if(processStep_ == 2) {
@@ -175,43 +175,43 @@ void DrawSeasonEnd(Graphics g) {
         if(i == 2) {
           syncType = 8;
         }
-        AddTouch(g, ox, oy, 226, TYPE_GAME_FORM_EVENT, Click(syncType, 1, 1));
+        AddTouch(g, ox, oy, 226, 46, Click(syncType, 1, 1));
       }
     }
 
-    apdat_.resWindow_.DrawSeb(g, 2, TYPE_SPONSOR + height, TYPE_BUILD_LIST_2, 1);
+    apdat_.resWindow_.DrawSeb(g, 2, 26 + height, 72, 1);
 
     if(2 <= processStep_) {
       int x = 116;
-      int y = TYPE_SPONSOR + height + 2;
+      int y = 26 + height + 2;
       y += Lib.Bezier(0, 10, 0, 15 * 91 * frame_);
 
       string text = LT("順位タップでランキング確認");
       int tw = g.StringWidth(text);
-      apdat_.resWindow_.DrawSeb(g, (232 - tw) / 2 - TYPE_START_GAME, y - 6, TYPE_CONTRACT_END_SORT, 0);
-      apdat_.resWindow_.DrawSeb(g, (232 - tw) / 2 + tw + TYPE_START_GAME, y - 6, TYPE_CONTRACT_END_SORT, 1);
+      apdat_.resWindow_.DrawSeb(g, (232 - tw) / 2 - 10, y - 6, 71, 0);
+      apdat_.resWindow_.DrawSeb(g, (232 - tw) / 2 + tw + 10, y - 6, 71, 1);
       g.SetColor(20, 20, 255);
       g.DrawString(text, x, y + 3, 2);
 
 
-      DrawDecideButton(g, LT("終了"), x, TYPE_SPONSOR + height + 2 + TYPE_HARVEST_LIST, true, true, true);
+      DrawDecideButton(g, LT("終了"), x, 26 + height + 2 + 29, true, true, true);
     }
   }
 }
 
 void DrawSeasonEnd(Graphics g, int x, int y, int[] scr) {
-  apdat_.resWindow_.DrawSeb(g, x, y, TYPE_HI_SCORE);
+  apdat_.resWindow_.DrawSeb(g, x, y, 70);
 
   int num = scr[0];
   int type = scr[1];
   int frame = scr[2];
 
   g.SetColor(255, 255, 255);
-  g.DrawStringBold(Ranking.TYPE_SHORT_LIST[num], x + TYPE_RALLY_CEREMONY,		y + 7, Graphics.GetColorOfRGB(123, TYPE_BALANCE_TABLE, TYPE_BALANCE_TABLE), 2);
+  g.DrawStringBold(Ranking.TYPE_SHORT_LIST[num], x + 24,		y + 7, Graphics.GetColorOfRGB(123, 37, 37), 2);
 
   string rank = "??";
-  int rankX = x + TYPE_FIND_PROCESS_SKILL;
-  int rankY = y + TYPE_MOVE_CAMERA;
+  int rankX = x + 66;
+  int rankY = y + 14;
 
   int ranking = apdat_.player_.seasonInfo.GetRanking(num);
   if(apdat_.rankingList_.Length <= ranking) {
@@ -228,23 +228,23 @@ void DrawSeasonEnd(Graphics g, int x, int y, int[] scr) {
 
     int oldRanking = apdat_.player_.GetSubOldRank(num);
     if(0 <= oldRanking) {
-      apdat_.resWindow_.DrawSeb(g, x + 20, y + 25, TYPE_CLEAR_POINT, oldRanking);
+      apdat_.resWindow_.DrawSeb(g, x + 20, y + 25, 69, oldRanking);
     }
   }
 
   if(1 <= type && ranking < 0) {
-    DrawSeasonString(g, LT("圏外"), rankX + 4, rankY + 4, 2, TYPE_MOVE_CAMERA, LF("12,-10,+6"));
+    DrawSeasonString(g, LT("圏外"), rankX + 4, rankY + 4, 2, 14, LF("12,-10,+6"));
   } else {
     if(Jp()) {
-      DrawSeasonString(g, rank, rankX, rankY, 2, TYPE_MOVE_CAMERA);
-      DrawSeasonString(g, LT("位"), x + 77 + 4, y + TYPE_RALLY_ITEM_SELECT + (!Jp() ? 6 : 0), 2, !Jp() ? 8 : TYPE_MOVE_CAMERA);
+      DrawSeasonString(g, rank, rankX, rankY, 2, 14);
+      DrawSeasonString(g, LT("位"), x + 77 + 4, y + 23 + (!Jp() ? 6 : 0), 2, !Jp() ? 8 : 14);
     } else {
-      DrawSeasonString(g, LT("位"), x + 77 + 4 - 20 + 2, y + TYPE_MOVE_CAMERA - 4, 2, 8);
-      DrawSeasonString(g, rank, rankX + TYPE_WEB + 2 + 4, rankY + TYPE_START_GAME - 4, 2, TYPE_MOVE_CAMERA);
+      DrawSeasonString(g, LT("位"), x + 77 + 4 - 20 + 2, y + 14 - 4, 2, 8);
+      DrawSeasonString(g, rank, rankX + 12 + 2 + 4, rankY + 10 - 4, 2, 14);
     }
   }
 
-  g.PushFont(TYPE_CHECK_VERSION);
+  g.PushFont(13);
 
   string starStr = "0";
   if(type == 0) {
@@ -253,21 +253,21 @@ void DrawSeasonEnd(Graphics g, int x, int y, int[] scr) {
     starStr = AppData.CommaSeparate(apdat_.player_.seasonInfo.GetValue(num));
   }
 
-  g.SetColor(0, TYPE_FOOD_ADD_EXP, 132);
-  g.DrawString(starStr + (num != 0 ? "pt" : "G"), x + 208, y + TYPE_RALLY_CEREMONY, 4);
+  g.SetColor(0, 50, 132);
+  g.DrawString(starStr + (num != 0 ? "pt" : "G"), x + 208, y + 24, 4);
   
   g.PopFont();
 
   Player.SeasonInfo oldSeasonInfo = apdat_.player_.GetOldSeasonInfo();
 
-  g.PushFont(TYPE_START_GAME);
+  g.PushFont(10);
   string str = LT("前回<0><1>", (oldSeasonInfo != null ? AppData.CommaSeparate(oldSeasonInfo.GetValue(num)) : "--") + "\t" + (num != 0 ? "pt" : "G"));
   if(oldSeasonInfo != null) {
     int oldRanking = oldSeasonInfo.GetRanking(num);
     str += " " + (apdat_.rankingList_.Length <= oldRanking ? LT("圏外") : LT("<0>位", (long)(oldRanking + 1)));
   }
 
-  g.SetColor(0, TYPE_HARVEST_INFO, 255);
+  g.SetColor(0, 48, 255);
   g.DrawString(LF("9,,+1"), str, x + 208, y + 9, 4);
 
   g.PopFont();
@@ -275,7 +275,7 @@ void DrawSeasonEnd(Graphics g, int x, int y, int[] scr) {
 
 void DrawSeasonString(Graphics g, string text, int x, int y, int anchor, int fontSize = 14, TextFormat lf = null) {
   g.PushFont(fontSize);
-  g.SetColor(0, TYPE_FOOD_ADD_EXP, 132);
+  g.SetColor(0, 50, 132);
   g.DrawString(lf, text, x + 1, y + 1, anchor);
   g.SetColor(255, 255, 255);
   g.DrawString(lf, text, x, y, anchor);
@@ -300,15 +300,15 @@ public static SubForm CreateGoodsList(List<ChipModel> models, int select) {
 }
 
 void InitGoodsList() {
-  scrollList_ = new ScrollList(((ChipModel)list_[page_]).GetFoodList(null), 5, TYPE_ADVERT, 1, 0);
+  scrollList_ = new ScrollList(((ChipModel)list_[page_]).GetFoodList(null), 5, 18, 1, 0);
   value1_ = 1;
 }
 
 bool ProGoodsList() {
   if(NewMarks.CheckFindItem(TYPE_HARVEST_PROCESS)) {
-    SetSoftLabel(TYPE_CONTRACT_END_SORT, 3);
+    SetSoftLabel(71, 3);
 
-    if(apdat_.IsPushSoftLabel(TYPE_CONTRACT_END_SORT)) {
+    if(apdat_.IsPushSoftLabel(71)) {
       List<Harvest> harvestList = new List<Harvest>();
       object[] select = scrollList_.GetSelectItem<object[]>();
       Food food = (Food)select[0];
@@ -336,7 +336,7 @@ bool ProGoodsList() {
   }
 
   if(oldPage != page_) {
-    scrollList_ = new ScrollList(((ChipModel)list_[page_]).GetFoodList(null), 5, TYPE_ADVERT, 1, 0);
+    scrollList_ = new ScrollList(((ChipModel)list_[page_]).GetFoodList(null), 5, 18, 1, 0);
   }
   scrollList_.Update();
 
@@ -399,20 +399,20 @@ bool ProGoodsList() {
 
 // GoodsList
 void DrawGoodsList(Graphics g) {
-  int x = TYPE_START_GAME;
-  int y = TYPE_RALLY_CEREMONY;
+  int x = 10;
+  int y = 24;
   int width = 203;
   int height = 145;
 
   ChipModel model = (ChipModel)list_[page_];
-  string name = model.buildHotelType_ != TYPE_WEB ? LT("商品") : LT("メニュー");
+  string name = model.buildHotelType_ != 12 ? LT("商品") : LT("メニュー");
   if(!Jp()) {
     name = LT("商品");
   }
   DrawWindow(g, 224, 168 + 5, 0, WINDOW_OFFSET_Y, LT("", name), page_, list_.Count);
 
   int[] dim = apdat_.DrawBox(g, x, y, width, height, false);
-  apdat_.resWindow_.DrawSeb(g, dim[0] + 1, dim[1] + 1, TYPE_FIND_INVENTION, 0);
+  apdat_.resWindow_.DrawSeb(g, dim[0] + 1, dim[1] + 1, 30, 0);
 
   int findNum = 0;
   for(int i = 0;i < scrollList_.list_.Count; ++i) {
@@ -426,31 +426,31 @@ void DrawGoodsList(Graphics g) {
   g.SetColor(AppData.COLOR_FONT_BLACK);
   g.DrawString(LT("<0>一覧 <1>/<2>種", name + "\t" + findNum + "\t" + scrollList_.list_.Count), 112, dim[1] + 3, 2);
 
-  scrollList_.DrawScrollBar(g, dim[0] + dim[2] + 2, dim[1] + TYPE_ADVERT, dim[3] - TYPE_ADVERT, true, true);
-  scrollList_.DrawList(g, dim[0] + 2, dim[1] + 1 + TYPE_INVENTION_COMPLETE, dim[0] - 20, dim[1] + 1 + TYPE_INVENTION_COMPLETE, dim[2] + TYPE_MOVE_CAMERA, dim[3] - 2 - TYPE_CUSTOMER_DETAIL - 4 - TYPE_INVENTION_COMPLETE, DrawGoodsListBox, false, true, true);
+  scrollList_.DrawScrollBar(g, dim[0] + dim[2] + 2, dim[1] + 18, dim[3] - 18, true, true);
+  scrollList_.DrawList(g, dim[0] + 2, dim[1] + 1 + 16, dim[0] - 20, dim[1] + 1 + 16, dim[2] + 14, dim[3] - 2 - 34 - 4 - 16, DrawGoodsListBox, false, true, true);
 
   object[] select = scrollList_.GetSelectItem<object[]>();
   Food food = (Food)select[0];
 
-  int bposX = TYPE_WEB;
+  int bposX = 12;
   int bposY = 132;
   int[] submDim = DrawMiniBoard(g, bposX, bposY, 145 + 54);
 
   bool find = model.CheckFoodFind(food);
   if(find) {
-    g.PushFont(TYPE_START_GAME);
+    g.PushFont(10);
     g.SetColor(255, 255, 255);
-    g.DrawString(food.explain_, 112, submDim[1] + TYPE_WEB - 7, 2);
+    g.DrawString(food.explain_, 112, submDim[1] + 12 - 7, 2);
 
-    DrawFoodExpInfo(g, 0, submDim[1] + TYPE_WEB + TYPE_MOVE_CAMERA - 7, 224, model, food, false);
+    DrawFoodExpInfo(g, 0, submDim[1] + 12 + 14 - 7, 224, model, food, false);
 
     g.PopFont();
 
     DrawDecideButton(g, LT("開発済"), 112, 175, false, false, true);
   } else {
-    g.PushFont(TYPE_START_GAME);
+    g.PushFont(10);
     for(int i = 0;i < food.script_.Length; ++i) {
-      int ly = submDim[1] + 5 + i * TYPE_INVENTION;
+      int ly = submDim[1] + 5 + i * 15;
       int ex = !Jp() ? -8 : 0;
       int ex2 = !Jp() ? 20 : 0;
 
@@ -459,9 +459,9 @@ void DrawGoodsList(Graphics g) {
 
 
       g.SetColor(harvest.find_ != 1 ? Graphics.GetColorOfRGB(255, 255, 255) : Graphics.GetColorOfRGB(200, 200, 200));
-      g.DrawString(LT("資源<0>: <1>", (i + 1) + "\t" + harvest.name_), TYPE_CHIP_INFO + ex, ly);
+      g.DrawString(LT("資源<0>: <1>", (i + 1) + "\t" + harvest.name_), 32 + ex, ly);
 
-      int getX = TYPE_START_GAME;
+      int getX = 10;
 
       if(harvest.GetNum() < harv) {
         if(Jp()) {
@@ -479,7 +479,7 @@ void DrawGoodsList(Graphics g) {
 
       harvest.DrawIcon(g, 123 + getX + ex2, ly - 4, 1.0f, false);
       if(0 < harvest.create_.Length) {
-        Harvest.DrawProcessIcon(g, 123 + getX - TYPE_ADVERT + ex2, ly - 1);
+        Harvest.DrawProcessIcon(g, 123 + getX - 18 + ex2, ly - 1);
       }
     }
     g.PopFont();
@@ -518,14 +518,14 @@ int[] DrawGoodsListBox(Graphics g, int x, int y, object obj, bool select, int in
   if(model.CheckFoodFind(food)) {
     food.DrawIcon(g, x + 4 + ix, y - 1 + oy);
     if(food.lvo_.IsLvMax()) {
-      apdat_.resCom_.DrawSeb(g, x + 4 + TYPE_INVENTION_COMPLETE + ix - TYPE_INVENTION_END, y + TYPE_INVENTION_COMPLETE - 7 + 2, TYPE_HISYO_SELECT, 0);
+      apdat_.resCom_.DrawSeb(g, x + 4 + 16 + ix - 17, y + 16 - 7 + 2, 74, 0);
     } else {
-      apdat_.resCom_.DrawSeb(g, x + 4 - 6 + ix, y + TYPE_INVENTION_COMPLETE - 8 + 1, TYPE_BUILD_LIST_PAGE_2);
-      apdat_.DrawNumImage(g, TYPE_INVENTION_END, food.lv_, x + 4 + TYPE_INVENTION_COMPLETE + ix, y + TYPE_INVENTION_COMPLETE - 7 + 1, 0, 4);
+      apdat_.resCom_.DrawSeb(g, x + 4 - 6 + ix, y + 16 - 8 + 1, 73);
+      apdat_.DrawNumImage(g, 17, food.lv_, x + 4 + 16 + ix, y + 16 - 7 + 1, 0, 4);
     }
 
     g.SetColor(AppData.COLOR_FONT_BLACK);
-    g.DrawString(food.name_, x + TYPE_INVENTION_COMPLETE + 4 + ix + 2, y + 3 + oy);
+    g.DrawString(food.name_, x + 16 + 4 + ix + 2, y + 3 + oy);
 
     Lib.DrawMoney(g, food.GetPrice(), x + 193 - 2, y + 4, 4, 1);
   } else {
@@ -534,20 +534,20 @@ int[] DrawGoodsListBox(Graphics g, int x, int y, object obj, bool select, int in
     g.SetRenderMode();
 
     g.SetColor(AppData.COLOR_FONT_BLACK);
-    g.DrawString("??????", x + TYPE_INVENTION_COMPLETE + 4 + 5, y + 3 + oy);
+    g.DrawString("??????", x + 16 + 4 + 5, y + 3 + oy);
 
     int atotal = 0;
-    if(food.new_ == 0 && loopCounter_ / TYPE_WEB % 2 == 0) {
+    if(food.new_ == 0 && loopCounter_ / 12 % 2 == 0) {
       DrawNewMark(g, x + 168 - 2, y + 6, true);
     } else if(food.CheckCreate(model, ref atotal) == 0) {
       apdat_.resCom_.DrawSeb(g, x + 168 - 2, y + 6, 91);
     }
   }
 
-  g.SetColor(TYPE_HARVEST_PROCESS_EVENT, TYPE_CHIP_UPDATE_EVENT_2, TYPE_RECEIVE_BILLING);
-  g.FillRect(x, y + 1 + TYPE_ADVERT, 193, 1);
+  g.SetColor(62, 67, 75);
+  g.FillRect(x, y + 1 + 18, 193, 1);
 
-  return new int[]{193, TYPE_ADVERT};
+  return new int[]{193, 18};
 }
 
 public static SubForm CreateMultiFindInvention(int find1, int find2) {
@@ -614,9 +614,9 @@ bool ProHelp2() {
       page_ = 0;
 
       textLay_ = new TextLayout();
-      textLay_.SetSize(HELP_WIDTH - TYPE_CUSTOMER_DETAIL + (!Jp() ? TYPE_WEB : 0), 124);
+      textLay_.SetSize(HELP_WIDTH - 34 + (!Jp() ? 12 : 0), 124);
       textLay_.SetLineSpace(6);
-      textLay_.SetColor(Graphics.GetColorOfRGB(TYPE_FIND_INVENTION, TYPE_FIND_INVENTION, TYPE_FIND_INVENTION));
+      textLay_.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
       textLay_.SetText(help.text_[page_]);
       textLay_.Flush();
     } else if(apdat_.IsPushSoftLabel(3)) {
@@ -668,7 +668,7 @@ void DrawHelp2(Graphics g) {
   if(processStep_ == 0) {
     DrawWindow(g, w, 180, 0, WINDOW_OFFSET_Y, LT("遊び方"));
 
-    int[] dim = apdat_.DrawBox(g, 8, TYPE_CONTRACT_END, w - TYPE_MOVE_CAMERA - 6, 147, false);
+    int[] dim = apdat_.DrawBox(g, 8, 27, w - 14 - 6, 147, false);
     scrollList_.DrawScrollBar(g, dim[0] + dim[2] + 2, dim[1], dim[3], true, true);
     scrollList_.DrawList(g, dim[0] + 2, dim[1] + 2, dim[0] + 2 - 20, dim[1] + 2, dim[2] - 4 + 20, dim[3] - 4, DrawHelpListBox, false, false, true);
   } else if(processStep_ == 1) {
@@ -678,16 +678,16 @@ void DrawHelp2(Graphics g) {
 
     DrawWindow(g, w, 180, 0, WINDOW_OFFSET_Y, help.headLine_, page_, help.text_.Length);
 
-    int[] dim = apdat_.DrawBox(g, 8, TYPE_CONTRACT_END, w - TYPE_MOVE_CAMERA, 147, false);
+    int[] dim = apdat_.DrawBox(g, 8, 27, w - 14, 147, false);
 
     if(scrollList_.list_.Count - 1 == scrollList_.select_) {
-      g.SetColor(Graphics.GetColorOfRGB(TYPE_FIND_INVENTION, TYPE_FIND_INVENTION, TYPE_FIND_INVENTION));
+      g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
       g.DrawString(LT("このゲームについて"), w / 2, 43, 2);
 
-      g.SetClip(dim[0] + 5, dim[1], dim[2] - TYPE_START_GAME, dim[3]);
+      g.SetClip(dim[0] + 5, dim[1], dim[2] - 10, dim[3]);
 
-      apdat_.resWindow_.seb[TYPE_BUILD_LIST_PAGE_2].Frame();
-      Lib.DrawAnchorSeb(g, apdat_.resWindow_, w / 2, TYPE_ALL_INFO, TYPE_BUILD_LIST_PAGE_2, 2);
+      apdat_.resWindow_.seb[73].Frame();
+      Lib.DrawAnchorSeb(g, apdat_.resWindow_, w / 2, 63, 73, 2);
 
       g.ClearClip();
 
@@ -702,7 +702,7 @@ void DrawHelp2(Graphics g) {
 
 int[] DrawHelpListBox(Graphics g, int x, int y, object obj, bool select, int index, int touchType = -1, int touchValue = -1) {
   int w = HELP_WIDTH;
-  int prog = w - TYPE_MOVE_CAMERA - 8 - 6;
+  int prog = w - 14 - 8 - 6;
   if(select) {
     g.SetColor(AppData.COLOR_COMMAND_BG);
     g.FillRect(x + 2, y + 1 + 1 + 1, prog, 17);
@@ -715,7 +715,7 @@ int[] DrawHelpListBox(Graphics g, int x, int y, object obj, bool select, int ind
   g.SetColor(AppData.COLOR_FONT_BLACK);
   g.DrawString(help.headLine_, w / 2, y + 3 + 2, 2);
 
-  g.SetColor(TYPE_HARVEST_PROCESS_EVENT, TYPE_CHIP_UPDATE_EVENT_2, TYPE_RECEIVE_BILLING);
+  g.SetColor(62, 67, 75);
   g.FillRect(x + 2, y + 20 + 1, prog, 1);
 
   return new int[]{prog, 20};

@@ -14,7 +14,7 @@ namespace form
 		
 		private void  InitHarvestProcess()
 		{
-			this.scrollList_ = new ScrollList(new ScrollList.SetList(this.wn), 4, TYPE_CHIP_INFO, 1);
+			this.scrollList_ = new ScrollList(new ScrollList.SetList(this.wn), 4, 32, 1);
 		}
 		
 		/// <summary>
@@ -113,13 +113,13 @@ namespace form
 			{
 				this.DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y + (!view_.IsSideMode()?0:- MapFormBase.VIEW_Y / 2), form.MyFormBase.LT("資源加工"));
 				g.SetColor(0, 84, 255);
-				g.PushFont(TYPE_AUTO_SAVE);
+				g.PushFont(11);
 				g.DrawString(form.MyFormBase.LT("◆資源を加工をして新しい資源を作ります◆"), 112, 23, 2);
 				g.PopFont();
-				apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, 203, 131, false);
+				apdat_.DrawBox(g, 10, 36, 203, 131, false);
 				// スクロールバー
-				this.scrollList_.DrawScrollBar(g, 120 + 95, TYPE_BALANCE_TABLE, 130, true, true);
-				this.scrollList_.DrawList(g, TYPE_WEB, TYPE_BALANCE_TABLE, 1, TYPE_BALANCE_TABLE, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBoxDrawListBox), false, false, true);
+				this.scrollList_.DrawScrollBar(g, 120 + 95, 37, 130, true, true);
+				this.scrollList_.DrawList(g, 12, 37, 1, 37, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBoxDrawListBox), false, false, true);
 				// 選択アイテムの説明ボックス
 				global::data.Harvest eo = this.scrollList_.GetSelectItem<global::data.Harvest>();
 				if (eo != null && eo.createOk_)
@@ -129,12 +129,12 @@ namespace form
 				else
 				{
 					// 下地の表示
-					g.SetOrigin(view_.GetSideSoftWidth(false), view_.GetGameHeight() - TYPE_SPONSOR);
+					g.SetOrigin(view_.GetSideSoftWidth(false), view_.GetGameHeight() - 26);
 					int ge = view_.GetGameWidth() - view_.GetSideSoftWidth(false) * 2;
-					Lib.DrawWide(g, apdat_.resGame_, TYPE_MOVE_CAMERA, 0, 0, ge);
+					Lib.DrawWide(g, apdat_.resGame_, 14, 0, 0, ge);
 					// エクスプレインの表示
 					g.SetColor(main.AppData.COLOR_FONT_BLACK);
-					g.DrawString(form.MyFormBase.LT("研究・商品開発で開発力UP"), ge / 2, 13, TYPE_CUSTOMER_DETAIL);
+					g.DrawString(form.MyFormBase.LT("研究・商品開発で開発力UP"), ge / 2, 13, 34);
 				}
 			}
 			else if (this.processStep_ == 1)
@@ -142,12 +142,12 @@ namespace form
 				this.DrawWindow(g, 224, 137, 0, WINDOW_OFFSET_Y, form.MyFormBase.LT("資源加工"), this.scrollList_.select_, this.scrollList_.list_.Count);
 				global::data.Harvest eo = this.scrollList_.GetSelectItem<global::data.Harvest>();
 				// 箱の表示
-				int[] ap = apdat_.DrawBox(g, TYPE_AUTO_SAVE, TYPE_CONTRACT_END, 202, 88, false);
-				g.SetColor(TYPE_HARVEST_PROCESS_EVENT, TYPE_CHIP_UPDATE_EVENT_2, TYPE_RECEIVE_BILLING);
+				int[] ap = apdat_.DrawBox(g, 11, 27, 202, 88, false);
+				g.SetColor(62, 67, 75);
 				for (int m = 0; m < 3; m++)
 				{
 					int x = ap[0] + 2;
-					int y = ap[1] + TYPE_EQUIP_LIST + m * TYPE_STYLE_SELECT;
+					int y = ap[1] + 22 + m * 21;
 					int w = ap[2] - 4;
 					g.FillRect(x, y, w, 1);
 				}
@@ -159,20 +159,20 @@ namespace form
 					int index = eo.create_[i][0];
 					int num = eo.create_[i][1] * (this.value1_ >= 1?this.value1_:1);
 					global::data.Harvest material = apdat_.harvestList_[index];
-					material.DrawIcon(g, 16, TYPE_SPOT_DICTIONARY + i * TYPE_STYLE_SELECT, 1, false);
+					material.DrawIcon(g, 16, 53 + i * 21, 1, false);
 					g.SetColor(main.AppData.COLOR_FONT_BLACK);
-					g.DrawString(material.name_, 36, TYPE_SEASON_END + i * TYPE_STYLE_SELECT);
+					g.DrawString(material.name_, 36, 56 + i * 21);
 					string s = material.GetNum() + "/" + num;
 					if (material.GetNum() < num)
 						s = "<co=255,0,0>" + s + "</co>";
-					g.DrawString2(form.MyFormBase.LT("", s), 184, TYPE_RANKING + i * TYPE_STYLE_SELECT, 2);
+					g.DrawString2(form.MyFormBase.LT("", s), 184, 55 + i * 21, 2);
 				}
 				// アイテムのアイコン
 				eo.DrawIcon(g, 96, 96, 1, false);
 				// 個数の表示
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
 				g.DrawString("" + this.value1_, 112, 98);
-				this.DrawLRPanel(g, 87, 96, TYPE_FOOD_ADD_EXP, 2, 3, 0);
+				this.DrawLRPanel(g, 87, 96, 50, 2, 3, 0);
 				// アイテムの説明
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
 				g.DrawString(eo.createExplain_, 112, 120, 2);
@@ -213,7 +213,7 @@ namespace form
 						return list;
 				});
 			}
-			this.scrollList_ = new ScrollList(this.vg, 4, TYPE_CHIP_INFO, 1);
+			this.scrollList_ = new ScrollList(this.vg, 4, 32, 1);
 		}
 		
 		private bool  ProCreateFood()
@@ -248,24 +248,24 @@ namespace form
 		{
 			this.DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, form.MyFormBase.LT("商品開発"));
 			g.SetColor(0, 84, 255);
-			g.PushFont(TYPE_AUTO_SAVE);
+			g.PushFont(11);
 			g.DrawString(form.MyFormBase.LT("◆資源を使って新商品を開発します◆"), 112, 23, 2);
 			g.PopFont();
 			// リスト用の箱
-			apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, 203, 131, false);
+			apdat_.DrawBox(g, 10, 36, 203, 131, false);
 			// スクロールバー
-			this.scrollList_.DrawScrollBar(g, 120 + 95, TYPE_BALANCE_TABLE, 130, true, true);
+			this.scrollList_.DrawScrollBar(g, 120 + 95, 37, 130, true, true);
 			// リストボックス
 			if (!Jp())
-				g.PushFont(TYPE_AUTO_SAVE);
-			this.scrollList_.DrawList(g, TYPE_WEB, TYPE_BALANCE_TABLE, 1, TYPE_BALANCE_TABLE, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBoxDrawListBox), false, false, true);
+				g.PushFont(11);
+			this.scrollList_.DrawList(g, 12, 37, 1, 37, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBoxDrawListBox), false, false, true);
 			if (!Jp())
 				g.PopFont();
 		}
 		private int[] DrawCreateFoodListBoxDrawListBox(Graphics g, int x, int y, object obj, bool select, int index, int touchType = - 1, int touchValue = - 1)
 		{
 			// モデルリストのときの表示
-			int h = TYPE_FIND_INVENTION;
+			int h = 30;
 			if (select)
 			{
 				g.SetColor(main.AppData.COLOR_COMMAND_BG);
@@ -284,7 +284,7 @@ namespace form
 				int y2 = y + 1;
 				model.DrawBoxIcon(g, x2, y2);
 				if (model.CheckCreateFood())
-					apdat_.resWindow_.DrawSeb(g, x2 - 6, y2 - 2, TYPE_ADVERT);
+					apdat_.resWindow_.DrawSeb(g, x2 - 6, y2 - 2, 18);
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
 				g.DrawString(model.name_, x2 + 39, y2 + 8);
 				int num1 = 0;
@@ -300,7 +300,7 @@ namespace form
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
 				g.DrawString(LF(",-2"), form.MyFormBase.LT("<0>/<1>種", num1 + "\t" + foods.Count), 179, y2 + 8, 2);
 				if (newflag)
-					this.DrawNewMark(g, x + TYPE_LIFT_INFO, y + 1, true);
+					this.DrawNewMark(g, x + 36, y + 1, true);
 			}
 			else if (obj is global::data.Harvest)
 			{
@@ -311,7 +311,7 @@ namespace form
 				g.FillRect(x2, y2, 28, 28);
 				harvest.DrawIcon(g, x2, y2);
 				if (harvest.CheckCreate(1))
-					apdat_.resWindow_.DrawSeb(g, x2 - 6, y2 - 2, TYPE_ADVERT);
+					apdat_.resWindow_.DrawSeb(g, x2 - 6, y2 - 2, 18);
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
 				g.DrawString(harvest.name_, x2 + 39, y2 + 8 + (!harvest.createOk_?- 7:0));
 				if (harvest.createOk_)
@@ -320,7 +320,7 @@ namespace form
 					g.DrawString(form.MyFormBase.LT("<0>個", harvest.GetNum()), 179, y2 + 8, 4);
 					harvest.createNewDelete_ = 0;
 					if (harvest.createNew_ == 0)
-						this.DrawNewMark(g, x + TYPE_LIFT_INFO, y + 1, true);
+						this.DrawNewMark(g, x + 36, y + 1, true);
 				}
 				else
 				{
@@ -328,7 +328,7 @@ namespace form
 					g.DrawString(form.MyFormBase.LT("開発力あと<0>で解禁", harvest.createExp_ - apdat_.player_.processMaterialExp_), 199, y2 + 8 + (!harvest.createOk_?7:0), 4);
 				}
 			}
-			g.SetColor(TYPE_HARVEST_PROCESS_EVENT, TYPE_CHIP_UPDATE_EVENT_2, TYPE_RECEIVE_BILLING);
+			g.SetColor(62, 67, 75);
 			g.FillRect(x, y + h + 1, 199, 1);
 			return new int[]{199, h};
 		}
@@ -343,7 +343,7 @@ namespace form
 		
 		private void  InitHarvestProcessEvent()
 		{
-			this.resEvent_ = data.EvMessage.GetResource(TYPE_ADVERT);
+			this.resEvent_ = data.EvMessage.GetResource(18);
 		}
 		
 		private bool  ProHarvestProcessEvent()
@@ -354,7 +354,7 @@ namespace form
 				this.frame_ = this.resEvent_.seb[0].GetMaxFrame() - 1;
 				this.value3_++;
 				if (this.value3_ == 1)
-					apdat_.PlaySe(TYPE_ADVERT);
+					apdat_.PlaySe(18);
 				if (this.canvas_.CheckKeyPulse(Game.A) || apdat_.IsPushSoftLabel(Main.SoftKey.Main))
 					return this.Pop();
 			}
@@ -404,8 +404,8 @@ namespace form
 						jx = (int) (4 * Lib.Sin(this.value3_ * 3));
 					if (0 < this.value3_)
 					{
-						apdat_.DrawEffect(g, sx + width / 2, data[7] - TYPE_FIND_INVENTION, 5, this.value3_);
-						apdat_.resCom_.DrawSeb(g, sx + (width - TYPE_MULTI_FIND_INVENTION) / 2, data[7] - TYPE_FIND_INVENTION, 6);
+						apdat_.DrawEffect(g, sx + width / 2, data[7] - 30, 5, this.value3_);
+						apdat_.resCom_.DrawSeb(g, sx + (width - 58) / 2, data[7] - 30, 6);
 					}
 					// 個数の表示
 					int fx = 0;
@@ -417,13 +417,13 @@ namespace form
 				}
 				else if (slot == - 102)
 				{
-					int amax = (int) ((data[TYPE_AUTO_SAVE] & 0xff000000L) >> TYPE_RALLY_CEREMONY);
-					int color = data[TYPE_AUTO_SAVE] & 0x00ffffff;
-					int r = (color & 0xff0000) >> TYPE_INVENTION_COMPLETE;
+					int amax = (int) ((data[11] & 0xff000000L) >> 24);
+					int color = data[11] & 0x00ffffff;
+					int r = (color & 0xff0000) >> 16;
 					int gg = (color & 0x00ff00) >> 8;
 					int b = color & 0x0000ff;
 					// ↓ブレンド描画 color = "amax-r, amax-g, amax-b, blend = ADD"
-					if (data[TYPE_START_GAME] == 1)
+					if (data[10] == 1)
 						g.SetRenderMode(Graphics.RENDER_BLADD, amax, 255 - amax);
 					g.PushOrigin(0, 0);
 					g.SetColor(255, 255, 255);
@@ -431,7 +431,7 @@ namespace form
 					g.PopOrigin();
 					// ↑ブレンド描画
 					// ↓通常描画
-					if (data[TYPE_START_GAME] == 1)
+					if (data[10] == 1)
 						g.SetRenderMode();
 					// ↑通常描画
 				}
@@ -464,12 +464,12 @@ namespace form
 			}
 			rank_index++;
 			this.AddInfo(form.MyFormBase.LT("ランク"), rank_index, - 1);
-			this.AddInfo(form.MyFormBase.LT("総来客数"), apdat_.player_.count_[3], TYPE_STYLE_SELECT);
-			this.AddInfo(form.MyFormBase.LT("月間来客数"), apdat_.player_.count_[1], TYPE_STYLE_SELECT);
-			this.AddInfo(form.MyFormBase.LT("年間来客数"), apdat_.player_.count_[2], TYPE_STYLE_SELECT);
+			this.AddInfo(form.MyFormBase.LT("総来客数"), apdat_.player_.count_[3], 21);
+			this.AddInfo(form.MyFormBase.LT("月間来客数"), apdat_.player_.count_[1], 21);
+			this.AddInfo(form.MyFormBase.LT("年間来客数"), apdat_.player_.count_[2], 21);
 			this.AddInfo(main.AppData.MANAGE_LIST[0][0], map.popular_, - 1);
 			this.AddInfo(main.AppData.MANAGE_LIST[2][0], map.mood_, - 1);
-			this.AddInfo(main.AppData.MANAGE_LIST[3][0], map.GetDevelopRatio(), TYPE_RALLY_CEREMONY);
+			this.AddInfo(main.AppData.MANAGE_LIST[3][0], map.GetDevelopRatio(), 24);
 			this.AddInfo(form.MyFormBase.LT("ｽﾎﾟﾝｻｰ同時契約数"), ((int) apdat_.player_.state_[0]), - 1);
 			this.AddInfo(form.MyFormBase.LT("開拓員数"), ((int) apdat_.player_.state_[7]), - 1);
 			this.AddInfo(form.MyFormBase.LT("リフト建築上限"), ((int) apdat_.player_.state_[6]), - 1);
@@ -482,7 +482,7 @@ namespace form
 				exp_mul = 100;
 			this.AddInfo(form.MyFormBase.LT("最高経験値倍率"), exp_mul, - 2);
 			this.scrolls_ = new ScrollList[5];
-			this.scrolls_[0] = new ScrollList(this.list_, 8, TYPE_INVENTION, 1);
+			this.scrolls_[0] = new ScrollList(this.list_, 8, 15, 1);
 			this.scrolls_[1] = this.GetAchieveList();
 			this.scrolls_[2] = null;
 			this.scrolls_[3] = null;
@@ -498,7 +498,7 @@ namespace form
 				if (rally.find_ == 0)
 					list.Add(rally);
 			}
-			return new ScrollList(list, 7, TYPE_ADVERT, 1);
+			return new ScrollList(list, 7, 18, 1);
 		}
 		private void  AddInfo(string title, int value, int sign = - 1)
 		{
@@ -534,14 +534,14 @@ namespace form
 				// 起動時間表示
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
 				g.DrawString(form.MyFormBase.LT("起動"), 14, 23);
-				int time = apdat_.save_.ints[TYPE_AUTO_SAVE];
-				int hh = time / TYPE_HARVEST_PROCESS / TYPE_HARVEST_PROCESS;
-				int mm = (time - hh * TYPE_HARVEST_PROCESS * TYPE_HARVEST_PROCESS) / TYPE_HARVEST_PROCESS;
-				int ss = time % TYPE_HARVEST_PROCESS;
+				int time = apdat_.save_.ints[11];
+				int hh = time / 60 / 60;
+				int mm = (time - hh * 60 * 60) / 60;
+				int ss = time % 60;
 				g.DrawString(hh + ":" + StringUtil.FormatString("" + mm, 2, '0') + ":" + StringUtil.FormatString("" + ss, 2, '0'), 209 - 99, 23, 4);
-				g.DrawString2(data.WairoTicket.MODE_LIST[apdat_.player_.CheckEventFlag(TYPE_WEB)?1:0], 214, 23, 4);
+				g.DrawString2(data.WairoTicket.MODE_LIST[apdat_.player_.CheckEventFlag(12)?1:0], 214, 23, 4);
 				// 箱の表示
-				int[] ap = apdat_.DrawBox(g, TYPE_AUTO_SAVE, TYPE_CHIP_ADD_RESOURCE, 203, 127, false);
+				int[] ap = apdat_.DrawBox(g, 11, 38, 203, 127, false);
 				// スクロールバー
 				this.scrollList_.DrawScrollBar(g, ap[0] + ap[2] + 2, ap[1], ap[3], true, true);
 				// リスト表示
@@ -567,12 +567,12 @@ namespace form
 				g.DrawString(form.MyFormBase.LT("名前"), 17, 25);
 				g.DrawString(form.MyFormBase.LT("ﾍﾞｽﾄﾀｲﾑ"), 163, 25);
 				int sy = 4;
-				int[] ap = apdat_.DrawBox(g, TYPE_START_GAME, TYPE_FIND_CUSTOMER + sy, 203, 131, false);
+				int[] ap = apdat_.DrawBox(g, 10, 35 + sy, 203, 131, false);
 				// スクロールバー
 				this.scrollList_.DrawScrollBar(g, ap[0] + ap[2] + 2, ap[1], ap[3], true, true);
 				// レースレコードなしの表示・レースレコードの表示
 				if (0 < this.scrollList_.list_.Count)
-					this.scrollList_.DrawList(g, TYPE_WEB, TYPE_BALANCE_TABLE + sy, 1, TYPE_BALANCE_TABLE + sy, 221, 129, new ScrollList.DrawItem(this.DrawAllInfoRaceRecordBox), false, false, true);
+					this.scrollList_.DrawList(g, 12, 37 + sy, 1, 37 + sy, 221, 129, new ScrollList.DrawItem(this.DrawAllInfoRaceRecordBox), false, false, true);
 				else
 				{
 					g.SetColor(main.AppData.COLOR_FONT_BLACK);
@@ -583,7 +583,7 @@ namespace form
 		}
 		private int[] DrawAllInfoRaceRecordBox(Graphics g, int x, int y, object obj, bool select, int index, int touchType = - 1, int touchValue = - 1)
 		{
-			int h = TYPE_INVENTION_COMPLETE;
+			int h = 16;
 			if (select)
 			{
 				g.SetColor(main.AppData.COLOR_COMMAND_BG);
@@ -593,16 +593,16 @@ namespace form
 			global::data.RallyData w = (global::data.RallyData) obj;
 			g.SetColor(main.AppData.COLOR_FONT_BLACK);
 			if (w.IsWin())
-				apdat_.DrawStateIcon(g, x + 6 - 4, y + 1, TYPE_MOVE_CAMERA);
-			g.DrawString(w.name_, x + 6 + TYPE_INVENTION_COMPLETE, y + 1 + 3);
+				apdat_.DrawStateIcon(g, x + 6 - 4, y + 1, 14);
+			g.DrawString(w.name_, x + 6 + 16, y + 1 + 3);
 			if (w.clearTime_ < 0)
 			{
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
-				g.DrawString(form.MyFormBase.LT("記録なし"), x + 199 - TYPE_WEB + 6, y + 4, 4);
+				g.DrawString(form.MyFormBase.LT("記録なし"), x + 199 - 12 + 6, y + 4, 4);
 			}
 			else
-				RaceForm.DrawTime(g, w.clearTime_, x + 199 - TYPE_WEB + 6, y + 4);
-			g.SetColor(TYPE_HARVEST_PROCESS_EVENT, TYPE_CHIP_UPDATE_EVENT_2, TYPE_RECEIVE_BILLING);
+				RaceForm.DrawTime(g, w.clearTime_, x + 199 - 12 + 6, y + 4);
+			g.SetColor(62, 67, 75);
 			g.FillRect(x, y + h + 1, 199, 1);
 			return new int[]{199, h};
 		}
@@ -613,25 +613,25 @@ namespace form
 			int num = ((int) objs[1]);
 			int sign = ((int) objs[2]);
 			g.SetColor(main.AppData.COLOR_FONT_BLACK);
-			g.DrawString(str, x + TYPE_ADVERT, y + 4 - 1);
+			g.DrawString(str, x + 18, y + 4 - 1);
 			int fx = - 40;
 			if (sign == - 2)
-				game.HumanCustomer.ExpMulObj.DrawCommaNum(g, num, x + 185 + fx, y + 4 + 2, 1, TYPE_INVENTION_END);
+				game.HumanCustomer.ExpMulObj.DrawCommaNum(g, num, x + 185 + fx, y + 4 + 2, 1, 17);
 			else if (0 <= sign)
 			{
 				int pal = 0;
 				int dy = 0;
-				if (sign == TYPE_STYLE_SELECT)
+				if (sign == 21)
 					dy = 1;
-				apdat_.resCom_.DrawSeb(g, x + 185 - TYPE_INVENTION_COMPLETE, y + 4 + dy, TYPE_INVENTION, sign);
-				apdat_.DrawNumImage(g, TYPE_INVENTION, num, x + 185 + fx, y + 4, 0, 1, null, 1);
+				apdat_.resCom_.DrawSeb(g, x + 185 - 16, y + 4 + dy, 15, sign);
+				apdat_.DrawNumImage(g, 15, num, x + 185 + fx, y + 4, 0, 1, null, 1);
 			}
 				// 数値
 			else
-				apdat_.DrawNumImage(g, TYPE_INVENTION, num, x + 185 + fx, y + 4, 0, 1, null, 1);
+				apdat_.DrawNumImage(g, 15, num, x + 185 + fx, y + 4, 0, 1, null, 1);
 			g.SetColor(200, 200, 200);
-			g.FillRect(x + 2, y + TYPE_MOVE_CAMERA + 1, 207, 1);
-			return new int[]{207, TYPE_MOVE_CAMERA};
+			g.FillRect(x + 2, y + 14 + 1, 207, 1);
+			return new int[]{207, 14};
 		}
 		private void  InitCustomerList()
 		{
@@ -651,7 +651,7 @@ namespace form
 						return list;
 				});
 			}
-			this.scrollList_ = new ScrollList(this.vh, 4, TYPE_CHIP_INFO, 1);
+			this.scrollList_ = new ScrollList(this.vh, 4, 32, 1);
 		}
 		
 		private bool  ProCustomerList()

@@ -23,10 +23,10 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
             DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, LT("お客一覧"));
             g.SetColor(0, 84, 255);
             g.DrawString(LT("◆<0>にやって来るお客様◆", apdat_.player_.saveName_), 112f, 23f, 2);
-            apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, 203, 131, false);
-            scrollList_.DrawScrollBar(g, 215, TYPE_BALANCE_TABLE, 130, true, true);
-            scrollList_.DrawList(g, TYPE_WEB, TYPE_BALANCE_TABLE, 1, TYPE_BALANCE_TABLE, 221, 129, DrawListBox, false, false, true);
-            DrawDecideButton(g, LT("情報切替"), 112, 175, true, true, true, Click(TYPE_INVENTION_COMPLETE, 1, 1));
+            apdat_.DrawBox(g, 10, 36, 203, 131, false);
+            scrollList_.DrawScrollBar(g, 215, 37, 130, true, true);
+            scrollList_.DrawList(g, 12, 37, 1, 37, 221, 129, DrawListBox, false, false, true);
+            DrawDecideButton(g, LT("情報切替"), 112, 175, true, true, true, Click(16, 1, 1));
         }
         else if (processStep_ == 1)
         {
@@ -77,7 +77,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         if (apdat_.player_.CheckEventFlag(7))
             bTab.content_.Insert(0, (object)new int[1] { -3 });
         int index1 = 5;
-        if (!apdat_.eventList_[TYPE_HOTEL_EXTENSION].CheckEvent())
+        if (!apdat_.eventList_[33].CheckEvent())
             index1 = 6;
         bTab.content_.Insert(index1, (object)new int[1] { -4 });
         this.value4_ = (sbyte)1;
@@ -107,7 +107,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
 
     bool ProBuild2()
     {
-        if (apdat_.eventList_[TYPE_HOTEL_EXTENSION].ExeEvent(-99, 0, string.Empty))
+        if (apdat_.eventList_[33].ExeEvent(-99, 0, string.Empty))
             return true;
         ++this.frame_;
         if (this.value2_ != this.select_ || this.value3_ != this.tab_)
@@ -146,8 +146,8 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         }
         object selectItem = this.scrollList_.GetSelectItem<object>();
 
-        this.SetSoftLabel(TYPE_CLEAR_POINT, 3);
-        if (apdat_.IsPushSoftLabel(TYPE_CLEAR_POINT))
+        this.SetSoftLabel(69, 3);
+        if (apdat_.IsPushSoftLabel(69))
             return this.Push(new SubForm(TYPE_SPOT_DICTIONARY));
 
         if (this.canvas_.CheckKeyPulse(1048576))
@@ -198,7 +198,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                         return true;
                     apdat_.frmGame_.BuildLiftMode((LiftModel)selectItem);
                     this.formMan_.ChangeCurrentForm((MyFormBase)apdat_.frmGame_, false);
-                    apdat_.eventList_[TYPE_TUNE_EVENT].ExeEvent(-99, 0, string.Empty);
+                    apdat_.eventList_[42].ExeEvent(-99, 0, string.Empty);
                 }
             }
         }
@@ -227,28 +227,28 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         }
         Lib.SetCenterOrigin(g, width, height);
         g.SetOrigin(g.GetOriginX(), g.GetOriginY() - (float)offsetY);
-        Lib.DrawRepeatBox(g, apdat_.resWindow_, TYPE_RECEIVE_BILLING, -2f, -1f, width + 2, height + 1, 0.5f);
+        Lib.DrawRepeatBox(g, apdat_.resWindow_, 75, -2f, -1f, width + 2, height + 1, 0.5f);
         for (int index = 0; index < this.ary1_.Size(); ++index)
         {
             SubForm.BuildTab buildTab = (SubForm.BuildTab)this.ary1_.ElementAt(index);
-            int num1 = (width - 199) / 2 + index * TYPE_FOOD_ADD_EXP;
+            int num1 = (width - 199) / 2 + index * 50;
             int y = 2;
-            int num2 = TYPE_RANK_UP;
-            int num3 = TYPE_RALLY_CEREMONY;
+            int num2 = 45;
+            int num3 = 24;
             apdat_.resWindow_.DrawSeb(g, num1, y, 6, this.tab_ != index ? 0 : 1);
             bool flag1 = buildTab.IsNew();
             if (flag1)
                 this.DrawNewMark(g, (float)num1, (float)(y - 5), true);
             g.SetColor(index != (int)this.tab_ ? Graphics.GetColorOfRGB(byte.MaxValue, byte.MaxValue, byte.MaxValue) : AppData.COLOR_FONT_BLACK);
-            g.PushFont(TYPE_AUTO_SAVE);
-            g.DrawString2(buildTab.GetName(), (float)(num1 + num2 / 2), (float)(y + num3 / 2 - 1), TYPE_CUSTOMER_DETAIL);
+            g.PushFont(11);
+            g.DrawString2(buildTab.GetName(), (float)(num1 + num2 / 2), (float)(y + num3 / 2 - 1), 34);
             g.PopFont();
             if ((int)buildTab.tab_ == 0 && apdat_.player_.IsBuildWarning())
-                apdat_.resWindow_.DrawSeb(g, (float)(num1 + TYPE_FOOD_ADD_EXP - 2 - TYPE_WEB - 2), (float)(y - 1 + 4 + 2), TYPE_GOODS_LIST);
-            GameView.AddTouch(g, TYPE_RANK_UP, num1 - 2, y, num2 + 4, num3, 1703936 | index);
+                apdat_.resWindow_.DrawSeb(g, (float)(num1 + 50 - 2 - 12 - 2), (float)(y - 1 + 4 + 2), 57);
+            GameView.AddTouch(g, 45, num1 - 2, y, num2 + 4, num3, 1703936 | index);
         }
-        int num4 = TYPE_WEB;
-        int num5 = TYPE_SPONSOR;
+        int num4 = 12;
+        int num5 = 26;
         int w = 192;
         int h = 192 + (!flag ? 0 : -64);
         int dw = 2;
@@ -256,7 +256,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         {
             dw = 0;
             num4 = 5;
-            num5 = TYPE_HARVEST_LIST;
+            num5 = 29;
             w = 281;
             h = 128;
         }
@@ -279,9 +279,9 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
             int num2 = num4 + 1 + index1 % buildTab1.div_ * num1;
             int num3 = num5 + 1 + index1 / buildTab1.div_ * 64 - (int)this.scrollList_.camY_;
             int num6 = 90;
-            int num7 = TYPE_HARVEST_PROCESS_EVENT;
+            int num7 = 62;
             g.PushMatrix(Matrix.Scale(0.5f, 0.5f, 0.0f, 0.0f));
-            apdat_.resWindow_.DrawSeb(g, num2, num3, TYPE_MENU_VIDEO, !flag1 ? 0 : 1);
+            apdat_.resWindow_.DrawSeb(g, num2, num3, 76, !flag1 ? 0 : 1);
             g.PopMatrix();
             this.scrollList_.AddTouchSlipClick(g, num2, num3, num6, num7, 1966080 | index1, true);
             if (!flag1)
@@ -311,15 +311,15 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                     this.DrawNewMark(g, (float)(num2 + 2), (float)(num3 + 2), true);
                 if (0 < num14)
                 {
-                    apdat_.resWindow_.DrawSeb(g, (float)(num2 + 3), (float)(num3 + 4), TYPE_GOODS_LIST);
-                    int x = num2 + TYPE_RALLY_CEREMONY;
-                    int y = num3 + num7 - TYPE_AUTO_SAVE - 2 + (!flag1 ? -1 : -4);
+                    apdat_.resWindow_.DrawSeb(g, (float)(num2 + 3), (float)(num3 + 4), 57);
+                    int x = num2 + 24;
+                    int y = num3 + num7 - 11 - 2 + (!flag1 ? -1 : -4);
                     apdat_.player_.DrawWaitInfo(g, num14, x, y);
                 }
                 else
-                    chipModel.DrawBuildTypeIcon(g, num2 + 3, num3 + TYPE_PUMPKIN + (!flag1 ? 0 : -3));
+                    chipModel.DrawBuildTypeIcon(g, num2 + 3, num3 + 49 + (!flag1 ? 0 : -3));
                 if (chipModel.noNumLimit_ == 1)
-                    apdat_.DrawNumImage(g, TYPE_GOODS_LIST, ":" + chipModel.GetNum(), (float)(num2 + num6 - 5), (float)(num3 + 5), 0, 4);
+                    apdat_.DrawNumImage(g, 57, ":" + chipModel.GetNum(), (float)(num2 + num6 - 5), (float)(num3 + 5), 0, 4);
             }
             else if (selectItem is int[])
             {
@@ -330,11 +330,11 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                 }
                 else if (num8 == -2)
                 {
-                    apdat_.resCom_.DrawSeb(g, (float)(num2 + 8), (float)(num3 - TYPE_WEB + TYPE_INVENTION_COMPLETE), TYPE_ADVERT);
+                    apdat_.resCom_.DrawSeb(g, (float)(num2 + 8), (float)(num3 - 12 + 16), 18);
                 }
                 else if (num8 == -3)
                 {
-                    apdat_.resGame_.DrawSeb(g, (float)(num2 + (num6 - pos.CHIP_W) / 2), (float)(num3 + (num7 - pos.CHIP_H) / 2), TYPE_CHIP_ADD_RESOURCE);
+                    apdat_.resGame_.DrawSeb(g, (float)(num2 + (num6 - pos.CHIP_W) / 2), (float)(num3 + (num7 - pos.CHIP_H) / 2), 38);
                 }
                 else if (num8 == -4)
                 {
@@ -380,12 +380,12 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                             else
                             {
                                 apdat_.resWindow_.DrawSeb(g, (float)num2, (float)num3, 101, num12 / 2 - 1 - 1);
-                                apdat_.resWindow_.DrawSeb(g, (float)(num2 + TYPE_START_GAME), (float)(num3 + TYPE_STYLE_SELECT), 102);
+                                apdat_.resWindow_.DrawSeb(g, (float)(num2 + 10), (float)(num3 + 21), 102);
                                 int[] sprite = apdat_.resWindow_.seb[102].GetSprite(0, 1);
                                 g.SetColor(0, 94, 226);
-                                BalloonData.DrawString(g, "Welcome!!", TYPE_START_GAME + num2 + sprite[6] + sprite[4], TYPE_STYLE_SELECT + num3 + sprite[7], TYPE_CUSTOMER_DETAIL, 9);
+                                BalloonData.DrawString(g, "Welcome!!", 10 + num2 + sprite[6] + sprite[4], 21 + num3 + sprite[7], 34, 9);
                                 if (flag3)
-                                    this.DrawNewMark(g, (float)(num2 + 2), (float)(num3 + num7 - TYPE_WEB - 2), true);
+                                    this.DrawNewMark(g, (float)(num2 + 2), (float)(num3 + num7 - 12 - 2), true);
                             }
                         }
                     }
@@ -422,10 +422,10 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                 int index4 = (int)wallDoorList[0].type_ != 1 ? 6 : 4;
                 WallDoor wallDoor = wallDoorList[index3];
                 int[][] sprites = apdat_.resWall_.seb[0].GetSprites(index4);
-                int x1 = num2 + (num6 - TYPE_HARVEST_PROCESS) / 2;
-                int y1 = num3 + TYPE_FIND_INVENTION;
+                int x1 = num2 + (num6 - 60) / 2;
+                int y1 = num3 + 30;
                 if ((int)wallDoor.type_ == 1)
-                    y1 += TYPE_INVENTION;
+                    y1 += 15;
                 foreach (int[] spr in sprites)
                 {
                     Image image = (Image)null;
@@ -455,7 +455,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         if (Lib.CheckLength<object>(buildTab1.content_, this.scrollList_.select_))
             obj = buildTab1.content_.ElementAt(this.scrollList_.select_);
         this.DrawBuildInfoBar(g, obj, (width - 198) / 2, height + 4);
-        if (0 < view_.GetGameHeight() - MapFormBase.VIEW_Y - 295 || 0 >= view_.GetGameHeight() - MapFormBase.VIEW_Y - 295 && this.loopCounter_ < TYPE_NEW_MENU)
+        if (0 < view_.GetGameHeight() - MapFormBase.VIEW_Y - 295 || 0 >= view_.GetGameHeight() - MapFormBase.VIEW_Y - 295 && this.loopCounter_ < 40)
         {
             int num = 0;
             for (int index = 0; index < apdat_.spotList_.Length; ++index)
@@ -492,16 +492,16 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
             {
                 font = LT("ゲレンデを開拓し、<co=20,20,255>資源</co>を獲得します");
                 g.SetColor(AppData.COLOR_FONT_BLACK);
-                g.PushFont(TYPE_START_GAME);
-                g.DrawString(LT("開拓"), (float)(x + TYPE_BALANCE_TABLE - 6), (float)(y + 2 + 1));
+                g.PushFont(10);
+                g.DrawString(LT("開拓"), (float)(x + 37 - 6), (float)(y + 2 + 1));
                 g.PopFont();
-                apdat_.resWindow_.DrawSeb(g, (float)(x + TYPE_MOVE_CAMERA), (float)(y + 1), TYPE_CHECK_VERSION, TYPE_INVENTION);
+                apdat_.resWindow_.DrawSeb(g, (float)(x + 14), (float)(y + 1), 13, 15);
             }
             if (font.Length <= 0)
                 return;
             g.SetColor(AppData.COLOR_FONT_BLACK);
-            g.PushFont(TYPE_START_GAME);
-            g.DrawString2(font, (float)(x + num1 / 2), (float)(y + TYPE_STYLE_SELECT), TYPE_CUSTOMER_DETAIL);
+            g.PushFont(10);
+            g.DrawString2(font, (float)(x + num1 / 2), (float)(y + 21), 34);
             g.PopFont();
         }
         else if (o is ChipModel || o is LiftModel)
@@ -525,16 +525,16 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                 num2 = liftModel.buildCost_;
                 num3 = 1;
                 str2 = liftModel.explain_;
-                if (this.loopCounter_ / TYPE_NEW_MENU % 2 == 0)
+                if (this.loopCounter_ / 40 % 2 == 0)
                     str1 = StringUtil.Replace(LT("ｹﾞﾚﾝﾃﾞ全体であと <0>台"), "" + (object)apdat_.player_.GetBuildLiftNum());
             }
             if (0 <= num3)
-                apdat_.resWindow_.DrawSeb(g, (float)(x + TYPE_MOVE_CAMERA), (float)(y + 1), TYPE_CHECK_VERSION, num3);
+                apdat_.resWindow_.DrawSeb(g, (float)(x + 14), (float)(y + 1), 13, num3);
             g.SetColor(AppData.COLOR_FONT_BLACK);
-            g.PushFont(TYPE_START_GAME);
-            g.DrawString(str1, (float)(x + TYPE_BALANCE_TABLE - 6), (float)(y + 2 + 1));
+            g.PushFont(10);
+            g.DrawString(str1, (float)(x + 37 - 6), (float)(y + 2 + 1));
             g.PopFont();
-            if (!(o is LiftModel) || this.loopCounter_ / TYPE_NEW_MENU % 2 != 0)
+            if (!(o is LiftModel) || this.loopCounter_ / 40 % 2 != 0)
             {
                 int px = Lib.GetNumWidth(num2) * 8 + 8;
                 if ((long)apdat_.player_.GetMoney() < num2)
@@ -545,15 +545,15 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                             BalloonData.DrawFukidashi(render, 0, posX, posY, false);
                             return;
                         });
-                    view_.AddDelayPaintBuffer(g, this.vi, (float)(x + 178 - px / 2), (float)(y + this.loopCounter_ / TYPE_WEB % 2));
+                    view_.AddDelayPaintBuffer(g, this.vi, (float)(x + 178 - px / 2), (float)(y + this.loopCounter_ / 12 % 2));
                     num2 = -num2;
                 }
-                apdat_.resCom_.DrawSeb(g, (float)(x + 178 - px - TYPE_INVENTION_COMPLETE - 2), (float)(y + 3), TYPE_NEW_MENU);
+                apdat_.resCom_.DrawSeb(g, (float)(x + 178 - px - 16 - 2), (float)(y + 3), 40);
                 Lib.DrawCommaNum(g, (long)num2, (float)(x + 178), (float)(y + 3), 4, (sbyte)1, (sbyte)0, (sbyte)1);
             }
-            g.PushFont(TYPE_START_GAME);
+            g.PushFont(10);
             g.SetColor(AppData.COLOR_FONT_BLACK);
-            g.DrawString2(str2, (float)(x + TYPE_MOVE_CAMERA), (float)(y + TYPE_INVENTION_COMPLETE + 1));
+            g.DrawString2(str2, (float)(x + 14), (float)(y + 16 + 1));
             g.PopFont();
         }
     }
@@ -566,7 +566,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
     }
     void InitFindProcessSkill()
     {
-        EvMessage evMessage = apdat_.evMessageList_[TYPE_STYLE_SELECT];
+        EvMessage evMessage = apdat_.evMessageList_[21];
         this.evMessage_ = evMessage;
         this.eventText_ = apdat_.Replace(this.evMessage_.text_, apdat_.harvestList_[(int)this.value1_].name_);
         this.resEvent_ = evMessage.GetResource();
@@ -591,8 +591,8 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         int x = 224;
         int y = 173;
         this.DrawWindow(g, x, y, 0, WINDOW_OFFSET_Y, LT("イベント"));
-        int num1 = TYPE_EQUIP_LIST;
-        int num2 = TYPE_RALLY_ITEM_SELECT;
+        int num1 = 22;
+        int num2 = 23;
         int[] spr = this.resEvent_.seb[0].GetSprite(0, 0);
         g.PushOrigin(g.GetOriginX() + num1, g.GetOriginY() + num2, false);
         g.SetClip(spr[6], spr[7], spr[4], spr[5]);
@@ -602,12 +602,12 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
             int kind = spr[1];
             if (kind == -2)
             {
-                int alpha = (int)((spr[TYPE_AUTO_SAVE] & 4278190080L) >> TYPE_RALLY_CEREMONY);
-                int rgb = spr[TYPE_AUTO_SAVE] & 16777215;
-                int red = (rgb & 16711680) >> TYPE_INVENTION_COMPLETE;
+                int alpha = (int)((spr[11] & 4278190080L) >> 24);
+                int rgb = spr[11] & 16777215;
+                int red = (rgb & 16711680) >> 16;
                 int green = (rgb & 65280) >> 8;
                 int blue = rgb & 255;
-                if (spr[TYPE_START_GAME] == 1)
+                if (spr[10] == 1)
                     g.SetRenderMode(1, alpha, 255 - alpha);
                 g.PushOrigin(0, 0, false);
                 g.PushClip(0f, 0f, (float)view_.GetGameWidth(), (float)view_.GetGameHeight());
@@ -615,7 +615,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                 g.FillRect(0f, 0f, view_.GetGameWidth(), view_.GetGameHeight());
                 g.PopClip();
                 g.PopOrigin();
-                if (spr[TYPE_START_GAME] == 1)
+                if (spr[10] == 1)
                     g.SetRenderMode();
             }
             else if (kind == 1)
@@ -635,16 +635,16 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         }
         g.ClearClip();
         g.PopOrigin();
-        apdat_.DrawBox(g, 7, 106, 209, TYPE_ALL_INFO, false);
+        apdat_.DrawBox(g, 7, 106, 209, 63, false);
         int clipHeight = this.frame_ * 3;
-        if (TYPE_ALL_INFO < clipHeight)
+        if (63 < clipHeight)
         {
-            clipHeight = TYPE_ALL_INFO;
+            clipHeight = 63;
             GameView.AddTouch(4);
         }
         g.SetClip(7f, 106f, 209f, clipHeight);
-        TextLayout.Draw(g, this.eventText_, 7f, 106f, 209f, 63f, AppData.COLOR_FONT_BLACK, 5, TYPE_CUSTOMER_DETAIL);
-        apdat_.resCom_.DrawSeb(g, 206f, 161f, TYPE_WEB);
+        TextLayout.Draw(g, this.eventText_, 7f, 106f, 209f, 63f, AppData.COLOR_FONT_BLACK, 5, 34);
+        apdat_.resCom_.DrawSeb(g, 206f, 161f, 12);
         g.ClearClip();
     }
 

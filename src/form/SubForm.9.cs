@@ -26,8 +26,8 @@ namespace form
                     // Experience is fed in per-frame slices: each frame adds the eased value at
                     // w[1] minus the eased value at w[1] - 1. Over the effect's life the slices
                     // add up to the eased value at its last frame.
-                    int oldExp = Graph.Easing(0, w[3], TYPE_START_GAME, w[1] - 1, 0);
-                    int newExp = Graph.Easing(0, w[3], TYPE_START_GAME, w[1], 0);
+                    int oldExp = Graph.Easing(0, w[3], 10, w[1] - 1, 0);
+                    int newExp = Graph.Easing(0, w[3], 10, w[1], 0);
                     int add = newExp - oldExp;
                     // A positive AddExp result restarts an existing type 0 slide (frame reset to
                     // 0) instead of queuing a second one, so each list holds at most one type 0
@@ -64,7 +64,7 @@ namespace form
                 UpdateChipUpdateEffect(i == 0, this.chipUpdateEffect_[i], i == 0 ? cm.bonusFeeLv_ : cm.bonusPopularLv_);
             }
             if (this.processStep_ == 0) {
-                this.value1_ = (this.value1_ + 1) % apdat_.resGame_.seb[TYPE_ADVERT].GetMaxFrame();
+                this.value1_ = (this.value1_ + 1) % apdat_.resGame_.seb[18].GetMaxFrame();
                 // The step ends only when the looping sprite wraps back to frame 0 and no harvests
                 // or level effects remain, so the screen never stops mid-cycle.
                 if (this.value1_ == 0 && this.list_.Count <= 0 &&
@@ -119,15 +119,15 @@ namespace form
                                 // gain at all a third pair.
                                 if (0 < popular || 0 < fee) {
                                     if (compati == 1) {
-                                        wInt[4] = TYPE_START_GAME;
-                                        wInt[5] = TYPE_MOVE_CAMERA;
+                                        wInt[4] = 10;
+                                        wInt[5] = 14;
                                     } else {
                                         wInt[4] = 5;
-                                        wInt[5] = TYPE_ADVERT;
+                                        wInt[5] = 18;
                                     }
                                 } else {
                                     wInt[4] = 6;
-                                    wInt[5] = TYPE_EQUIP_LIST;
+                                    wInt[5] = 22;
                                 }
                             }
                         }
@@ -169,15 +169,15 @@ namespace form
         private void DrawChipUpdateEvent2(Graphics g) {
             base.DrawWindow(g, 224, 173, 0, MyFormBase.WINDOW_OFFSET_Y, LT("施設強化"));
 
-            int[] box = apdat_.DrawBox(g, TYPE_START_GAME, TYPE_LIFT_INFO, 203, 131, false);
+            int[] box = apdat_.DrawBox(g, 10, 36, 203, 131, false);
             {
                 data.ChipModel cm = this.chipModel_;
-                int boxX = TYPE_FIND_PROCESS_SKILL;
-                int boxY = TYPE_LINK_GET;
+                int boxX = 66;
+                int boxY = 47;
                 int boxW = 90;
-                int boxH = TYPE_ALL_INFO;
+                int boxH = 63;
                 cm.DrawThumbnail(g, boxX, boxY);
-                apdat_.resGame_.DrawSeb(g, boxX + TYPE_START_GAME, boxY + boxH - 4, TYPE_ADVERT, this.value1_);
+                apdat_.resGame_.DrawSeb(g, boxX + 10, boxY + boxH - 4, 18, this.value1_);
 
                 // Clipped to the thumbnail so harvests dropping in from above are hidden until
                 // they enter the box.
@@ -191,17 +191,17 @@ namespace form
                     }
                     if (wInt[1] == 0) {
                         int centerX = boxX + boxW / 2;
-                        int centerY = boxY - TYPE_INVENTION_COMPLETE + Graph.Easing(-40, TYPE_HOTEL_EXTENSION, TYPE_INVENTION, wInt[2], 80);
+                        int centerY = boxY - 16 + Graph.Easing(-40, 33, 15, wInt[2], 80);
                         game.Get.Draw(g, centerX, centerY, 2, game.Get.Harvest(har.id_, wInt[0]));
                     } else if (wInt[1] == 1) {
-                        int drawX = boxX + (boxW - TYPE_INVENTION_COMPLETE) / 2;
-                        int drawY = boxY - TYPE_INVENTION_COMPLETE + TYPE_FIND_INVENTION;
-                        apdat_.DrawEffect(g, drawX + 8, drawY + TYPE_INVENTION_COMPLETE, wInt[4], wInt[2]);
+                        int drawX = boxX + (boxW - 16) / 2;
+                        int drawY = boxY - 16 + 30;
+                        apdat_.DrawEffect(g, drawX + 8, drawY + 16, wInt[4], wInt[2]);
                     }
                 }
                 g.ClearClip();
 
-                int[] side = DrawBoard(g, TYPE_WEB, 120, 0, 199);
+                int[] side = DrawBoard(g, 12, 120, 0, 199);
                 {
                     g.SetColor(255, 255, 255);
                     object[][] datas = new object[3][];
@@ -210,17 +210,17 @@ namespace form
                     // The upkeep row has no level object, so no exp bar is drawn for it. Only
                     // popularity is shown as a plain number; the others use money formatting.
                     datas[2] = new object[] { LT("維持費"), null, cm.GetRunningCost() };
-                    g.PushFont(TYPE_AUTO_SAVE);
+                    g.PushFont(11);
                     for (int i = 0; i < datas.Length; i++) {
                         string str = (string)datas[i][0];
                         ext.ui.LvupObject lvo = (ext.ui.LvupObject)datas[i][1];
                         int value = (int)datas[i][2];
                         int dx = side[0] + 4 + 4;
-                        int dy = side[1] + 6 + i * TYPE_CHECK_VERSION - 2;
+                        int dy = side[1] + 6 + i * 13 - 2;
 
                         int ty = dy;
                         if (i == 0) {
-                            apdat_.resCom_.DrawSeb(g, dx, dy, TYPE_NEW_MENU);
+                            apdat_.resCom_.DrawSeb(g, dx, dy, 40);
                         } else if (i == 1) {
                             apdat_.DrawManageIcon(g, dx, dy - 2, 0, false);
                         }
@@ -239,40 +239,40 @@ namespace form
                             int[] w = this.chipUpdateEffect_[i][j];
                             if (w[0] == 2) {
                                 int alpha = 255;
-                                // Exp pops stay fully opaque for TYPE_START_GAME frames and fade
+                                // Exp pops stay fully opaque for 10 frames and fade
                                 // out only after that.
-                                if (0 < w[1] - TYPE_START_GAME) {
-                                    alpha = Graph.Easing(255, 0, TYPE_START_GAME, w[1] - TYPE_START_GAME, 80);
+                                if (0 < w[1] - 10) {
+                                    alpha = Graph.Easing(255, 0, 10, w[1] - 10, 80);
                                 }
                                 Lib.SetAlpha(g, alpha);
-                                int popDy = Graph.Easing(0, TYPE_START_GAME, 20, w[1], 80);
+                                int popDy = Graph.Easing(0, 10, 20, w[1], 80);
                                 int num = w[3];
                                 // The row offset uses the effect list index, so fee pops line up
                                 // with row 0 and popularity pops with row 1.
-                                int topY = side[1] + 6 + i * TYPE_CHECK_VERSION - 2 - popDy;
-                                int sign = w[4] == 1 ? TYPE_CHIP_ADD_RESOURCE : TYPE_INVENTION;
-                                Lib.DrawSignNum(g, num, boxX + (boxW - TYPE_SPONSOR) / 2 - 4, topY, 2, sign, TYPE_MOVE_CAMERA);
+                                int topY = side[1] + 6 + i * 13 - 2 - popDy;
+                                int sign = w[4] == 1 ? 38 : 15;
+                                Lib.DrawSignNum(g, num, boxX + (boxW - 26) / 2 - 4, topY, 2, sign, 14);
                                 Lib.ClearAlpha(g);
                             } else if (w[0] == 0) {
-                                int dx = boxX + 2 + boxW - 4 - TYPE_FIND_INVENTION - 4 + 4;
-                                int dy = side[1] + 6 + i * TYPE_CHECK_VERSION - 2 - 1 + 2;
+                                int dx = boxX + 2 + boxW - 4 - 30 - 4 + 4;
+                                int dy = side[1] + 6 + i * 13 - 2 - 1 + 2;
                                 g.SetClip(dx, dy - 1, 50, 26);
-                                int anc = Graph.Easing(-34, 0, TYPE_START_GAME, w[1], 80);
-                                apdat_.resCom_.DrawSeb(g, dx + anc, dy - 1, TYPE_MENU_VIDEO);
+                                int anc = Graph.Easing(-34, 0, 10, w[1], 80);
+                                apdat_.resCom_.DrawSeb(g, dx + anc, dy - 1, 76);
                                 g.ClearClip();
                             }
                         }
                     }
                     if (this.processStep_ == 1) {
-                        apdat_.resCom_.DrawSeb(g, side[0] + side[2] - TYPE_START_GAME,
-                            side[1] + side[3] - TYPE_START_GAME, TYPE_WEB);
+                        apdat_.resCom_.DrawSeb(g, side[0] + side[2] - 10,
+                            side[1] + side[3] - 10, 12);
                         GameView.AddTouch(4);
                     }
                 }
             }
         }
         private void DrawExpBar(Graphics g, int boxX, int boxY, int boxW, ext.ui.LvupObject lvo) {
-            int barW = boxW - TYPE_FIND_INVENTION - 4;
+            int barW = boxW - 30 - 4;
             g.SetColor(AppData.COLOR_FONT_BLACK);
             g.FillRect(boxX, boxY, barW, 6);
             // The ratio is scaled by 100, and the product is taken before dividing so integer
@@ -285,13 +285,13 @@ namespace form
                 g.FillRect(boxX + 1, boxY + 1, barW, 4);
             }
 
-            int drawX = boxX + boxW - TYPE_FIND_INVENTION;
+            int drawX = boxX + boxW - 30;
             int drawY = boxY - 1;
-            apdat_.resCom_.DrawSeb(g, drawX, drawY, TYPE_BUILD_LIST_PAGE_2);
+            apdat_.resCom_.DrawSeb(g, drawX, drawY, 73);
             if (lvo.IsLvMax()) {
-                apdat_.resCom_.DrawSeb(g, drawX + TYPE_WEB + 2, drawY + 1, TYPE_HISYO_SELECT);
+                apdat_.resCom_.DrawSeb(g, drawX + 12 + 2, drawY + 1, 74);
             } else {
-                apdat_.DrawNumImage(g, TYPE_INVENTION_END, lvo.lv_, drawX + TYPE_FIND_INVENTION, drawY + 1, 0, 4, null);
+                apdat_.DrawNumImage(g, 17, lvo.lv_, drawX + 30, drawY + 1, 0, 4, null);
             }
         }
         public static SubForm CreateGetEvent(int[] get) {
@@ -345,7 +345,7 @@ namespace form
                 // value2_ to 0.
                 if (this.resEvent_.seb[0].GetSprite(this.value1_, 0)[1] == -99) {
                     this.value2_ = 0;
-                    apdat_.PlaySe(TYPE_MOVE_CAMERA);
+                    apdat_.PlaySe(14);
                 }
             } else {
                 this.frame_++;
@@ -397,8 +397,8 @@ namespace form
                 DrawGetBox(g, this.list1_, boxX, boxY, boxW, boxH);
 
                 g.PushMatrix(Matrix.Scale(2, 2, 0, 0));
-                apdat_.DrawEffect(g, boxX + boxW / 2, boxY - TYPE_FIND_INVENTION, 5, this.frame_);
-                apdat_.resCom_.DrawSeb(g, (boxX + (boxW - TYPE_MULTI_FIND_INVENTION) / 2), (boxY - TYPE_FIND_INVENTION), 6);
+                apdat_.DrawEffect(g, boxX + boxW / 2, boxY - 30, 5, this.frame_);
+                apdat_.resCom_.DrawSeb(g, (boxX + (boxW - 58) / 2), (boxY - 30), 6);
                 g.PopMatrix();
             }
 
@@ -412,9 +412,9 @@ namespace form
                 }
                 g.SetClip(side[0], side[1], 199, alpha);
                 TextLayout.Draw(g, this.eventText_, side[0], side[1], 199, 44,
-                    Graphics.GetColorOfRGB(255, 255, 255), 5, TYPE_CUSTOMER_DETAIL);
-                apdat_.resCom_.DrawSeb(g, side[0] + side[2] - TYPE_START_GAME,
-                    side[1] + side[3] - TYPE_START_GAME + 2, TYPE_WEB);
+                    Graphics.GetColorOfRGB(255, 255, 255), 5, 34);
+                apdat_.resCom_.DrawSeb(g, side[0] + side[2] - 10,
+                    side[1] + side[3] - 10 + 2, 12);
                 g.ClearClip();
 
                 GameView.AddTouch(4);
@@ -422,7 +422,7 @@ namespace form
         }
         private void DrawGetBox(Graphics g, int[] get, int boxX, int boxY, int boxW, int boxH) {
             if (this.list1_[0] == 0) {
-                boxY += (boxH - TYPE_START_GAME) / 2;
+                boxY += (boxH - 10) / 2;
                 game.Get.Draw(g, boxX + boxW / 2, boxY, 2, this.list1_, true);
             } else if (this.list1_[0] == 1 || this.list1_[0] == 2) {
                 float scale = 2;
@@ -432,8 +432,8 @@ namespace form
                 if (1 < wNum) {
                     anX -= wNum * 2;
                 }
-                int drawX = boxX + (boxW - TYPE_CHIP_INFO) / 2;
-                int drawY = boxY + (boxH - TYPE_CHIP_INFO) / 2;
+                int drawX = boxX + (boxW - 32) / 2;
+                int drawY = boxY + (boxH - 32) / 2;
 
                 game.Get.Draw(g, drawX + anX, drawY, 2,
                     this.list1_[0] == 1 ? game.Get.Harvest(this.list1_[1], this.list1_[2]) : game.Get.RallyItem(this.list1_[1], this.list1_[2]),
@@ -448,17 +448,17 @@ namespace form
                     // The badge width grows by 8 px per digit, e.g. a count of 12 reserves 16 px.
                     int addW = ext.util.Lib.GetNumWidth(this.list1_[2]) * 8;
                     int endX = boxX + boxW - 4;
-                    endX -= TYPE_CHECK_VERSION + addW;
-                    int endY = boxY + boxH - TYPE_MOVE_CAMERA;
-                    apdat_.resCom_.DrawSeb(g, endX, endY, TYPE_MOVE_CAMERA, TYPE_CHECK_VERSION);
-                    endX += TYPE_CHECK_VERSION;
-                    apdat_.DrawNumImage(g, TYPE_MOVE_CAMERA, this.list1_[2], endX, endY - 1, 0, 1, null);
+                    endX -= 13 + addW;
+                    int endY = boxY + boxH - 14;
+                    apdat_.resCom_.DrawSeb(g, endX, endY, 14, 13);
+                    endX += 13;
+                    apdat_.DrawNumImage(g, 14, this.list1_[2], endX, endY - 1, 0, 1, null);
                 }
                 g.ClearClip();
             } else if (this.list1_[0] == 4) {
                 data.Ski ski = apdat_.skiList_[this.list1_[1]];
                 int[] skiSp = apdat_.resSki_.seb[0].GetSprite(ski.type_, 1);
-                Lib.DrawScaleCenter(g, boxX, boxY - TYPE_START_GAME, boxW, boxH, skiSp[4], skiSp[5], 2,
+                Lib.DrawScaleCenter(g, boxX, boxY - 10, boxW, boxH, skiSp[4], skiSp[5], 2,
                     (float drawX, float drawY) => {
                         ski.DrawIcon(g, drawX - skiSp[6], drawY - skiSp[7]);
                     }
@@ -497,7 +497,7 @@ namespace form
                 int[] wInt = (int[])w[1];
                 this.totalPoint_ += wInt[0];
             }
-            this.scrollList_ = new ScrollList(this.list_, 4, TYPE_CHIP_INFO, 1, 0);
+            this.scrollList_ = new ScrollList(this.list_, 4, 32, 1, 0);
         }
         private void AddClearCommand(string title, int point, string text) {
             this.list_.Add(new object[] { title, new int[] { point, 0, 0 }, text });
@@ -505,7 +505,7 @@ namespace form
         private bool ProClearPoint() {
             if (this.processStep_ == 0) {
                 this.processStep_ = 1;
-                apdat_.eventList_[TYPE_FOOD_ADD_EXP].ExeEvent(-99, 0, string.Empty);
+                apdat_.eventList_[50].ExeEvent(-99, 0, string.Empty);
             } else if (this.processStep_ == 1) {
                 // The loop bound c grows by one for each row whose count-up has finished, so one
                 // frame walks past every finished row and advances only the first unfinished one.
@@ -520,7 +520,7 @@ namespace form
                     int[] wInt = (int[])w[1];
                     if (wInt[1] == 0) {
                         wInt[2]++;
-                        if (TYPE_START_GAME < wInt[2]) {
+                        if (10 < wInt[2]) {
                             wInt[1] = 1;
                         }
                     } else {
@@ -540,9 +540,9 @@ namespace form
                     if (apdat_.sysSave_.lngs[0] < this.totalPoint_) {
                         apdat_.sysSave_.lngs[0] = this.totalPoint_;
                         apdat_.sysSave_.strs[0] = apdat_.player_.saveName_;
-                        apdat_.eventList_[TYPE_BUILD_RANK].ExeEvent(-99, 0, AppData.CommaSeparate(this.totalPoint_) + "P");
+                        apdat_.eventList_[51].ExeEvent(-99, 0, AppData.CommaSeparate(this.totalPoint_) + "P");
                     } else {
-                        apdat_.eventList_[TYPE_LIFT_DETAIL].ExeEvent(-99, 0, AppData.CommaSeparate(this.totalPoint_) + "P");
+                        apdat_.eventList_[52].ExeEvent(-99, 0, AppData.CommaSeparate(this.totalPoint_) + "P");
                     }
                     apdat_.player_.EventFlagOn(3);
                     apdat_.player_.GetWairoTicket(100);
@@ -556,7 +556,7 @@ namespace form
             base.DrawWindow(g, 229, 182, 0, MyFormBase.WINDOW_OFFSET_Y, LT("クリアポイント"));
 
             apdat_.resWindow_.DrawSeb(g, 114, 2, 97);
-            int[] box = apdat_.DrawBox(g, TYPE_AUTO_SAVE, TYPE_EQUIP_LIST, 207, 139, false);
+            int[] box = apdat_.DrawBox(g, 11, 22, 207, 139, false);
             bool isManage = this.processStep_ == 2;
             if (isManage) {
                 this.scrollList_.DrawScrollBar(g, box[0] + box[2] + 2, box[1], box[3], true, true);
@@ -568,11 +568,11 @@ namespace form
             }
 
             // value1_ advances only in step 2, so these sprites switch to their second frame
-            // TYPE_START_GAME frames after the tally ends.
-            apdat_.resWindow_.DrawSeb(g, 46, 214, 99, this.value1_ < TYPE_START_GAME ? 0 : 1);
-            apdat_.resWindow_.DrawSeb(g, 183, 214, 98, this.value1_ < TYPE_START_GAME ? 0 : 1);
+            // 10 frames after the tally ends.
+            apdat_.resWindow_.DrawSeb(g, 46, 214, 99, this.value1_ < 10 ? 0 : 1);
+            apdat_.resWindow_.DrawSeb(g, 183, 214, 98, this.value1_ < 10 ? 0 : 1);
             g.SetColor(AppData.COLOR_FONT_BLUE);
-            g.DrawString(LT("合計"), box[0] + 2 + TYPE_HARVEST_LIST + 6, 166);
+            g.DrawString(LT("合計"), box[0] + 2 + 29 + 6, 166);
             g.SetColor(AppData.COLOR_FONT_BLACK);
             g.DrawString(AppData.CommaSeparate(this.totalPoint_) + "P", 163, 166, 4);
 
@@ -592,24 +592,24 @@ namespace form
                 g.FillRect(x, y - 2, 187, 30);
             }
             g.SetColor(128, 128, 128);
-            g.FillRect(x, y + TYPE_FIND_INVENTION - 1, 187, 1);
+            g.FillRect(x, y + 30 - 1, 187, 1);
 
             object[] w = (object[])obj;
             string title = (string)w[0];
             int[] wInt = (int[])w[1];
             string text = (string)w[2];
             // A row stays blank until its count-up has started, then eases from 0 to its full
-            // points over TYPE_START_GAME frames.
+            // points over 10 frames.
             if (wInt[1] != 0 || wInt[2] != 0) {
                 g.SetColor(AppData.COLOR_FONT_BLUE);
-                g.DrawString(title, x + TYPE_HARVEST_LIST, y);
+                g.DrawString(title, x + 29, y);
                 g.SetColor(AppData.COLOR_FONT_BLACK);
-                g.DrawString(text + " =>", 112, y + TYPE_INVENTION_COMPLETE, 4);
+                g.DrawString(text + " =>", 112, y + 16, 4);
                 int point = wInt[0];
                 if (wInt[1] == 0) {
-                    point = Graph.Easing(0, wInt[0], TYPE_START_GAME, wInt[2], 100);
+                    point = Graph.Easing(0, wInt[0], 10, wInt[2], 100);
                 }
-                g.DrawString(AppData.CommaSeparate(point) + "P", 163, y + TYPE_INVENTION_COMPLETE, 4);
+                g.DrawString(AppData.CommaSeparate(point) + "P", 163, y + 16, 4);
             }
             return null;
         }
@@ -631,8 +631,8 @@ namespace form
 
             apdat_.resWindow_.DrawSeb(g, 11, 48, 82);
             for (int i = 0; i < 2; i++) {
-                int dy = i * TYPE_EQUIP_LIST;
-                apdat_.DrawBox(g, TYPE_MOVE_CAMERA, 135 + dy, 197, TYPE_INVENTION_END, false);
+                int dy = i * 22;
+                apdat_.DrawBox(g, 14, 135 + dy, 197, 17, false);
                 // Row 0 is the money high score, shown in G, and row 1 is the clear-point high
                 // score, shown in P. A value of zero or below shows the no-record text.
                 long num = i == 0 ? apdat_.GetMoneyHighScore() : apdat_.sysSave_.lngs[0];
@@ -644,8 +644,8 @@ namespace form
                 string titleStr = LT(i == 0 ? "最高資金" : "ハイスコア");
                 string name = AppData.CommaSeparate(num) + (i == 0 ? "G" : "P");
                 g.SetColor(255, 255, 102);
-                g.DrawStringBold(titleStr, 26, 138 + dy, Graphics.GetColorOfRGB(165, 78, TYPE_CUSTOMER_DETAIL));
-                g.DrawStringBold(name, 197, 138 + dy, Graphics.GetColorOfRGB(165, 78, TYPE_CUSTOMER_DETAIL), 4);
+                g.DrawStringBold(titleStr, 26, 138 + dy, Graphics.GetColorOfRGB(165, 78, 34));
+                g.DrawStringBold(name, 197, 138 + dy, Graphics.GetColorOfRGB(165, 78, 34), 4);
             }
         }
 
@@ -753,7 +753,7 @@ namespace form
                 int id = cm != null ? cm.id_ : lm.id_ + 20000;
                 return id;
             }));
-            this.scrollList_ = new ScrollList(list, 6, TYPE_ADVERT, 1, 0);
+            this.scrollList_ = new ScrollList(list, 6, 18, 1, 0);
         }
     }
 }

@@ -983,7 +983,7 @@ namespace form {
 			foreach(RallyData rally in apdat_.rallyDataList_){
 				if(rally.IsLineup()) list.Add(rally);
 			}
-			scrollList_ = new ext.ui.ScrollList(list, 4, TYPE_CHIP_INFO, 1, 0);
+			scrollList_ = new ext.ui.ScrollList(list, 4, 32, 1, 0);
 		}
 		bool ProRace(){
 			if(scrollList_.list_.Count <= 0){
@@ -1022,7 +1022,7 @@ namespace form {
 		/** 出場可能な選手の一覧を作り直す(表示ページはcustomerPage_) */
 		void ChangeRallyEntrant(int page){
 			int select = scrollList_ == null ? 0 : scrollList_.select_;
-			scrollList_ = new ext.ui.ScrollList(rally_.GetEntrant(true), 4, TYPE_CHIP_INFO, 1, 0);
+			scrollList_ = new ext.ui.ScrollList(rally_.GetEntrant(true), 4, 32, 1, 0);
 			scrollList_.select_ = select;
 		}
 
@@ -1177,16 +1177,16 @@ namespace form {
 				ChipModel m = ((game.map.Building)obj).GetModel();
 				g.DrawString(m.name_, x + 4, y + 2);
 				g.DrawString("" + m.GetPopular(false), x + 110, y + 2);
-				return new int[]{199, TYPE_ADVERT};
+				return new int[]{199, 18};
 			}else if(obj is object[]){
 				object[] w = (object[])obj;
 				int[] cost = (int[])w[1];
 				g.DrawString(w[0] != null ? ((ChipModel)w[0]).name_ : ((LiftModel)w[2]).name_, x + 4, y + 2);
 				g.DrawString("" + cost[0], x + 138, y + 2, AppData.ANC_MR);
 				g.DrawString(AppData.CommaSeparate(cost[1]) + "G", x + 193, y + 2, AppData.ANC_MR);
-				return new int[]{199, TYPE_ADVERT};
+				return new int[]{199, 18};
 			}
-			return new int[]{199, TYPE_CHIP_INFO};
+			return new int[]{199, 32};
 		}
 
 		/** ウィンドウ下の帯の文字 */
