@@ -149,7 +149,7 @@ namespace form
 				}
 			}
 			scrollList_.Update();
-			if (canvas_.CheckKeyPulse(1048576))
+			if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE))
 			{
 				RallyItem data  =  scrollList_.GetSelectItem<RallyItem>();
 				if (data  ==  null) // 外すの時
@@ -187,7 +187,7 @@ namespace form
 			int i;
 			for (i  =  0; i  <  apdat_.player_.rallyItem_.Length; i++)
 			{
-				button_.Draw(g, 27, 38 + i * 46 + _y, Enter(917504 | i), new int[] {i});
+				button_.Draw(g, 27, 38 + i * 46 + _y, Enter(TouchState.DIRECT_AREA_1 | i), new int[] {i});
 			}
 			var box  =  apdat_.DrawBox(g, 87, 36 + _y, 125, 132);
 			scrollList_.DrawScrollBar(g, 215, 37 + _y, 130, true, true);
@@ -242,7 +242,7 @@ namespace form
 		private bool ProRallyCeremony()
 		{
 			apdat_.PlayBgm((int)AppData.BGM.RALLY);
-			var pushA  =  canvas_.CheckKeyPulse(1048576);
+			var pushA  =  canvas_.CheckKeyPulse(AppData.KEY_DECIDE);
 			if (processStep_  ==  0)
 			{
 				// Step 0 lasts 20 frames, while the podium slides up and the fade from black runs;
@@ -617,7 +617,7 @@ namespace form
 			if (processStep_  ==  0)
 			{
 				scrollList_.Update();
-				if (canvas_.CheckKeyPulse(1048576))
+				if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE))
 				{
 					processStep_++;
 					return true;
@@ -629,17 +629,17 @@ namespace form
 			}
 			else if (processStep_  ==  1)
 			{
-				if (canvas_.CheckKeyRepeat(65536))
+				if (canvas_.CheckKeyRepeat(Canvas.LEFT))
 				{
 					// Adding Count before the modulo keeps the index non-negative when moving up
 					// from 0. The list is known to be non-empty from the check above.
 					scrollList_.select_  =  (scrollList_.select_ - 1 + scrollList_.list_.Count) % scrollList_.list_.Count;
 				}
-				if (canvas_.CheckKeyRepeat(262144))
+				if (canvas_.CheckKeyRepeat(Canvas.RIGHT))
 				{
 					scrollList_.select_  =  (scrollList_.select_ + 1 + scrollList_.list_.Count) % scrollList_.list_.Count;
 				}
-				if (canvas_.CheckKeyPulse(1048576) && 0 < apdat_.player_.GetPossibleContractNum())
+				if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE) && 0 < apdat_.player_.GetPossibleContractNum())
 				{
 					Sponsor data  =  scrollList_.GetSelectItem<Sponsor>();
 

@@ -100,7 +100,7 @@ namespace form {
 			// Input is ignored for the first 20 frames so the announcement cannot be dismissed by
 			// the same press that opened it.
 			if (++frame_ > 20) {
-				if (	canvas_.CheckKeyPulse(1048576) ||
+				if (	canvas_.CheckKeyPulse(AppData.KEY_DECIDE) ||
 					apdat_.IsPushSoftLabel(3)
 				) {
 					Map map = (Map)apdat_.player_.GetCurrentMap();
@@ -121,7 +121,7 @@ namespace form {
 			}
 			// A press during the opening frames jumps the timer to 20, so the next press past that
 			// point closes the form.
-			if (canvas_.CheckKeyPulse(1048576)) {
+			if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
 				frame_ = 20;//タイマー短縮
 			}
 			return true;
@@ -181,7 +181,7 @@ namespace form {
 				ResetEquipList(false);
 			}
 			scrollList_.Update();
-			if (canvas_.CheckKeyPulse(1048576)) {
+			if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
 				Ski eq = scrollList_.GetSelectItem<Ski>();
 				if (eq == null) { return true; }
 				// Equipment at max level opens a message dialog instead of the resource picker.
@@ -196,7 +196,7 @@ namespace form {
 			DrawWindow(g, 224, 173, 0, WINDOW_OFFSET_Y, LT("チューン選択"));
 			int offy = -12;
 			for (int i=0; i<qary1_.Length; ++i) {
-				button_.Draw(g, 6, 38+i*26+offy, Enter(0xE0000|i), new int[] {i});
+				button_.Draw(g, 6, 38+i*26+offy, Enter(TouchState.DIRECT_AREA_1|i), new int[] {i});
 			}
 			int[] p = apdat_.DrawBox(g, 58, 36+offy, 154, 132, false);
 			scrollList_.DrawScrollBar(g, 215, 37+offy, 130, true, true);
@@ -419,7 +419,7 @@ namespace form {
 			else if (processStep_ == 3) {
 				value1_ = 12;
 				frame_ = 0;
-				if (canvas_.CheckKeyPulse(1048576)) {
+				if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
 					return Pop();
 				}
 			}

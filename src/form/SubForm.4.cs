@@ -539,7 +539,7 @@ namespace form
         private bool ProHarvestInfo()
         {
             // キー入力.
-            if (canvas_.CheckKeyRepeat(65536) || canvas_.CheckKeyRepeat(262144))
+            if (canvas_.CheckKeyRepeat(Canvas.LEFT) || canvas_.CheckKeyRepeat(Canvas.RIGHT))
             {
                 page_ = (page_ + 1) % 2;
             }
@@ -734,8 +734,8 @@ namespace form
             else if (processStep_ == 1)
             {
                 if (list_.Count <= 0) { processStep_ = 2; return Pop(); }
-                if (canvas_.CheckKeyPulse(65536)) { focus_ = ((focus_ - 1) + list_.Count) % list_.Count; }
-                if (canvas_.CheckKeyRepeat(262144)) { focus_ = ((focus_ + 1) + list_.Count) % list_.Count; }
+                if (canvas_.CheckKeyPulse(Canvas.LEFT)) { focus_ = ((focus_ - 1) + list_.Count) % list_.Count; }
+                if (canvas_.CheckKeyRepeat(Canvas.RIGHT)) { focus_ = ((focus_ + 1) + list_.Count) % list_.Count; }
                 if (canvas_.CheckKeyPulse(main.AppData.KEY_DECIDE))
                 {
                     object[] lineup = (object[])list_[focus_];

@@ -95,7 +95,7 @@ bool ProSeasonEnd() {
       return Push(CreateRanking(rankType));
     }
 
-    if(canvas_.CheckKeyPulse(1048576)) {
+    if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
       return Pop();
     }
   }
@@ -327,11 +327,11 @@ bool ProGoodsList() {
   }
 
   int oldPage = page_;
-  if(canvas_.CheckKeyRepeat(65536)) {
+  if(canvas_.CheckKeyRepeat(Canvas.LEFT)) {
     page_ = (page_ - 1 + list_.Count) % list_.Count;
   }
 
-  if(canvas_.CheckKeyRepeat(262144)) {
+  if(canvas_.CheckKeyRepeat(Canvas.RIGHT)) {
     page_ = (page_ + 1 + list_.Count) % list_.Count;
   }
 
@@ -340,7 +340,7 @@ bool ProGoodsList() {
   }
   scrollList_.Update();
 
-  if(canvas_.CheckKeyPulse(1048576)) {
+  if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
     object[] select = scrollList_.GetSelectItem<object[]>();
     Food food = (Food)select[0];
     ChipModel model = (ChipModel)list_[page_];
@@ -606,7 +606,7 @@ bool ProHelp2() {
   if(processStep_ == 0) {
     scrollList_.Update();
     
-    if(canvas_.CheckKeyPulse(1048576)) {
+    if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
       processStep_ = 1;
 
       Help help = scrollList_.GetSelectItem<Help>();
@@ -626,10 +626,10 @@ bool ProHelp2() {
     bool reset = false;
 
     int vec = 0;
-    if(canvas_.CheckKeyRepeat(262144) || canvas_.CheckKeyPulse(1048576)) {
+    if(canvas_.CheckKeyRepeat(Canvas.RIGHT) || canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
       vec = 1;
     }
-    if(canvas_.CheckKeyRepeat(65536)) {
+    if(canvas_.CheckKeyRepeat(Canvas.LEFT)) {
       vec = -1;
     }
 

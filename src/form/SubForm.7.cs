@@ -69,9 +69,9 @@ namespace form
 				int create_max_num = harvest.CreateMaxNum();
 				if (0 < create_max_num)
 				{
-					if (this.canvas_.CheckKeyRepeat(4))
+					if (this.canvas_.CheckKeyRepeat(Canvas.KEY_4))
 						this.value1_--;
-					if (this.canvas_.CheckKeyRepeat(8))
+					if (this.canvas_.CheckKeyRepeat(Canvas.KEY_6))
 						this.value1_++;
 					if (this.value1_ < 1)
 						this.value1_ = create_max_num;

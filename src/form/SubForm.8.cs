@@ -150,7 +150,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         if (apdat_.IsPushSoftLabel(69))
             return this.Push(new SubForm(TYPE_SPOT_DICTIONARY));
 
-        if (this.canvas_.CheckKeyPulse(1048576))
+        if (this.canvas_.CheckKeyPulse(AppData.KEY_DECIDE))
         {
             if (selectItem is int[])
             {
@@ -283,7 +283,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
             g.PushMatrix(Matrix.Scale(0.5f, 0.5f, 0.0f, 0.0f));
             apdat_.resWindow_.DrawSeb(g, num2, num3, 76, !flag1 ? 0 : 1);
             g.PopMatrix();
-            this.scrollList_.AddTouchSlipClick(g, num2, num3, num6, num7, 1966080 | index1, true);
+            this.scrollList_.AddTouchSlipClick(g, num2, num3, num6, num7, ScrollList.TOUCH_SELECT | index1, true);
             if (!flag1)
                 g.ClipRect(num2 + 1, num3 + 1, num6 - 2, num7 - 2, true);
             else
@@ -580,7 +580,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         if (this.resEvent_.seb[0].GetMaxFrame() - 1 < this.frame_)
         {
             this.frame_ = this.resEvent_.seb[0].GetMaxFrame() - 1;
-            if (this.canvas_.CheckKeyPulse(1048576))
+            if (this.canvas_.CheckKeyPulse(AppData.KEY_DECIDE))
                 return this.Pop();
         }
         return true;

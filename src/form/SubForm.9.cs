@@ -147,7 +147,7 @@ namespace form
                     }
                 }
             } else if (this.processStep_ == 1) {
-                if (canvas_.CheckKeyPulse(1048576)) {
+                if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
                     // This form is popped before the new menus are pushed. Each food that passes
                     // CheckFind is registered on every chip model in its modelIDs_ and gets its
                     // own menu.
@@ -355,7 +355,7 @@ namespace form
             // the 20-frame wait but not the animation, because frame_ only counts once value1_
             // reaches the last frame.
             if (20 < this.frame_) {
-                if (canvas_.CheckKeyPulse(1048576)
+                if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE)
                     || apdat_.IsPushSoftLabel(3)) {
                     // The reward is granted only here, on dismissal, and Pop follows at once, so
                     // it is added a single time per form.
@@ -363,7 +363,7 @@ namespace form
                     return Pop();
                 }
             }
-            if (canvas_.CheckKeyPulse(1048576)) {
+            if (canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
                 frame_ = 20;
             }
             return true;
@@ -534,7 +534,7 @@ namespace form
             } else if (this.processStep_ == 2) {
                 this.value1_++;
                 this.scrollList_.Update();
-                if (canvas_.CheckKeyPulse(2)) {
+                if (canvas_.CheckKeyPulse(Canvas.KEY_2)) {
                     // The record, and the name with it, is replaced only on a strictly higher
                     // total, so a tie keeps the earlier holder.
                     if (apdat_.sysSave_.lngs[0] < this.totalPoint_) {

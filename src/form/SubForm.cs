@@ -22,7 +22,7 @@ namespace form {
 			}
 			if(processStep_ == 0){
 				scrollList_.Update();
-				if(canvas_.CheckKeyRepeat(65536)){
+				if(canvas_.CheckKeyRepeat(Canvas.LEFT)){
 					// Adding Length before the modulo keeps the page index non-negative. With the
 					// +1 step, the pages wrap around from the last one back to 0.
 					customerPage_ = (customerPage_ + 1 + CUSTOMER_PAGE_LIST.Length) % CUSTOMER_PAGE_LIST.Length;
@@ -30,7 +30,7 @@ namespace form {
 				}
 				// First confirm only records the athlete and opens the detail step. The choice is
 				// returned, and the form popped, only on a confirm in step 1.
-				if(canvas_.CheckKeyPulse(1048576)){
+				if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)){
 					customer_ = scrollList_.GetSelectItem<Customer>();
 					processStep_ = 1;
 					return true;
@@ -42,15 +42,15 @@ namespace form {
 					return Pop ();
 				}
 			}else if(processStep_ ==1){
-				if(canvas_.CheckKeyRepeat(65536)){
+				if(canvas_.CheckKeyRepeat(Canvas.LEFT)){
 					// Adding Count before subtracting 1 keeps the index non-negative, so moving up
 					// from the first entry wraps to the last.
 					scrollList_.select_ = ((scrollList_.select_ + scrollList_.list_.Count -1) % scrollList_.list_.Count);
 				}
-				if(canvas_.CheckKeyRepeat(262144)){
+				if(canvas_.CheckKeyRepeat(Canvas.RIGHT)){
 					scrollList_.select_ = ((scrollList_.select_ + 1 + scrollList_.list_.Count) % scrollList_.list_.Count);
 				}
-				if(canvas_.CheckKeyPulse(1048576)){
+				if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)){
 					customer_ = scrollList_.GetSelectItem<Customer>();			
 					return Pop ();
 				}
@@ -257,7 +257,7 @@ namespace form {
 			}
 			// Confirm does nothing while the rank requirement is not met, and the start button is
 			// drawn disabled to match.
-			if(canvas_.CheckKeyPulse(1048576)
+			if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)
 				&& rally_.CheckRank()) {
 				if(value1_ == 0){
 					dialog_ = CreateRaceEntrant(rally_, customer_);
@@ -524,7 +524,7 @@ namespace form {
 			scrollList_.Update();
 			int type = customer_.GetEquipType(value1_);
 			bool sel = type == Ski.TYPE_WEAR || type == Ski.TYPE_WEAR2 || type == Ski.TYPE_INNER;
-			if(canvas_.CheckKeyPulse(1048576)) {
+			if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
 				Ski es = (Ski)scrollList_.GetSelectItem<Ski>();
 				if (es != null) {
 					customer_.SetEquip(es);
@@ -991,7 +991,7 @@ namespace form {
 				return Pop();
 			}
 			scrollList_.Update();
-			if(canvas_.CheckKeyPulse(1048576)){
+			if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)){
 				RallyData rally = scrollList_.GetSelectItem<RallyData>();
 				return Push(rally.GetEntrant(true).Count <= 0 ? MakeDialog(LT("参加可能な選手がいません")) : CreateStyleSelect(rally));
 			}
@@ -1047,9 +1047,9 @@ namespace form {
 			int[] count = (int[])row[1];
 			int have = row[0] is Harvest ? ((Harvest)row[0]).GetNum() : apdat_.player_.GetResearchPoint();
 			// 0から所持数までで回る
-			if(canvas_.CheckKeyRepeat(4)) count[0] = (count[0] + have) % (have + 1);
-			if(canvas_.CheckKeyRepeat(8)) count[0] = (count[0] + 1) % (have + 1);
-			if(canvas_.CheckKeyPulse(1048576)){
+			if(canvas_.CheckKeyRepeat(Canvas.KEY_4)) count[0] = (count[0] + have) % (have + 1);
+			if(canvas_.CheckKeyRepeat(Canvas.KEY_6)) count[0] = (count[0] + 1) % (have + 1);
+			if(canvas_.CheckKeyPulse(AppData.KEY_DECIDE)){
 				bool use = false;
 				foreach(object[] r in list_){
 					int n = ((int[])r[1])[0];
@@ -1075,8 +1075,8 @@ namespace form {
 		bool ProBuildList2(){
 			scrollList_.Update();
 			int mode = value1_;
-			if(canvas_.CheckKeyRepeat(65536)) value1_ = (value1_ + 3) % 4;
-			if(canvas_.CheckKeyRepeat(262144)) value1_ = (value1_ + 1) % 4;
+			if(canvas_.CheckKeyRepeat(Canvas.LEFT)) value1_ = (value1_ + 3) % 4;
+			if(canvas_.CheckKeyRepeat(Canvas.RIGHT)) value1_ = (value1_ + 1) % 4;
 			if(mode != value1_) ChangeBuildList(value1_);
 			return !apdat_.IsPushSoftLabel(3) || Pop();
 		}

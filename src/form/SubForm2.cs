@@ -408,7 +408,7 @@ namespace form {
 				value1_ = 0;
 			}
 
-			bool isTouch = canvas_.CheckKeyPulse( 1048576 );
+			bool isTouch = canvas_.CheckKeyPulse( AppData.KEY_DECIDE );
 
 			frame_++;
 
@@ -764,7 +764,7 @@ namespace form {
 		}
 		private bool ProAdvertEffect () {
 			if ( qlist1_ != null ) {
-				bool isTouch = canvas_.CheckKeyPulse( 1048576 );
+				bool isTouch = canvas_.CheckKeyPulse( AppData.KEY_DECIDE );
 
 				if ( processStep_ == 0 ) {
 					frame_++;

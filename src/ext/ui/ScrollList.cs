@@ -15,7 +15,7 @@ namespace ext.ui
 
 		/// <summary>タッチの種類と、項目iを選ぶタッチ値 (0x1E0000 | i)</summary>
 		const int TOUCH_TYPE = 3;
-		const int TOUCH_SELECT = 0x1E0000;
+		public const int TOUCH_SELECT = 0x1E0000;
 
 		public List<object> list_;
 		public int select_;
