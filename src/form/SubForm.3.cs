@@ -646,8 +646,8 @@ namespace form {
 		}
 		private ScrollList GetAchieveList() {
 			// The list source is built once and reused by later lists.
-			if (vc == null) {
-				vc = () => {
+			if (achieveListSource_ == null) {
+				achieveListSource_ = () => {
 					List<object> list = new List<object>();
 					for (int i=0; i<apdat_.achieveList_.Length; ++i) {
 						Achieve a = apdat_.achieveList_[i];
@@ -661,7 +661,7 @@ namespace form {
 					return list;
 				};
 			}
-			return new ScrollList(vc, 4, 32, 0x1, 0);
+			return new ScrollList(achieveListSource_, 4, 32, 0x1, 0);
 		}
 		private bool ProAchieve() {
 			scrollList_.Update();

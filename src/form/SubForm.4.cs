@@ -64,8 +64,8 @@ namespace form
         /// </summary>
         private void InitBuildList()
         {
-            if (vd == null) { vd = new ScrollList.SetList(wi); }
-            scrollList_ = new ext.ui.ScrollList(vd, 6, 18);
+            if (buildListSource_ == null) { buildListSource_ = new ScrollList.SetList(GetBuildingList); }
+            scrollList_ = new ext.ui.ScrollList(buildListSource_, 6, 18);
         }
 
         /// <summary>
@@ -509,11 +509,11 @@ namespace form
             ChangeHarvestInfo(tab_);
             // ボタン.
             button_ = new Button(this, null);
-            if (ve == null)
+            if (harvestInfoTabArea_ == null)
             {
-                ve = new Button.Area((object obj) => apdat_.resWindow_.seb[6].GetBoundingRect());
+                harvestInfoTabArea_ = new Button.Area((object obj) => apdat_.resWindow_.seb[6].GetBoundingRect());
             }
-            button_.SetArea(ve);
+            button_.SetArea(harvestInfoTabArea_);
             button_.SetRender(new Button.Render((Graphics g, float x, float y, object obj) =>
             {
                 int index = ((int[])obj)[0];

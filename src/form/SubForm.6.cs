@@ -589,8 +589,8 @@ bool ProMultiFindInvention() {
 }
 
 void InitHelp2() {
-  if(vf == null) {
-    vf = delegate() {
+  if(helpListSource_ == null) {
+    helpListSource_ = delegate() {
       List<object> ret = new List<object>();
       for(int i = 0;i < apdat_.helpList_.Length; ++i) {
         ret.Add(apdat_.helpList_[i]);
@@ -599,7 +599,7 @@ void InitHelp2() {
     };
   }
 
-  scrollList_ = new ScrollList(vf, 7, 20, 1, 0);
+  scrollList_ = new ScrollList(helpListSource_, 7, 20, 1, 0);
 }
 
 bool ProHelp2() {

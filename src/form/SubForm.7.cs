@@ -14,7 +14,7 @@ namespace form
 		
 		private void  InitHarvestProcess()
 		{
-			this.scrollList_ = new ScrollList(new ScrollList.SetList(this.wn), 4, 32, 1);
+			this.scrollList_ = new ScrollList(new ScrollList.SetList(this.GetProcessHarvestList), 4, 32, 1);
 		}
 		
 		/// <summary>
@@ -119,7 +119,7 @@ namespace form
 				apdat_.DrawBox(g, 10, 36, 203, 131, false);
 				// スクロールバー
 				this.scrollList_.DrawScrollBar(g, 120 + 95, 37, 130, true, true);
-				this.scrollList_.DrawList(g, 12, 37, 1, 37, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBoxDrawListBox), false, false, true);
+				this.scrollList_.DrawList(g, 12, 37, 1, 37, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBox), false, false, true);
 				// 選択アイテムの説明ボックス
 				global::data.Harvest eo = this.scrollList_.GetSelectItem<global::data.Harvest>();
 				if (eo != null && eo.createOk_)
@@ -195,9 +195,9 @@ namespace form
 		//// 商品開発用
 		private void  InitCreateFood()
 		{
-			if (this.vg == null)
+			if (this.createFoodListSource_ == null)
 			{
-				this.vg = new ScrollList.SetList( ( ) => {
+				this.createFoodListSource_ = new ScrollList.SetList( ( ) => {
 						List<object> list = new List<object>();
 						for (int i = 0; i < apdat_.chipModelList_.Length; i++)
 						{
@@ -213,7 +213,7 @@ namespace form
 						return list;
 				});
 			}
-			this.scrollList_ = new ScrollList(this.vg, 4, 32, 1);
+			this.scrollList_ = new ScrollList(this.createFoodListSource_, 4, 32, 1);
 		}
 		
 		private bool  ProCreateFood()
@@ -258,11 +258,11 @@ namespace form
 			// リストボックス
 			if (!Jp())
 				g.PushFont(11);
-			this.scrollList_.DrawList(g, 12, 37, 1, 37, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBoxDrawListBox), false, false, true);
+			this.scrollList_.DrawList(g, 12, 37, 1, 37, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBox), false, false, true);
 			if (!Jp())
 				g.PopFont();
 		}
-		private int[] DrawCreateFoodListBoxDrawListBox(Graphics g, int x, int y, object obj, bool select, int index, int touchType = - 1, int touchValue = - 1)
+		private int[] DrawCreateFoodListBox(Graphics g, int x, int y, object obj, bool select, int index, int touchType = - 1, int touchValue = - 1)
 		{
 			// モデルリストのときの表示
 			int h = 30;
@@ -635,9 +635,9 @@ namespace form
 		}
 		private void  InitCustomerList()
 		{
-			if (this.vh == null)
+			if (this.customerListSource_ == null)
 			{
-				this.vh = new ScrollList.SetList( ( ) => {
+				this.customerListSource_ = new ScrollList.SetList( ( ) => {
 						List<object> list = new List<object>();
 						for (int i = 0; i < apdat_.customerList_.Length; i++)
 						{
@@ -651,7 +651,7 @@ namespace form
 						return list;
 				});
 			}
-			this.scrollList_ = new ScrollList(this.vh, 4, 32, 1);
+			this.scrollList_ = new ScrollList(this.customerListSource_, 4, 32, 1);
 		}
 		
 		private bool  ProCustomerList()

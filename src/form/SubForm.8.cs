@@ -539,13 +539,13 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                 int px = Lib.GetNumWidth(num2) * 8 + 8;
                 if ((long)apdat_.player_.GetMoney() < num2)
                 {
-                    if (this.vi == null)
-                        this.vi = (GameView.DelayPaint.DrawFunc)((render, posX, posY) =>
+                    if (this.shortMoneyBalloon_ == null)
+                        this.shortMoneyBalloon_ = (GameView.DelayPaint.DrawFunc)((render, posX, posY) =>
                         {
                             BalloonData.DrawFukidashi(render, 0, posX, posY, false);
                             return;
                         });
-                    view_.AddDelayPaintBuffer(g, this.vi, (float)(x + 178 - px / 2), (float)(y + this.loopCounter_ / 12 % 2));
+                    view_.AddDelayPaintBuffer(g, this.shortMoneyBalloon_, (float)(x + 178 - px / 2), (float)(y + this.loopCounter_ / 12 % 2));
                     num2 = -num2;
                 }
                 apdat_.resCom_.DrawSeb(g, (float)(x + 178 - px - 16 - 2), (float)(y + 3), 40);

@@ -795,9 +795,9 @@ namespace form {
 		List<Harvest> harvestList_;
 		game.HumanCustomer human_;
 		List<int[]>[] chipUpdateEffect_;
-		Button.Area vb, ve;
-		ext.ui.ScrollList.SetList vc, vd, vf, vg, vh;
-		surface.GameView.DelayPaint.DrawFunc vi;
+		Button.Area harvestListArea_, harvestInfoTabArea_;
+		ext.ui.ScrollList.SetList achieveListSource_, buildListSource_, helpListSource_, createFoodListSource_, customerListSource_;
+		surface.GameView.DelayPaint.DrawFunc shortMoneyBalloon_;
 
 		/** 一覧の選択(スクロールリストの選択) */
 		int select_ {
@@ -1207,11 +1207,11 @@ namespace form {
 			g.DrawString(LT("Lv<0> 次まで<1>%", f.lv_ + "\t" + f.lvo_.GetNextExpRatio()), x + w / 2, y, Graphics.HCENTER);
 		}
 		/** 施設一覧: マップの全施設 */
-		List<object> wi(){
+		List<object> GetBuildingList(){
 			return new List<object>(((game.map.Map)apdat_.player_.GetCurrentMap()).buildAll_);
 		}
 		/** 資源加工の一覧: 渡された資源、なければ加工できる全資源 */
-		List<object> wn(){
+		List<object> GetProcessHarvestList(){
 			List<object> list = new List<object>();
 			if(harvestList_ != null && 0 < harvestList_.Count){
 				list.AddRange(harvestList_);

@@ -517,9 +517,9 @@ namespace form {
 
 			button_ = new Button( this, null );
 
-			// The area delegate is cached in vb and reuses the shared buttonArea_ array on every
-			// call.
-			button_.SetArea( vb != null ? vb : (vb = obj => {
+			// The area delegate is cached in harvestListArea_ and reuses the shared buttonArea_ array on
+			// every call.
+			button_.SetArea( harvestListArea_ != null ? harvestListArea_ : (harvestListArea_ = obj => {
 				buttonArea_ [ 0 ] = 0;
 				buttonArea_ [ 1 ] = 0;
 				buttonArea_ [ 2 ] = 34;
