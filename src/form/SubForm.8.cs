@@ -31,7 +31,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         else if (processStep_ == 1)
         {
             Customer customer = scrollList_.GetSelectItem<Customer>();
-            if (human_ == null || (object)human_.GetModel() != (object)customer)
+            if (human_ == null || human_.GetModel() != customer)
             {
                 human_ = new HumanCustomer(customer, 0);
             }
@@ -48,13 +48,13 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
     void ChangeBuildScrollList(BuildTab bTab)
     {
         scrollList_ = new ScrollList(bTab.content_, bTab.showMax_, 64, bTab.div_, 0);
-        int num1 = scrollList_.list_.Count;
-        int showMax_ = scrollList_.showMax_;
-        if (num1 < showMax_)
-            num1 = showMax_;
-        if (num1 % 2 == 1)
-            ++num1;
-        while (scrollList_.list_.Count < num1)
+        int count = scrollList_.list_.Count;
+        int showMax = scrollList_.showMax_;
+        if (count < showMax)
+            count = showMax;
+        if (count % 2 == 1)
+            ++count;
+        while (scrollList_.list_.Count < count)
             scrollList_.list_.Add(null);
     }
 
@@ -62,46 +62,46 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
     {
         this.ary1_ = new java.util.Vector();
         for (int index = 0; index < BuildTab.TAB_LIST.Length; ++index)
-            this.ary1_.Add((object)new SubForm.BuildTab(index));
+            this.ary1_.Add(new SubForm.BuildTab(index));
         SubForm.BuildTab bTab = (SubForm.BuildTab)this.ary1_.FirstElement();
         List<WallDoor> list1 = new List<WallDoor>();
         List<WallDoor> list2 = new List<WallDoor>();
         this.value5_ = 0;
         this.value6_ = 0;
         if (1 < list1.Count)
-            bTab.content_.Add((object)list1);
+            bTab.content_.Add(list1);
         if (1 < list2.Count)
-            bTab.content_.Add((object)list2);
-        bTab.content_.Add((object)new int[1] { -2 });
-        bTab.content_.Add((object)new int[1] { -1 });
+            bTab.content_.Add(list2);
+        bTab.content_.Add(new int[] { -2 });
+        bTab.content_.Add(new int[] { -1 });
         if (apdat_.player_.CheckEventFlag(7))
-            bTab.content_.Insert(0, (object)new int[1] { -3 });
-        int index1 = 5;
+            bTab.content_.Insert(0, new int[] { -3 });
+        int billingIndex = 5;
         if (!apdat_.eventList_[33].CheckEvent())
-            index1 = 6;
-        bTab.content_.Insert(index1, (object)new int[1] { -4 });
-        this.value4_ = (sbyte)1;
-        if ((float)view_.GetGameHeight() < (float)view_.GetGameWidth())
-            this.value4_ = (sbyte)0;
+            billingIndex = 6;
+        bTab.content_.Insert(billingIndex, new int[] { -4 });
+        this.value4_ = 1;
+        if (view_.GetGameHeight() < view_.GetGameWidth())
+            this.value4_ = 0;
         this.ChangeBuildScrollList(bTab);
         if (this.object_ != null)
         {
-            for (int index2 = 0; index2 < this.ary1_.Size(); ++index2)
+            for (int tab = 0; tab < this.ary1_.Size(); ++tab)
             {
-                bTab = (SubForm.BuildTab)this.ary1_.ElementAt(index2);
-                int index3 = bTab.content_.IndexOf(this.object_);
-                if (index3 >= 0 && index3 < bTab.content_.Count)
+                bTab = (SubForm.BuildTab)this.ary1_.ElementAt(tab);
+                int index = bTab.content_.IndexOf(this.object_);
+                if (index >= 0 && index < bTab.content_.Count)
                 {
-                    this.value1_ = this.tab_ = index2;
+                    this.value1_ = this.tab_ = tab;
                     this.ChangeBuildScrollList(bTab);
-                    this.scrollList_.select_ = index3;
+                    this.scrollList_.select_ = index;
                     this.scrollList_.ForceUpdateSlipScroll();
                     this.scrollList_.Update();
                     break;
                 }
             }
         }
-        this.value7_ = (sbyte)1;
+        this.value7_ = 1;
         this.value8_ = 0;
     }
 
@@ -116,33 +116,33 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
             this.value3_ = this.tab_;
             this.frame_ = 0;
         }
-        BuildTab bTab = (BuildTab)this.ary1_.ElementAt((int)this.tab_);
+        BuildTab bTab = (BuildTab)this.ary1_.ElementAt(this.tab_);
         int select = this.scrollList_.select_;
-        int tab = (int)this.tab_;
+        int tab = this.tab_;
         this.scrollList_.Update();
         if (this.scrollList_.slipScrollControlKeyState_[2] && select % bTab.div_ == 0)
         {
             this.tab_ = (this.tab_ - 1 + this.ary1_.Size()) % this.ary1_.Size();
-            bTab = (BuildTab)this.ary1_.ElementAt((int)this.tab_);
+            bTab = (BuildTab)this.ary1_.ElementAt(this.tab_);
         }
         else if (this.scrollList_.slipScrollControlKeyState_[3] && select % bTab.div_ == bTab.div_ - 1)
         {
             this.tab_ = (this.tab_ + 1 + this.ary1_.Size()) % this.ary1_.Size();
-            bTab = (BuildTab)this.ary1_.ElementAt((int)this.tab_);
+            bTab = (BuildTab)this.ary1_.ElementAt(this.tab_);
         }
-        if (select != this.scrollList_.select_ || tab != (int)this.tab_ || (int)this.tab_ != (int)this.value1_)
+        if (select != this.scrollList_.select_ || tab != this.tab_ || this.tab_ != this.value1_)
             this.frame_ = 0;
-        sbyte num = view_.GetGameHeight() < view_.GetGameWidth() ? (sbyte)0 : (sbyte)1;
-        bool flag = false;
-        if ((int)num != (int)this.value4_)
+        int portrait = view_.GetGameHeight() < view_.GetGameWidth() ? 0 : 1;
+        bool turned = false;
+        if (portrait != this.value4_)
         {
-            this.value4_ = num;
-            flag = true;
+            this.value4_ = portrait;
+            turned = true;
         }
-        if (tab != (int)this.tab_ || (int)this.tab_ != (int)this.value1_ || flag)
+        if (tab != this.tab_ || this.tab_ != this.value1_ || turned)
         {
             this.value1_ = this.tab_;
-            this.ChangeBuildScrollList((BuildTab)this.ary1_.ElementAt((int)this.tab_));
+            this.ChangeBuildScrollList((BuildTab)this.ary1_.ElementAt(this.tab_));
         }
         object selectItem = this.scrollList_.GetSelectItem<object>();
 
@@ -154,25 +154,25 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         {
             if (selectItem is int[])
             {
-                switch ((int)((int[])selectItem)[0])
+                switch (((int[])selectItem)[0])
                 {
                     case -1:
                         apdat_.frmGame_.DestructMode(0);
                         apdat_.frmGame_.buildEffectWait_ = 0;
-                        this.formMan_.ChangeCurrentForm((MyFormBase)apdat_.frmGame_, false);
+                        this.formMan_.ChangeCurrentForm(apdat_.frmGame_, false);
                         break;
                     case -2:
                         apdat_.frmGame_.ReplaceMode(null);
-                        this.formMan_.ChangeCurrentForm((MyFormBase)apdat_.frmGame_, false);
+                        this.formMan_.ChangeCurrentForm(apdat_.frmGame_, false);
                         break;
                     case -3:
                         apdat_.RemoveAllPopup();
                         apdat_.AddPopup(LT("ｹﾞﾚﾝﾃﾞの<co=70,200,60>緑枠</co>をタッチで開拓"), null);
                         apdat_.frmGame_.DevelopMode();
-                        this.formMan_.ChangeCurrentForm((MyFormBase)apdat_.frmGame_, false);
+                        this.formMan_.ChangeCurrentForm(apdat_.frmGame_, false);
                         break;
                     case -4:
-                        return this.Push((MyFormBase)new BillingForm(5));
+                        return this.Push(new BillingForm(5));
                     default:
                         return true;
                 }
@@ -186,7 +186,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                     {
                         apdat_.frmGame_.BuildMode(chipModel.id_, -1);
                         apdat_.frmGame_.buildEffectWait_ = 0;
-                        this.formMan_.ChangeCurrentForm((MyFormBase)apdat_.frmGame_, false);
+                        this.formMan_.ChangeCurrentForm(apdat_.frmGame_, false);
                     }
                     return true;
                 }
@@ -197,7 +197,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                     if (apdat_.player_.GetBuildLiftNum() <= 0)
                         return true;
                     apdat_.frmGame_.BuildLiftMode((LiftModel)selectItem);
-                    this.formMan_.ChangeCurrentForm((MyFormBase)apdat_.frmGame_, false);
+                    this.formMan_.ChangeCurrentForm(apdat_.frmGame_, false);
                     apdat_.eventList_[42].ExeEvent(-99, 0, string.Empty);
                 }
             }
@@ -212,8 +212,8 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         int width = 224;
         int height = 219;
         int offsetY = MyFormBase.WINDOW_OFFSET_Y;
-        bool flag = false;
-        if ((int)this.value4_ == 0)
+        bool small = false;
+        if (this.value4_ == 0)
         {
             offsetY = MapFormBase.VIEW_Y / 2;
             width = 299;
@@ -223,145 +223,145 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
         {
             width = 224;
             height = 155;
-            flag = true;
+            small = true;
         }
         Lib.SetCenterOrigin(g, width, height);
-        g.SetOrigin(g.GetOriginX(), g.GetOriginY() - (float)offsetY);
+        g.SetOrigin(g.GetOriginX(), g.GetOriginY() - offsetY);
         Lib.DrawRepeatBox(g, apdat_.resWindow_, 75, -2f, -1f, width + 2, height + 1, 0.5f);
         for (int index = 0; index < this.ary1_.Size(); ++index)
         {
             SubForm.BuildTab buildTab = (SubForm.BuildTab)this.ary1_.ElementAt(index);
-            int num1 = (width - 199) / 2 + index * 50;
+            int tabX = (width - 199) / 2 + index * 50;
             int y = 2;
-            int num2 = 45;
-            int num3 = 24;
-            apdat_.resWindow_.DrawSeb(g, num1, y, 6, this.tab_ != index ? 0 : 1);
-            bool flag1 = buildTab.IsNew();
-            if (flag1)
-                this.DrawNewMark(g, (float)num1, (float)(y - 5), true);
-            g.SetColor(index != (int)this.tab_ ? Graphics.GetColorOfRGB(byte.MaxValue, byte.MaxValue, byte.MaxValue) : AppData.COLOR_FONT_BLACK);
+            int tabW = 45;
+            int tabH = 24;
+            apdat_.resWindow_.DrawSeb(g, tabX, y, 6, this.tab_ != index ? 0 : 1);
+            bool isNew = buildTab.IsNew();
+            if (isNew)
+                this.DrawNewMark(g, tabX, y - 5, true);
+            g.SetColor(index != this.tab_ ? Graphics.GetColorOfRGB(255, 255, 255) : AppData.COLOR_FONT_BLACK);
             g.PushFont(11);
-            g.DrawString2(buildTab.GetName(), (float)(num1 + num2 / 2), (float)(y + num3 / 2 - 1), 34);
+            g.DrawString2(buildTab.GetName(), tabX + tabW / 2, y + tabH / 2 - 1, 34);
             g.PopFont();
-            if ((int)buildTab.tab_ == 0 && apdat_.player_.IsBuildWarning())
-                apdat_.resWindow_.DrawSeb(g, (float)(num1 + 50 - 2 - 12 - 2), (float)(y - 1 + 4 + 2), 57);
-            GameView.AddTouch(g, 45, num1 - 2, y, num2 + 4, num3, 1703936 | index);
+            if (buildTab.tab_ == 0 && apdat_.player_.IsBuildWarning())
+                apdat_.resWindow_.DrawSeb(g, tabX + 50 - 2 - 12 - 2, y - 1 + 4 + 2, 57);
+            GameView.AddTouch(g, 45, tabX - 2, y, tabW + 4, tabH, 1703936 | index);
         }
-        int num4 = 12;
-        int num5 = 26;
+        int listX = 12;
+        int listY = 26;
         int w = 192;
-        int h = 192 + (!flag ? 0 : -64);
+        int h = 192 + (!small ? 0 : -64);
         int dw = 2;
-        if ((int)this.value4_ == 0)
+        if (this.value4_ == 0)
         {
             dw = 0;
-            num4 = 5;
-            num5 = 29;
+            listX = 5;
+            listY = 29;
             w = 281;
             h = 128;
         }
-        SubForm.BuildTab buildTab1 = (SubForm.BuildTab)this.ary1_.ElementAt(this.tab_);
-        int count = buildTab1.content_.Count;
-        int showMax = buildTab1.showMax_;
-        int div = buildTab1.div_;
+        SubForm.BuildTab currentTab = (SubForm.BuildTab)this.ary1_.ElementAt(this.tab_);
+        int count = currentTab.content_.Count;
+        int showMax = currentTab.showMax_;
+        int div = currentTab.div_;
         if (count < showMax)
             count = showMax;
         if (count % 2 == 1)
             ++count;
-        this.scrollList_.AddTouchSlipScroll(g, num4, num5, w, h, 64, count, showMax + div, div);
-        this.scrollList_.DrawScrollBar(g, num4 + w + 3 + dw, num5, h, true, false);
-        g.SetClip(num4, num5, w, h);
-        for (int index1 = this.scrollList_.scrollValue_; index1 < this.scrollList_.scrollValue_ + showMax + div; ++index1)
+        this.scrollList_.AddTouchSlipScroll(g, listX, listY, w, h, 64, count, showMax + div, div);
+        this.scrollList_.DrawScrollBar(g, listX + w + 3 + dw, listY, h, true, false);
+        g.SetClip(listX, listY, w, h);
+        for (int item = this.scrollList_.scrollValue_; item < this.scrollList_.scrollValue_ + showMax + div; ++item)
         {
-            object selectItem = this.scrollList_.GetSelectItem(index1);
-            bool flag1 = index1 == this.scrollList_.select_;
-            int num1 = (int)this.value4_ != 0 ? 101 : 95;
-            int num2 = num4 + 1 + index1 % buildTab1.div_ * num1;
-            int num3 = num5 + 1 + index1 / buildTab1.div_ * 64 - (int)this.scrollList_.camY_;
-            int num6 = 90;
-            int num7 = 62;
+            object selectItem = this.scrollList_.GetSelectItem(item);
+            bool selected = item == this.scrollList_.select_;
+            int pitch = this.value4_ != 0 ? 101 : 95;
+            int cellX = listX + 1 + item % currentTab.div_ * pitch;
+            int cellY = listY + 1 + item / currentTab.div_ * 64 - (int)this.scrollList_.camY_;
+            int cellW = 90;
+            int cellH = 62;
             g.PushMatrix(Matrix.Scale(0.5f, 0.5f, 0.0f, 0.0f));
-            apdat_.resWindow_.DrawSeb(g, num2, num3, 76, !flag1 ? 0 : 1);
+            apdat_.resWindow_.DrawSeb(g, cellX, cellY, 76, !selected ? 0 : 1);
             g.PopMatrix();
-            this.scrollList_.AddTouchSlipClick(g, num2, num3, num6, num7, ScrollList.TOUCH_SELECT | index1, true);
-            if (!flag1)
-                g.ClipRect(num2 + 1, num3 + 1, num6 - 2, num7 - 2, true);
+            this.scrollList_.AddTouchSlipClick(g, cellX, cellY, cellW, cellH, ScrollList.TOUCH_SELECT | item, true);
+            if (!selected)
+                g.ClipRect(cellX + 1, cellY + 1, cellW - 2, cellH - 2, true);
             else
-                g.ClipRect(num2 + 4, num3 + 4, num6 - 8, num7 - 8, true);
+                g.ClipRect(cellX + 4, cellY + 4, cellW - 8, cellH - 8, true);
 
             if (selectItem is ChipModel)
             {
                 ChipModel chipModel = (ChipModel)selectItem;
                 int noBuildReason = chipModel.GetNoBuildReason();
-                chipModel.DrawCenter(g, num2, num3, num6, num7);
+                chipModel.DrawCenter(g, cellX, cellY, cellW, cellH);
                 if (noBuildReason != 0)
                 {
                     Lib.SetAlpha(g, 128);
                     g.SetColor(0, 0, 0);
-                    g.FillRect(num2 + 1, num3 + 1, num6 - 2, num7 - 2);
+                    g.FillRect(cellX + 1, cellY + 1, cellW - 2, cellH - 2);
                     Lib.ClearAlpha(g);
                 }
-                chipModel.newDelete_ = (sbyte)0;
-                int num14 = 0;
-                if ((int)chipModel.type_ == 7 && (int)chipModel.buildHotelType_ == 5 && apdat_.player_.IsRoomWarning())
-                    num14 = apdat_.player_.GetRoomWaitNum();
-                else if ((int)chipModel.type_ == 7 && (int)chipModel.buildHotelType_ == 3 && apdat_.player_.IsLockerWarning())
-                    num14 = apdat_.player_.GetLockerWaitNum();
-                else if (chipModel.new_ == (sbyte)0)
-                    this.DrawNewMark(g, (float)(num2 + 2), (float)(num3 + 2), true);
-                if (0 < num14)
+                chipModel.newDelete_ = 0;
+                int waitNum = 0;
+                if (chipModel.type_ == 7 && chipModel.buildHotelType_ == 5 && apdat_.player_.IsRoomWarning())
+                    waitNum = apdat_.player_.GetRoomWaitNum();
+                else if (chipModel.type_ == 7 && chipModel.buildHotelType_ == 3 && apdat_.player_.IsLockerWarning())
+                    waitNum = apdat_.player_.GetLockerWaitNum();
+                else if (chipModel.new_ == 0)
+                    this.DrawNewMark(g, cellX + 2, cellY + 2, true);
+                if (0 < waitNum)
                 {
-                    apdat_.resWindow_.DrawSeb(g, (float)(num2 + 3), (float)(num3 + 4), 57);
-                    int x = num2 + 24;
-                    int y = num3 + num7 - 11 - 2 + (!flag1 ? -1 : -4);
-                    apdat_.player_.DrawWaitInfo(g, num14, x, y);
+                    apdat_.resWindow_.DrawSeb(g, cellX + 3, cellY + 4, 57);
+                    int x = cellX + 24;
+                    int y = cellY + cellH - 11 - 2 + (!selected ? -1 : -4);
+                    apdat_.player_.DrawWaitInfo(g, waitNum, x, y);
                 }
                 else
-                    chipModel.DrawBuildTypeIcon(g, num2 + 3, num3 + 49 + (!flag1 ? 0 : -3));
+                    chipModel.DrawBuildTypeIcon(g, cellX + 3, cellY + 49 + (!selected ? 0 : -3));
                 if (chipModel.noNumLimit_ == 1)
-                    apdat_.DrawNumImage(g, 57, ":" + chipModel.GetNum(), (float)(num2 + num6 - 5), (float)(num3 + 5), 0, 4);
+                    apdat_.DrawNumImage(g, 57, ":" + chipModel.GetNum(), cellX + cellW - 5, cellY + 5, 0, 4);
             }
             else if (selectItem is int[])
             {
-                int num8 = ((int[])selectItem)[0];
-                if (num8 == -1)
+                int command = ((int[])selectItem)[0];
+                if (command == -1)
                 {
-                    apdat_.resGame_.DrawSeb(g, (float)(num2 + (num6 - pos.CHIP_W) / 2), (float)(num3 + (num7 - pos.CHIP_H) / 2), 0);
+                    apdat_.resGame_.DrawSeb(g, cellX + (cellW - pos.CHIP_W) / 2, cellY + (cellH - pos.CHIP_H) / 2, 0);
                 }
-                else if (num8 == -2)
+                else if (command == -2)
                 {
-                    apdat_.resCom_.DrawSeb(g, (float)(num2 + 8), (float)(num3 - 12 + 16), 18);
+                    apdat_.resCom_.DrawSeb(g, cellX + 8, cellY - 12 + 16, 18);
                 }
-                else if (num8 == -3)
+                else if (command == -3)
                 {
-                    apdat_.resGame_.DrawSeb(g, (float)(num2 + (num6 - pos.CHIP_W) / 2), (float)(num3 + (num7 - pos.CHIP_H) / 2), 38);
+                    apdat_.resGame_.DrawSeb(g, cellX + (cellW - pos.CHIP_W) / 2, cellY + (cellH - pos.CHIP_H) / 2, 38);
                 }
-                else if (num8 == -4)
+                else if (command == -4)
                 {
-                    int[] viewClip = Lib.ClipArea(g, (float)num2, (float)num3, (float)num6, (float)num7);
+                    int[] viewClip = Lib.ClipArea(g, cellX, cellY, cellW, cellH);
                     if (viewClip != null)
                     {
-                        int num9 = viewClip[3] * 100 / num7;
-                        int num10 = num9 * 100 / 96;
-                        int num11 = apdat_.resWindow_.seb[101].GetMaxFrame() + 1;
-                        int num12 = num11 * 2;
-                        int num13 = num12 * num10 / 100;
+                        int visible = viewClip[3] * 100 / cellH;
+                        int open = visible * 100 / 96;
+                        int frameNum = apdat_.resWindow_.seb[101].GetMaxFrame() + 1;
+                        int stepMax = frameNum * 2;
+                        int step = stepMax * open / 100;
                         if (value7_ == 1)
                         {
-                            if (num10 >= 100)
+                            if (open >= 100)
                                 value7_ = 0;
                         }
                         else if (value7_ == 0)
                         {
-                            if (num10 >= 100)
+                            if (open >= 100)
                             {
                                 ++value8_;
-                                if (num12 < value8_)
-                                    value8_ = num12;
+                                if (stepMax < value8_)
+                                    value8_ = stepMax;
                             }
-                            else if (num10 < 90)
+                            else if (open < 90)
                             {
-                                value8_ = num13;
+                                value8_ = step;
                                 if (value8_ <= 0)
                                 {
                                     value8_ = 0;
@@ -369,23 +369,23 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                                 }
                             }
                         }
-                        int index2 = value8_ / 2 - 1;
-                        bool flag3 = Billing.SearchNewMark();
-                        if (index2 >= 0)
+                        int frame = value8_ / 2 - 1;
+                        bool isNew = Billing.SearchNewMark();
+                        if (frame >= 0)
                         {
-                            if (value8_ < num12)
+                            if (value8_ < stepMax)
                             {
-                                apdat_.resWindow_.DrawSeb(g, (float)num2, (float)num3, 101, index2);
+                                apdat_.resWindow_.DrawSeb(g, cellX, cellY, 101, frame);
                             }
                             else
                             {
-                                apdat_.resWindow_.DrawSeb(g, (float)num2, (float)num3, 101, num12 / 2 - 1 - 1);
-                                apdat_.resWindow_.DrawSeb(g, (float)(num2 + 10), (float)(num3 + 21), 102);
+                                apdat_.resWindow_.DrawSeb(g, cellX, cellY, 101, stepMax / 2 - 1 - 1);
+                                apdat_.resWindow_.DrawSeb(g, cellX + 10, cellY + 21, 102);
                                 int[] sprite = apdat_.resWindow_.seb[102].GetSprite(0, 1);
                                 g.SetColor(0, 94, 226);
-                                BalloonData.DrawString(g, "Welcome!!", 10 + num2 + sprite[6] + sprite[4], 21 + num3 + sprite[7], 34, 9);
-                                if (flag3)
-                                    this.DrawNewMark(g, (float)(num2 + 2), (float)(num3 + num7 - 12 - 2), true);
+                                BalloonData.DrawString(g, "Welcome!!", 10 + cellX + sprite[6] + sprite[4], 21 + cellY + sprite[7], 34, 9);
+                                if (isNew)
+                                    this.DrawNewMark(g, cellX + 2, cellY + cellH - 12 - 2, true);
                             }
                         }
                     }
@@ -394,81 +394,81 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
             else if (selectItem is LiftModel)
             {
                 LiftModel liftModel = (LiftModel)selectItem;
-                liftModel.Draw(g, num2 + 2, num3 + 2);
-                if ((long)apdat_.player_.GetMoney() < (long)liftModel.buildCost_ || apdat_.player_.GetBuildLiftNum() <= 0)
+                liftModel.Draw(g, cellX + 2, cellY + 2);
+                if (apdat_.player_.GetMoney() < liftModel.buildCost_ || apdat_.player_.GetBuildLiftNum() <= 0)
                 {
                     Lib.SetAlpha(g, 128);
                     g.SetColor(0, 0, 0);
-                    g.FillRect(num2 + 1, num3 + 1, num6 - 2, num7 - 2);
+                    g.FillRect(cellX + 1, cellY + 1, cellW - 2, cellH - 2);
                     Lib.ClearAlpha(g);
                 }
-                liftModel.newDelete_ = (sbyte)0;
-                if ((int)liftModel.new_ == 0)
-                    this.DrawNewMark(g, (float)(num2 + 2), (float)(num3 + 2), true);
+                liftModel.newDelete_ = 0;
+                if (liftModel.new_ == 0)
+                    this.DrawNewMark(g, cellX + 2, cellY + 2, true);
             }
             else if (selectItem is List<WallDoor>)
             {
                 List<WallDoor> wallDoorList = (List<WallDoor>)selectItem;
                 if (wallDoorList.Count <= 0)
                     continue;
-                bool flag3 = false;
-                for (int index2 = 0; index2 < wallDoorList.Count; ++index2)
+                bool isNew = false;
+                for (int i = 0; i < wallDoorList.Count; ++i)
                 {
-                    wallDoorList[index2].newDelete_ = (sbyte)0;
-                    if ((int)wallDoorList[index2].new_ == 0)
-                        flag3 = true;
+                    wallDoorList[i].newDelete_ = 0;
+                    if (wallDoorList[i].new_ == 0)
+                        isNew = true;
                 }
-                int index3 = (int)wallDoorList[0].type_ != 1 ? (int)this.value6_ : (int)this.value5_;
-                int index4 = (int)wallDoorList[0].type_ != 1 ? 6 : 4;
-                WallDoor wallDoor = wallDoorList[index3];
-                int[][] sprites = apdat_.resWall_.seb[0].GetSprites(index4);
-                int x1 = num2 + (num6 - 60) / 2;
-                int y1 = num3 + 30;
-                if ((int)wallDoor.type_ == 1)
+                int shown = wallDoorList[0].type_ != 1 ? this.value6_ : this.value5_;
+                int frame = wallDoorList[0].type_ != 1 ? 6 : 4;
+                WallDoor wallDoor = wallDoorList[shown];
+                int[][] sprites = apdat_.resWall_.seb[0].GetSprites(frame);
+                int x1 = cellX + (cellW - 60) / 2;
+                int y1 = cellY + 30;
+                if (wallDoor.type_ == 1)
                     y1 += 15;
                 foreach (int[] spr in sprites)
                 {
-                    Image image = (Image)null;
-                    if (spr[1] == 0 && (int)wallDoor.type_ == 2)
-                        image = apdat_.resWall_.img[(int)wallDoor.wall_[0]];
-                    if (spr[1] == 1 && (int)wallDoor.type_ == 1)
-                        image = apdat_.resWall_.img[(int)wallDoor.wall_[0]];
-                    if (!(image == null))
-                        g.DrawImage(image, (float)(x1 + spr[6]), (float)(y1 + spr[7]), spr[2], spr[3], spr[4], spr[5]);
+                    Image image = null;
+                    if (spr[1] == 0 && wallDoor.type_ == 2)
+                        image = apdat_.resWall_.img[wallDoor.wall_[0]];
+                    if (spr[1] == 1 && wallDoor.type_ == 1)
+                        image = apdat_.resWall_.img[wallDoor.wall_[0]];
+                    if (image != null)
+                        g.DrawImage(image, x1 + spr[6], y1 + spr[7], spr[2], spr[3], spr[4], spr[5]);
                 }
-                if (flag3)
-                    this.DrawNewMark(g, (float)(num2 + 2), (float)(num3 + 2), true);
-                int num9 = 0;
-                int num10 = 0;
-                if (flag1)
+                if (isNew)
+                    this.DrawNewMark(g, cellX + 2, cellY + 2, true);
+                int dx = 0;
+                int dy = 0;
+                if (selected)
                 {
-                    num9 = -3;
-                    num10 = 2;
+                    dx = -3;
+                    dy = 2;
                 }
-                g.SetColor(20, 20, byte.MaxValue);
-                g.DrawStringBold((index3 + 1).ToString() + "/" + (object)wallDoorList.Count, (float)(num2 + num6 - 2 + num9), (float)(num3 + 2 + num10), Graphics.GetColorOfRGB(byte.MaxValue, byte.MaxValue, byte.MaxValue), 4);
+                g.SetColor(20, 20, 255);
+                g.DrawStringBold((shown + 1) + "/" + wallDoorList.Count, cellX + cellW - 2 + dx, cellY + 2 + dy, Graphics.GetColorOfRGB(255, 255, 255), 4);
             }
             g.PopClip();
         }
         g.ClearClip();
-        object obj = (object)null;
-        if (Lib.CheckLength<object>(buildTab1.content_, this.scrollList_.select_))
-            obj = buildTab1.content_.ElementAt(this.scrollList_.select_);
+        object obj = null;
+        if (Lib.CheckLength<object>(currentTab.content_, this.scrollList_.select_))
+            obj = currentTab.content_.ElementAt(this.scrollList_.select_);
         this.DrawBuildInfoBar(g, obj, (width - 198) / 2, height + 4);
         if (0 < view_.GetGameHeight() - MapFormBase.VIEW_Y - 295 || 0 >= view_.GetGameHeight() - MapFormBase.VIEW_Y - 295 && this.loopCounter_ < 40)
         {
-            int num = 0;
+            int spotNum = 0;
             for (int index = 0; index < apdat_.spotList_.Length; ++index)
             {
                 Spot spot = apdat_.spotList_[index];
                 if (spot.active_)
-                    ++num;
+                    ++spotNum;
             }
-            if (0 < num)
+            if (0 < spotNum)
             {
                 g.PushOrigin(0, 0, false);
-                g.SetColor(20, 20, byte.MaxValue);
-                BalloonData.DrawFukidashi(g, LT("", (long)num), 35f, (float)(view_.GetGameHeight() - view_.GetSideSoftHeight()), false);
+                g.SetColor(20, 20, 255);
+                BalloonData.DrawFukidashi(g, LT("", spotNum), 35f, view_.GetGameHeight() - view_.GetSideSoftHeight(), false);
                 g.PopOrigin();
             }
         }
@@ -478,82 +478,81 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
     {
         if (o is int[] && ((int[])o)[0] == -4)
             return;
-        int num1 = 198;
-        Lib.DrawRepeatBox(g, apdat_.resWindow_, 77, x, y, num1, -1, 0.5f);
+        int barW = 198;
+        Lib.DrawRepeatBox(g, apdat_.resWindow_, 77, x, y, barW, -1, 0.5f);
         if (o is int[])
         {
-            int num2 = ((int[])o)[0];
-            string font = "";
-            if (num2 == -1)
-                font = LT("施設を撤去します");
-            else if (num2 == -2)
-                font = LT("施設を配置換えします");
-            else if (num2 == -3)
+            int command = ((int[])o)[0];
+            string text = "";
+            if (command == -1)
+                text = LT("施設を撤去します");
+            else if (command == -2)
+                text = LT("施設を配置換えします");
+            else if (command == -3)
             {
-                font = LT("ゲレンデを開拓し、<co=20,20,255>資源</co>を獲得します");
+                text = LT("ゲレンデを開拓し、<co=20,20,255>資源</co>を獲得します");
                 g.SetColor(AppData.COLOR_FONT_BLACK);
                 g.PushFont(10);
-                g.DrawString(LT("開拓"), (float)(x + 37 - 6), (float)(y + 2 + 1));
+                g.DrawString(LT("開拓"), x + 37 - 6, y + 2 + 1);
                 g.PopFont();
-                apdat_.resWindow_.DrawSeb(g, (float)(x + 14), (float)(y + 1), 13, 15);
+                apdat_.resWindow_.DrawSeb(g, x + 14, y + 1, 13, 15);
             }
-            if (font.Length <= 0)
+            if (text.Length <= 0)
                 return;
             g.SetColor(AppData.COLOR_FONT_BLACK);
             g.PushFont(10);
-            g.DrawString2(font, (float)(x + num1 / 2), (float)(y + 21), 34);
+            g.DrawString2(text, x + barW / 2, y + 21, 34);
             g.PopFont();
         }
         else if (o is ChipModel || o is LiftModel)
         {
-            string str1 = string.Empty;
-            int num2 = 0;
-            string str2 = string.Empty;
-            int num3 = 0;
+            string name = string.Empty;
+            int cost = 0;
+            string explain = string.Empty;
+            int icon = 0;
             if (o is ChipModel)
             {
                 ChipModel chipModel = (ChipModel)o;
-                str1 = chipModel.name_;
-                num2 = chipModel.buildCost_;
-                num3 = (int)chipModel.buildSubType_;
-                str2 = chipModel.explain_;
+                name = chipModel.name_;
+                cost = chipModel.buildCost_;
+                icon = chipModel.buildSubType_;
+                explain = chipModel.explain_;
             }
             else if (o is LiftModel)
             {
                 LiftModel liftModel = (LiftModel)o;
-                str1 = liftModel.name_;
-                num2 = liftModel.buildCost_;
-                num3 = 1;
-                str2 = liftModel.explain_;
+                name = liftModel.name_;
+                cost = liftModel.buildCost_;
+                icon = 1;
+                explain = liftModel.explain_;
                 if (this.loopCounter_ / 40 % 2 == 0)
-                    str1 = StringUtil.Replace(LT("ｹﾞﾚﾝﾃﾞ全体であと <0>台"), "" + (object)apdat_.player_.GetBuildLiftNum());
+                    name = StringUtil.Replace(LT("ｹﾞﾚﾝﾃﾞ全体であと <0>台"), "" + apdat_.player_.GetBuildLiftNum());
             }
-            if (0 <= num3)
-                apdat_.resWindow_.DrawSeb(g, (float)(x + 14), (float)(y + 1), 13, num3);
+            if (0 <= icon)
+                apdat_.resWindow_.DrawSeb(g, x + 14, y + 1, 13, icon);
             g.SetColor(AppData.COLOR_FONT_BLACK);
             g.PushFont(10);
-            g.DrawString(str1, (float)(x + 37 - 6), (float)(y + 2 + 1));
+            g.DrawString(name, x + 37 - 6, y + 2 + 1);
             g.PopFont();
             if (!(o is LiftModel) || this.loopCounter_ / 40 % 2 != 0)
             {
-                int px = Lib.GetNumWidth(num2) * 8 + 8;
-                if ((long)apdat_.player_.GetMoney() < num2)
+                int px = Lib.GetNumWidth(cost) * 8 + 8;
+                if (apdat_.player_.GetMoney() < cost)
                 {
                     if (this.shortMoneyBalloon_ == null)
-                        this.shortMoneyBalloon_ = (GameView.DelayPaint.DrawFunc)((render, posX, posY) =>
+                        this.shortMoneyBalloon_ = (render, posX, posY) =>
                         {
                             BalloonData.DrawFukidashi(render, 0, posX, posY, false);
-                            return;
-                        });
-                    view_.AddDelayPaintBuffer(g, this.shortMoneyBalloon_, (float)(x + 178 - px / 2), (float)(y + this.loopCounter_ / 12 % 2));
-                    num2 = -num2;
+                        };
+                    view_.AddDelayPaintBuffer(g, this.shortMoneyBalloon_, x + 178 - px / 2, y + this.loopCounter_ / 12 % 2);
+                    cost = -cost;
                 }
-                apdat_.resCom_.DrawSeb(g, (float)(x + 178 - px - 16 - 2), (float)(y + 3), 40);
-                Lib.DrawCommaNum(g, (long)num2, (float)(x + 178), (float)(y + 3), 4, (sbyte)1, (sbyte)0, (sbyte)1);
+                apdat_.resCom_.DrawSeb(g, x + 178 - px - 16 - 2, y + 3, 40);
+                Lib.DrawCommaNum(g, cost, x + 178, y + 3, 4, 1, 0, 1);
             }
             g.PushFont(10);
             g.SetColor(AppData.COLOR_FONT_BLACK);
-            g.DrawString2(str2, (float)(x + 14), (float)(y + 16 + 1));
+            g.DrawString2(explain, x + 14, y + 16 + 1);
             g.PopFont();
         }
     }
@@ -568,7 +567,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
     {
         EvMessage evMessage = apdat_.evMessageList_[21];
         this.evMessage_ = evMessage;
-        this.eventText_ = apdat_.Replace(this.evMessage_.text_, apdat_.harvestList_[(int)this.value1_].name_);
+        this.eventText_ = apdat_.Replace(this.evMessage_.text_, apdat_.harvestList_[this.value1_].name_);
         this.resEvent_ = evMessage.GetResource();
     }
 
@@ -588,13 +587,13 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
 
     void DrawFindProcessSkill(Graphics g)
     {
-        int x = 224;
-        int y = 173;
-        this.DrawWindow(g, x, y, 0, WINDOW_OFFSET_Y, LT("イベント"));
-        int num1 = 22;
-        int num2 = 23;
+        int width = 224;
+        int height = 173;
+        this.DrawWindow(g, width, height, 0, WINDOW_OFFSET_Y, LT("イベント"));
+        int eventX = 22;
+        int eventY = 23;
         int[] spr = this.resEvent_.seb[0].GetSprite(0, 0);
-        g.PushOrigin(g.GetOriginX() + num1, g.GetOriginY() + num2, false);
+        g.PushOrigin(g.GetOriginX() + eventX, g.GetOriginY() + eventY, false);
         g.SetClip(spr[6], spr[7], spr[4], spr[5]);
         foreach (int[] sprite in this.resEvent_.seb[0].GetSprites(this.frame_))
         {
@@ -602,15 +601,15 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
             int kind = spr[1];
             if (kind == -2)
             {
-                int alpha = (int)((spr[11] & 4278190080L) >> 24);
-                int rgb = spr[11] & 16777215;
-                int red = (rgb & 16711680) >> 16;
-                int green = (rgb & 65280) >> 8;
-                int blue = rgb & 255;
+                int alpha = (int)((spr[11] & 0xff000000L) >> 24);
+                int rgb = spr[11] & 0x00ffffff;
+                int red = (rgb & 0xff0000) >> 16;
+                int green = (rgb & 0x00ff00) >> 8;
+                int blue = rgb & 0x0000ff;
                 if (spr[10] == 1)
                     g.SetRenderMode(1, alpha, 255 - alpha);
                 g.PushOrigin(0, 0, false);
-                g.PushClip(0f, 0f, (float)view_.GetGameWidth(), (float)view_.GetGameHeight());
+                g.PushClip(0f, 0f, view_.GetGameWidth(), view_.GetGameHeight());
                 g.SetColor(red, green, blue);
                 g.FillRect(0f, 0f, view_.GetGameWidth(), view_.GetGameHeight());
                 g.PopClip();
@@ -623,7 +622,7 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
                 int iconX = spr[6];
                 int iconY = spr[7];
                 g.PushMatrix(Matrix.Scale(2f, 2f, 0f, 0f));
-                apdat_.harvestList_[this.value1_].DrawIcon(g, (float)iconX, (float)iconY, 1f, false);
+                apdat_.harvestList_[this.value1_].DrawIcon(g, iconX, iconY, 1f, false);
                 g.PopMatrix();
                 continue;
             }
@@ -658,22 +657,22 @@ public partial class SubForm : MyFormBase, java.lang.JRunnable
 
     private void InitChipUpdateEvent2()
     {
-        List<object> objectList = new List<object>();
-        for (int index1 = 0; index1 < this.list_.Count; ++index1)
+        List<object> useList = new List<object>();
+        for (int i = 0; i < this.list_.Count; ++i)
         {
-            object[] objArray = (object[])this.list_[index1];
-            Harvest harvest = (Harvest)objArray[0];
-            int num = ((int[])objArray[1])[0];
+            object[] row = (object[])this.list_[i];
+            Harvest harvest = (Harvest)row[0];
+            int num = ((int[])row[1])[0];
             if (num <= 0)
                 continue;
-            int index2 = objectList.Count * 20;
-            objectList.Add((object)new object[2]
+            int wait = useList.Count * 20;
+            useList.Add(new object[]
             {
-                (object)harvest,
-                (object)new int[6] { num, 0, 0, index2, 0, 0 }
+                harvest,
+                new int[] { num, 0, 0, wait, 0, 0 }
             });
         }
-        this.list_ = objectList;
+        this.list_ = useList;
         this.chipUpdateEffect_ = new List<int[]>[2];
         this.chipUpdateEffect_[0] = new List<int[]>();
         this.chipUpdateEffect_[1] = new List<int[]>();
