@@ -707,7 +707,7 @@ namespace form
         /// <returns>判定結果</returns>
         private bool IsHalfDay()
         {
-            return (int)apdat_.player_.state_[4] == 0;
+            return apdat_.player_.state_[4] == 0;
         }
 
 

@@ -180,7 +180,7 @@ namespace form
 						int[] box = apdat_.resWindow_.seb[66].GetSprite(0,0);
 						int bw = box[4];
 						int bh = box[5];
-						apdat_.resWindow_.DrawSeb(g,(float)chipX,(float)chipY,66);
+						apdat_.resWindow_.DrawSeb(g,chipX,chipY,66);
 						{//中心に
 							int[] sbody = mdl.GetBoundingRect(1);
 							// The bounding rect is halved to match the 0.5 scale applied below.
@@ -532,9 +532,9 @@ namespace form
 			g.PushFont(11);
 			g.SetColor(20,20,255);
 			g.DrawString(Ranking.EXPLAIN[value1_],wx/2,25,2);
-			int piyo = g.StringWidth(Ranking.EXPLAIN[value1_]);
-			Ranking.DrawIcon(g,value1_,(wx-piyo)/2-8,21);
-			Ranking.DrawIcon(g,value1_,(wx-piyo)/2+piyo+8,21);
+			int explainW = g.StringWidth(Ranking.EXPLAIN[value1_]);
+			Ranking.DrawIcon(g,value1_,(wx-explainW)/2-8,21);
+			Ranking.DrawIcon(g,value1_,(wx-explainW)/2+explainW+8,21);
 			g.PopFont();
 			//ランキング一覧-----------------------------------
 			//ランキング本体

@@ -27,15 +27,15 @@ namespace form
 				this.scrollList_.Update();
 				if (this.canvas_.CheckKeyPulse(Game.A))
 				{
-					global::data.Harvest eo;
+					global::data.Harvest harvest;
 					// 作成できないならキャンセル
-					eo = this.scrollList_.GetSelectItem<global::data.Harvest>();
-					if (!eo.createOk_)
+					harvest = this.scrollList_.GetSelectItem<global::data.Harvest>();
+					if (!harvest.createOk_)
 						return true;
 					this.processStep_ = 1;
 					// 作成可能なら個数選択の初期値を1にする
 					this.value1_ = 0;
-					if (0 < eo.CreateMaxNum())
+					if (0 < harvest.CreateMaxNum())
 						this.value1_ = 1;
 					return false;
 				}
@@ -43,10 +43,10 @@ namespace form
 				{
 					for (int i = 0; i < this.scrollList_.list_.Count; i++)
 					{
-						global::data.Harvest eo = (global::data.Harvest) this.scrollList_.list_[i];
-						if (eo.createNewDelete_ == 0)
-							eo.createNew_ = 1;
-						eo.createNewDelete_ = 1;
+						global::data.Harvest harvest = (global::data.Harvest) this.scrollList_.list_[i];
+						if (harvest.createNewDelete_ == 0)
+							harvest.createNew_ = 1;
+						harvest.createNewDelete_ = 1;
 					}
 					return this.Pop();
 				}
@@ -121,26 +121,26 @@ namespace form
 				this.scrollList_.DrawScrollBar(g, 120 + 95, 37, 130, true, true);
 				this.scrollList_.DrawList(g, 12, 37, 1, 37, 211, 129, new ScrollList.DrawItem(this.DrawCreateFoodListBox), false, false, true);
 				// 選択アイテムの説明ボックス
-				global::data.Harvest eo = this.scrollList_.GetSelectItem<global::data.Harvest>();
-				if (eo != null && eo.createOk_)
+				global::data.Harvest harvest = this.scrollList_.GetSelectItem<global::data.Harvest>();
+				if (harvest != null && harvest.createOk_)
 				{
-					this.DrawHarvestExplainBox(g, eo, 173);
+					this.DrawHarvestExplainBox(g, harvest, 173);
 				}
 				else
 				{
 					// 下地の表示
 					g.SetOrigin(view_.GetSideSoftWidth(false), view_.GetGameHeight() - 26);
-					int ge = view_.GetGameWidth() - view_.GetSideSoftWidth(false) * 2;
-					Lib.DrawWide(g, apdat_.resGame_, 14, 0, 0, ge);
+					int width = view_.GetGameWidth() - view_.GetSideSoftWidth(false) * 2;
+					Lib.DrawWide(g, apdat_.resGame_, 14, 0, 0, width);
 					// エクスプレインの表示
 					g.SetColor(main.AppData.COLOR_FONT_BLACK);
-					g.DrawString(form.MyFormBase.LT("研究・商品開発で開発力UP"), ge / 2, 13, 34);
+					g.DrawString(form.MyFormBase.LT("研究・商品開発で開発力UP"), width / 2, 13, 34);
 				}
 			}
 			else if (this.processStep_ == 1)
 			{
 				this.DrawWindow(g, 224, 137, 0, WINDOW_OFFSET_Y, form.MyFormBase.LT("資源加工"), this.scrollList_.select_, this.scrollList_.list_.Count);
-				global::data.Harvest eo = this.scrollList_.GetSelectItem<global::data.Harvest>();
+				global::data.Harvest harvest = this.scrollList_.GetSelectItem<global::data.Harvest>();
 				// 箱の表示
 				int[] ap = apdat_.DrawBox(g, 11, 27, 202, 88, false);
 				g.SetColor(62, 67, 75);
@@ -153,11 +153,11 @@ namespace form
 				}
 				// 選別アイテムの名前個数表示
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
-				g.DrawString(form.MyFormBase.LT("<0>の作成 (<1>個所持)", eo.name_ + "\t" + eo.GetNum()), 112, 32, 2);
-				for (int i = 0; i < eo.create_.Length; i++)
+				g.DrawString(form.MyFormBase.LT("<0>の作成 (<1>個所持)", harvest.name_ + "\t" + harvest.GetNum()), 112, 32, 2);
+				for (int i = 0; i < harvest.create_.Length; i++)
 				{
-					int index = eo.create_[i][0];
-					int num = eo.create_[i][1] * (this.value1_ >= 1?this.value1_:1);
+					int index = harvest.create_[i][0];
+					int num = harvest.create_[i][1] * (this.value1_ >= 1?this.value1_:1);
 					global::data.Harvest material = apdat_.harvestList_[index];
 					material.DrawIcon(g, 16, 53 + i * 21, 1, false);
 					g.SetColor(main.AppData.COLOR_FONT_BLACK);
@@ -168,23 +168,23 @@ namespace form
 					g.DrawString2(form.MyFormBase.LT("", s), 184, 55 + i * 21, 2);
 				}
 				// アイテムのアイコン
-				eo.DrawIcon(g, 96, 96, 1, false);
+				harvest.DrawIcon(g, 96, 96, 1, false);
 				// 個数の表示
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
 				g.DrawString("" + this.value1_, 112, 98);
 				this.DrawLRPanel(g, 87, 96, 50, 2, 3, 0);
 				// アイテムの説明
 				g.SetColor(main.AppData.COLOR_FONT_BLACK);
-				g.DrawString(eo.createExplain_, 112, 120, 2);
+				g.DrawString(harvest.createExplain_, 112, 120, 2);
 				// クリエイトボタン表示
 				string label = form.MyFormBase.LT("作成する");
 				bool enable = true;
-				if (eo.IsMaxNum())
+				if (harvest.IsMaxNum())
 				{
 					enable = false;
 					label = form.MyFormBase.LT("所持限界");
 				}
-				else if (!eo.CheckCreate(1))
+				else if (!harvest.CheckCreate(1))
 				{
 					enable = false;
 					label = form.MyFormBase.LT("資源不足");
@@ -470,9 +470,9 @@ namespace form
 			this.AddInfo(main.AppData.MANAGE_LIST[0][0], map.popular_, - 1);
 			this.AddInfo(main.AppData.MANAGE_LIST[2][0], map.mood_, - 1);
 			this.AddInfo(main.AppData.MANAGE_LIST[3][0], map.GetDevelopRatio(), 24);
-			this.AddInfo(form.MyFormBase.LT("ｽﾎﾟﾝｻｰ同時契約数"), ((int) apdat_.player_.state_[0]), - 1);
-			this.AddInfo(form.MyFormBase.LT("開拓員数"), ((int) apdat_.player_.state_[7]), - 1);
-			this.AddInfo(form.MyFormBase.LT("リフト建築上限"), ((int) apdat_.player_.state_[6]), - 1);
+			this.AddInfo(form.MyFormBase.LT("ｽﾎﾟﾝｻｰ同時契約数"), apdat_.player_.state_[0], - 1);
+			this.AddInfo(form.MyFormBase.LT("開拓員数"), apdat_.player_.state_[7], - 1);
+			this.AddInfo(form.MyFormBase.LT("リフト建築上限"), apdat_.player_.state_[6], - 1);
 			this.AddInfo(form.MyFormBase.LT("研究数"), data.EventData.alreadyInventionNum_, - 1);
 			this.AddInfo(form.MyFormBase.LT("商品開発数"), data.EventData.alreadyFoodFindNum_, - 1);
 			this.AddInfo(form.MyFormBase.LT("客発見数"), data.EventData.alreadyCustomerFindNum_, - 1);

@@ -137,12 +137,12 @@ namespace form {
 					g.PushFont(9);
 					// No skill is shown yet, so a meter of the ski-interest ratio is drawn
 					// instead.
-					ext.util.Lib.DrawString2(g, LT("ｽｷｰ興味が最大でスキルが使用できます"), (int)sp[0] + sp[2] / 2, sp[1] +sp[3] / 2-5-2, 34,3);
+					ext.util.Lib.DrawString2(g, LT("ｽｷｰ興味が最大でスキルが使用できます"), sp[0] + sp[2] / 2, sp[1] +sp[3] / 2-5-2, 34,3);
 					int m = c.GetInterestRatio();
 					int col = Graphics.GetColorOfRGB(0,126,255);
 					Customer.DrawMater(g, sp[0] + 24 + 10 + 4, sp[1] + sp[3] - 11 -2 -2, m, sp[2]-36-6, col, true);
 					g.SetColor(255,255,255);
-					g.DrawString(LT("ｽｷｰ興味"), (int)sp[0]+4, sp[1] +sp[3] - 13-2);
+					g.DrawString(LT("ｽｷｰ興味"), sp[0]+4, sp[1] +sp[3] - 13-2);
 					g.PopFont();
 				}
 				DrawBottomText(g, LT("大会に参加可能です"), 224, 173);

@@ -238,7 +238,7 @@ namespace form {
 					value = Graph.Easing( 0, sp.evaluation_, 20, frame_, 80 );
 				}
 
-				DrawSponsorMater( g, mx, my, Lib.GetRatio( value, (long)sp.evaluationMax_ ), false );
+				DrawSponsorMater( g, mx, my, Lib.GetRatio( value, sp.evaluationMax_ ), false );
 
 				apdat_.DrawNumImage( g, 17, value, mx + sx - 2, my + 4, 0, 4, null, 1 );
 
