@@ -22,7 +22,7 @@ namespace form {
 		/// pop-up at a time, 4 shows rewards, fires unlocked events and reopens the sponsor screen.
 		/// </summary>
 		private bool ProContractEnd() {
-			bool isTouch = canvas_.CheckKeyPulse ( 1048576 );
+			bool isTouch = canvas_.CheckKeyPulse ( AppData.KEY_DECIDE );
 
 			if ( processStep_ == 0 ) {
 				processStep_ = 1;

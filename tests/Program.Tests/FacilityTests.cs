@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-	/// <summary>Facilities and food (JOBS.md F1–F9).</summary>
+	/// <summary>Facilities and food: build menu and new marks, building lists, running costs, food development, goods, new menu, tuning, achievements.</summary>
 	public class FacilityTests
 	{
 		static List<string> Asked => Play.Data.frmGame_.asked_;
@@ -16,7 +16,7 @@ namespace Program.Tests
 			return game.Frames("");
 		}
 
-		// F1: 基本 tab is 開拓, ベンチ, 売店, 休憩所, 看板, 配置換え, shop, 撤去; ｹﾞﾚﾝﾃﾞ tab holds the lift.
+		// 基本 tab is 開拓, ベンチ, 売店, 休憩所, 看板, 配置換え, shop, 撤去; ｹﾞﾚﾝﾃﾞ tab holds the lift.
 		[Fact]
 		public void Build2ChoicesGoToTheGameForm()
 		{
@@ -67,7 +67,6 @@ namespace Program.Tests
 			Assert.Empty(Asked);
 		}
 
-		// F2
 		[Fact]
 		public void NewMarksAnswerFromTheData()
 		{
@@ -97,7 +96,6 @@ namespace Program.Tests
 			Assert.True(SubForm.NewMarks.CheckFindItem(SubForm.TYPE_TUNE_LIST));
 		}
 
-		// F3
 		[Fact]
 		public void BuildListMovesTheCameraToTheBuilding()
 		{
@@ -113,7 +111,6 @@ namespace Program.Tests
 			Assert.Equal(new[] { "GameForm" }, game.Forms());
 		}
 
-		// F4
 		[Fact]
 		public void BuildList2GroupsRunningCosts()
 		{
@@ -129,7 +126,6 @@ namespace Program.Tests
 			Assert.Equal(new[] { "GameForm" }, game.Frames("SOFT3").Forms());
 		}
 
-		// F5
 		[Fact]
 		public void CreateFoodKeepsThePageChosenInTheGoodsList()
 		{
@@ -144,7 +140,6 @@ namespace Program.Tests
 			Assert.Contains("2/2", game.Screen());
 		}
 
-		// F6
 		[Fact]
 		public void GoodsListDevelopsAFood()
 		{
@@ -184,7 +179,6 @@ namespace Program.Tests
 			Assert.Equal(5, Play.Data.harvestList_[1].GetNum());
 		}
 
-		// F7
 		[Fact]
 		public void ChipUpdateAnnouncesTheNewMenu()
 		{
@@ -224,7 +218,6 @@ namespace Program.Tests
 			Assert.Equal(2 * 2 * 2 + 2 / 2, restaurant.bonusPopularLv_.exp_);
 		}
 
-		// F8
 		[Fact]
 		public void TuneAddsHarvestsToTheSki()
 		{
@@ -263,7 +256,6 @@ namespace Program.Tests
 			Assert.Contains("10/10", game.Screen());
 		}
 
-		// F9
 		[Fact]
 		public void AchieveListsFoundOrClearedWithTerms()
 		{

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-	/// <summary>Progress and information jobs G1–G11: rank up, ranking, season end, clear point, high
+	/// <summary>Progress and information: rank up, ranking, season end, clear point, high
 	/// score, all info, customers, help, talk, pumpkin shop, game-form event.</summary>
 	public class ProgressTests
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-	/// <summary>Race jobs C1–C7: rally list, style select, athlete, equipment, items, race and ceremony, records.</summary>
+	/// <summary>Race: rally list, style select, athlete, equipment, items, race and ceremony, records.</summary>
 	public class RaceTests
 	{
 		static data.Customer Yuki => Play.Data.customerList_[0];

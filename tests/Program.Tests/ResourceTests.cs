@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-	/// <summary>Resource and invention jobs E1–E8: harvest list and info, processing, process skill, find and multi-find invention, spot dictionary, get event.</summary>
+	/// <summary>Resources and inventions: harvest list and info, processing, process skill, find and multi-find invention, spot dictionary, get event.</summary>
 	public class ResourceTests
 	{
 		static main.AppData D => Play.Data;

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-	/// <summary>Sponsor jobs D1–D6: contract, contract event, contract end and rewards, end sort, reward list, adverts.</summary>
+	/// <summary>Sponsors: contract, contract event, contract end and rewards, end sort, reward list, adverts.</summary>
 	public class SponsorTests
 	{
 		static main.AppData D => Play.Data;

@@ -119,8 +119,8 @@ namespace ext.ui
 			return list_[index];
 		}
 
-		/// <summary>見えている項目を描く. b3がtrueなら各項目のタッチを登録する.</summary>
-		public void DrawList(Graphics g, int x, int y, int areaX, int areaY, int areaW, int areaH, DrawItem d, bool b1 = false, bool b2 = false, bool b3 = true)
+		/// <summary>見えている項目を描く. touchがtrueなら各項目のタッチを登録する.</summary>
+		public void DrawList(Graphics g, int x, int y, int areaX, int areaY, int areaW, int areaH, DrawItem d, bool b1 = false, bool b2 = false, bool touch = true)
 		{
 			int end = Math.Min(scrollValue_ + showMax_, list_.Count);
 			for (int i = scrollValue_; i < end; i++) {
@@ -129,7 +129,7 @@ namespace ext.ui
 				int cy = y + n / div_ * itemHeight_;
 				int touchValue = TOUCH_SELECT | i;
 				int[] size = d(g, cx, cy, list_[i], i == select_, i, TOUCH_TYPE, touchValue);
-				if (!b3) {
+				if (!touch) {
 					continue;
 				}
 				int w = size != null ? size[0] : itemWidth_;
