@@ -229,7 +229,6 @@ namespace form {
 				int mx	= 23;
 				int my	= 97;
 				int sx	= 177;
-				int sy	= 8;
 				int value = sp.evaluation_;
 
 				// During step 1 the rating eases up from 0. In every other step it shows the final
@@ -251,7 +250,6 @@ namespace form {
 				mx	= 23;
 				my	= 139;
 				sx	= 177;
-				sy	= 8;
 				value = sp.oldFriendship_;
 
 				// Friendship shows its old value until step 2, then eases toward the new value

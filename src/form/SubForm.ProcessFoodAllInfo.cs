@@ -619,7 +619,6 @@ namespace form
 				game.HumanCustomer.ExpMulObj.DrawCommaNum(g, num, x + 185 + fx, y + 4 + 2, 1, 17);
 			else if (0 <= sign)
 			{
-				int pal = 0;
 				int dy = 0;
 				if (sign == 21)
 					dy = 1;

@@ -623,7 +623,6 @@ bool ProHelp2() {
       return Pop();
     }
   } else if(processStep_ == 1) {
-    bool reset = false;
 
     int vec = 0;
     if(canvas_.CheckKeyRepeat(Canvas.RIGHT) || canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
@@ -635,7 +634,6 @@ bool ProHelp2() {
 
     if(vec != 0) {
       Help help = scrollList_.GetSelectItem<Help>();
-      reset = true;
       page_ += vec;
       if(page_ < 0) {
         scrollList_.select_ = (scrollList_.select_ + vec + scrollList_.list_.Count) % scrollList_.list_.Count;

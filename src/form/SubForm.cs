@@ -311,9 +311,8 @@ namespace form {
 			g.DrawString(LT("防寒対策:<0>", COLD_COMMENT[rate / 20]), 71, 92, Graphics.HCENTER);
 			g.PopFont();
 			g.PopOrigin();
-			int x, prm;
+			int x;
 			for(int i = 0; i < 2; i ++) {
-				prm = 77;
 				x = 137;
 				// TouchState areas 0 and 1 are the athlete and equipment buttons, and areas 2
 				// onward are the item slots. Together with area 5 for start, these are the same
