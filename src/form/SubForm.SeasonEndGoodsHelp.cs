@@ -623,7 +623,6 @@ bool ProHelp2() {
       return Pop();
     }
   } else if(processStep_ == 1) {
-
     int vec = 0;
     if(canvas_.CheckKeyRepeat(Canvas.RIGHT) || canvas_.CheckKeyPulse(AppData.KEY_DECIDE)) {
       vec = 1;
