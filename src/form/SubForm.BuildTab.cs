@@ -9,7 +9,7 @@ using form;
 namespace form
 {
 	/// <summary>
-	/// お手伝い表示
+	/// 建設メニューのタブとNewマーク
 	/// </summary>
 	public partial class SubForm : MyFormBase, java.lang.JRunnable
 	{
